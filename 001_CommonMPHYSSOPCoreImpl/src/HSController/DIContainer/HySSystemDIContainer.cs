@@ -1,0 +1,21 @@
+using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.Interface.HSController;
+using CommonMP.HYSSOP.Interface;
+using CommonMP.HYSSOP.CoreImpl.HSTools;
+namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
+{
+   public class HySSystemDIContainer : HySDIContainerImpl
+   {
+      HySString m_csFileName;
+      public override HySConfigDataManager GetConfigDataManager(HySFactoryManager csFactoryMng)
+      {
+         // The config file name comes from the HYSSYSTEMDICON setting, and the file type from
+         // DICON_FILETYPE.
+         m_csFileName = HySEnvInf.GetEnvInf(new HySString("HYSSYSTEMDICON"));
+         HySConfigDataReader csReader = HySConfigDataReaderFactory.CreateInstanse(m_csFileName);
+         HySConfigDataMaker csMaker = new HySConfigDataMaker(csFactoryMng);
+         HySConfigDataManager csCfgMng = new HySConfigDataManager(csReader, csMaker);
+         return csCfgMng;
+      }
+   }   
+}
