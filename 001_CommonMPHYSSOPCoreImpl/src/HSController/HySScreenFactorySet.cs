@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using CommonMP.HYSSOP.Interface.HSController;
+using CommonMP.HYSSOP.Interface.HSViewer;
+
+namespace CommonMP.HYSSOP.CoreImpl.HSController
+{
+   /// <summary>
+   /// スクリーンファクトリの集合
+   /// </summary>
+   public class HySScreenFactorySet : HySScreenFactory
+   {
+      /// <summary>ファクトリ一覧</summary>
+      protected List<HySFactory> m_csFactoryList = new List<HySFactory>();
+
+      /// <summary>ファクトリを登録する</summary>
+      public void AddFactory(HySFactory csFactory)
+      {
+         m_csFactoryList.Add(csFactory);
+      }
+   }
+}

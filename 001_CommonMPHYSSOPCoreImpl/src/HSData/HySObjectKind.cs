@@ -1,0 +1,54 @@
+using System;
+using CommonMP.HYSSOP.Interface.HSData;
+
+namespace CommonMP.HYSSOP.CoreImpl.HSData
+{
+   /// <summary>
+   /// 種別クラス（種別文字列で比較する）
+   /// </summary>
+   [Serializable]
+   public class HySObjectKind : HySKind
+   {
+      /// <summary>
+      /// 種別文字列
+      /// </summary>
+      protected HySString m_csKind;
+
+      /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      public HySObjectKind(string sKind)
+      {
+         m_csKind = new HySString(sKind);
+      }
+      /// <summary>
+      /// 種別文字列を取得する
+      /// </summary>
+      public HySStringRoot GetString()
+      {
+         return m_csKind;
+      }
+      /// <summary>
+      /// 種別文字列が等しいか
+      /// </summary>
+      public override bool Equals(object csObj)
+      {
+         HySObjectKind csKind = csObj as HySObjectKind;
+         return csKind != null && m_csKind.Equal(csKind.m_csKind);
+      }
+      /// <summary>
+      /// ハッシュコード
+      /// </summary>
+      public override int GetHashCode()
+      {
+         return m_csKind.GetHashCode();
+      }
+      /// <summary>
+      /// 種別文字列
+      /// </summary>
+      public override string ToString()
+      {
+         return m_csKind.ToString();
+      }
+   }
+}

@@ -1,0 +1,42 @@
+using System;
+using CommonMP.HYSSOP.Interface.HSData;
+
+namespace CommonMP.HYSSOP.CoreImpl.HSData
+{
+   /// <summary>
+   /// シミュレーションデータコンテナ（計算の開始・目標・現在時刻と刻み時間）
+   /// </summary>
+   [Serializable]
+   public class HySSimulationDataContainer : HySDataRoot
+   {
+      /// <summary>計算開始時刻</summary>
+      protected HySTime m_csStartTime = new HySTime(0);
+      /// <summary>計算目標時刻</summary>
+      protected HySTime m_csGoalTime = new HySTime(0);
+      /// <summary>現在時刻</summary>
+      protected HySTime m_csSimuTime = new HySTime(0);
+      /// <summary>計算刻み時間</summary>
+      protected HySTime m_csDeltaTime = new HySTime(0);
+
+      /// <summary>計算開始時刻を取得する</summary>
+      public HySTime GetStartTime()
+      {
+         return m_csStartTime;
+      }
+      /// <summary>計算目標時刻を取得する</summary>
+      public HySTime GetGoalTime()
+      {
+         return m_csGoalTime;
+      }
+      /// <summary>現在時刻を取得する</summary>
+      public HySTime GetSimuTime()
+      {
+         return m_csSimuTime;
+      }
+      /// <summary>計算刻み時間を取得する</summary>
+      public HySTime GetDeltaTime()
+      {
+         return m_csDeltaTime;
+      }
+   }
+}

@@ -1,0 +1,43 @@
+using System.Xml;
+
+namespace CommonMP.HYSSOP.CoreImpl.HSTools
+{
+   /// <summary>
+   /// XMLノード
+   /// </summary>
+   public class HySXmlNode
+   {
+      /// <summary>ノード</summary>
+      protected XmlNode m_csNode;
+
+      /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      public HySXmlNode(XmlNode csNode)
+      {
+         m_csNode = csNode;
+      }
+      /// <summary>
+      /// 子ノードの一覧を取得する
+      /// </summary>
+      public HySXmlNodeList GetChildNodeList()
+      {
+         return new HySXmlNodeList(m_csNode.ChildNodes);
+      }
+      /// <summary>
+      /// XmlNode を取得する
+      /// </summary>
+      public XmlNode GetXmlNode()
+      {
+         return m_csNode;
+      }
+      /// <summary>
+      /// 属性値を取得する（属性なしは null）
+      /// </summary>
+      public string GetAttribute(string sName)
+      {
+         XmlAttribute csAttr = m_csNode.Attributes == null ? null : m_csNode.Attributes[sName];
+         return csAttr == null ? null : csAttr.Value;
+      }
+   }
+}

@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSController
+{
+   /// <summary>
+   /// DIコンテナインターフェース
+   /// </summary>
+   public interface HySDIContainer
+   {
+   }
+}

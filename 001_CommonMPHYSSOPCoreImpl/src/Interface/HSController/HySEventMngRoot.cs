@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSController
+{
+   /// <summary>
+   /// イベントマネージャの基底インターフェース
+   /// </summary>
+   public interface HySEventMngRoot
+   {
+   }
+}

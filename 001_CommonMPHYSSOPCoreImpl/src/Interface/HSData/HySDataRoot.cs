@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSData
+{
+   /// <summary>
+   /// データの基底インターフェース
+   /// </summary>
+   public interface HySDataRoot
+   {
+   }
+}

@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSData
+{
+   /// <summary>
+   /// 文字列の基底インターフェース
+   /// </summary>
+   public interface HySStringRoot
+   {
+   }
+}

@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSTools
+{
+   /// <summary>
+   /// 入出力ストリームインターフェース
+   /// </summary>
+   public interface HySIOStream
+   {
+   }
+}

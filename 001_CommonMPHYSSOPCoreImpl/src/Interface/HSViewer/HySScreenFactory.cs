@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSViewer
+{
+   /// <summary>
+   /// スクリーンファクトリインターフェース
+   /// </summary>
+   public interface HySScreenFactory
+   {
+   }
+}

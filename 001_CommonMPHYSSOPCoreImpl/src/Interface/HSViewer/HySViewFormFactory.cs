@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSViewer
+{
+   /// <summary>
+   /// ビューフォームファクトリインターフェース
+   /// </summary>
+   public interface HySViewFormFactory
+   {
+   }
+}

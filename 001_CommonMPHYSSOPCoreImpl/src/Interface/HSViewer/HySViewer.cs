@@ -1,0 +1,13 @@
+namespace CommonMP.HYSSOP.Interface.HSViewer
+{
+   /// <summary>
+   /// ビューアインターフェース
+   /// </summary>
+   public interface HySViewer
+   {
+      /// <summary>
+      /// 終了指示
+      /// </summary>
+      void Exit();
+   }
+}
