@@ -1,3 +1,4 @@
+using CommonMP.BELVOLOR.CoreImpl.Model;
 using CommonMP.HYSSOP.CoreImpl.HSController;
 using CommonMP.HYSSOP.CoreImpl.HSController.DIContainer;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
@@ -6,7 +7,7 @@ using CommonMP.HYSSOP.Interface.HSData;
 namespace CommonMP.Start
 {
    /// <summary>
-   /// プログラムの起動：ファクトリを読み込み、業務コントローラとビューアを起動して終了させる。
+   /// プログラムの起動：ファクトリとモデルライブラリを読み込み、業務コントローラとビューアを起動して終了させる。
    /// ホームディレクトリ（conf\ と全アセンブリを置くフォルダ）をカレントにして起動する。
    /// </summary>
    public class HySStart
@@ -20,6 +21,8 @@ namespace CommonMP.Start
          HySFactoryManager csFactoryMng = LoadFactory();
          HySEventManager csEventMng = new HySEventManager();
          HySBusiController csBusiCtl = CreateBusiController(csFactoryMng, csEventMng);
+         // conf\McModelLibrary.cfg のモデルライブラリを読み込み、モデルを一覧する
+         new McModelFactorySet();
 
          HySStartViewer csViewer = new HySStartViewer();
          new HySViewerController(csViewer, csEventMng);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CommonMP.HYSSOP.CoreImpl;
 using CommonMP.HYSSOP.CoreImpl.HSBusiProc;
 using CommonMP.HYSSOP.CoreImpl.HSController;
@@ -47,12 +48,13 @@ namespace CommonMP.Tests
       }
 
       [Fact]
-      public void StartLoadsTheShippedFactoriesAndEndsWithZero()
+      public void StartLoadsTheShippedFactoriesAndModelLibrariesAndEndsWithZero()
       {
          using (HySTestHome csHome = new HySTestHome())
          {
             Assert.Equal(0, HySStart.Main(new string[0]));
             Assert.Contains("CreateInstance(CommonMP.HYSSOP.CoreImpl.HSBusiProc.HySDispBusiProcedureFactory)", csHome.Log);
+            Assert.Equal(9, csHome.Log.Split('\n').Count(s => s.Contains("McModelFactorySet Model PridaVia.")));
          }
       }
 

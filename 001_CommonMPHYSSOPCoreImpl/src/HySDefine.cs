@@ -7,6 +7,17 @@ namespace CommonMP.HYSSOP.CoreImpl
    /// </summary>
    public class HySDefine
    {
+      /// <summary>
+      /// 時系列の補間方法
+      /// </summary>
+      public enum InterpolateType
+      {
+         /// <summary>前後の値から線形に補間する</summary>
+         EXTENSION,
+         /// <summary>直前の値を使う</summary>
+         LAST
+      }
+
       /// <summary>ファクトリ種別：スクリーン</summary>
       public static readonly HySString COMMONMP_SCREEN = new HySString("SCREEN");
       /// <summary>ファクトリ種別：ビューフォーム</summary>

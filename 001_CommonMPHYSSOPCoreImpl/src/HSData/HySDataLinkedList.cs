@@ -14,6 +14,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// データ
       /// </summary>
       protected List<HySDataRoot> m_csList = new List<HySDataRoot>();
+      /// <summary>
+      /// カーソル位置
+      /// </summary>
+      protected int m_iCursor;
 
       /// <summary>
       /// 末尾に追加する
@@ -35,6 +39,50 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public HySDataRoot GetData(long lIdx)
       {
          return m_csList[(int)lIdx];
+      }
+      /// <summary>
+      /// 位置（0から）に挿入する
+      /// </summary>
+      public void InsertData(long lIdx, HySDataRoot csData)
+      {
+         m_csList.Insert((int)lIdx, csData);
+      }
+      /// <summary>
+      /// 位置（0から）のデータを外して返す
+      /// </summary>
+      public HySDataRoot RemoveData(long lIdx)
+      {
+         HySDataRoot csData = m_csList[(int)lIdx];
+         m_csList.RemoveAt((int)lIdx);
+         return csData;
+      }
+      /// <summary>
+      /// 全データを外す
+      /// </summary>
+      public void Clear()
+      {
+         m_csList.Clear();
+      }
+      /// <summary>
+      /// カーソルを先頭へ移す
+      /// </summary>
+      public void SetCursorFirst()
+      {
+         m_iCursor = 0;
+      }
+      /// <summary>
+      /// カーソル位置のデータを取得する（末尾を過ぎたら null）
+      /// </summary>
+      public HySDataRoot GetCursorData()
+      {
+         return m_iCursor < m_csList.Count ? m_csList[m_iCursor] : null;
+      }
+      /// <summary>
+      /// カーソルを次へ移す
+      /// </summary>
+      public void MoveCursorNext()
+      {
+         m_iCursor++;
       }
    }
 }

@@ -1,4 +1,5 @@
 using System;
+using CommonMP.HYSSOP.Interface.HSData;
 
 namespace CommonMP.HYSSOP.CoreImpl.HSData
 {
@@ -6,7 +7,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// 識別子クラス（文字列で比較する）
    /// </summary>
    [Serializable]
-   public class HySID : HySIdentifier
+   public class HySID : HySIdentifier, HySDataRoot
    {
       /// <summary>
       /// 識別文字列
@@ -26,6 +27,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public HySID(HySString csID)
       {
          m_csID = csID.Clone();
+      }
+      /// <summary>
+      /// 識別文字列を取得する
+      /// </summary>
+      public HySString GetString()
+      {
+         return m_csID;
       }
       /// <summary>
       /// 識別文字列が等しいか

@@ -7,7 +7,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// 種別クラス（種別文字列で比較する）
    /// </summary>
    [Serializable]
-   public class HySObjectKind : HySKind
+   public class HySObjectKind : HySKind, HySDataRoot
    {
       /// <summary>
       /// 種別文字列
@@ -42,6 +42,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public override int GetHashCode()
       {
          return m_csKind.GetHashCode();
+      }
+      /// <summary>
+      /// 種別文字列が等しいか
+      /// </summary>
+      public static bool operator ==(HySObjectKind csLeft, HySObjectKind csRight)
+      {
+         return ReferenceEquals(csLeft, null) ? ReferenceEquals(csRight, null) : csLeft.Equals(csRight);
+      }
+      /// <summary>
+      /// 種別文字列が異なるか
+      /// </summary>
+      public static bool operator !=(HySObjectKind csLeft, HySObjectKind csRight)
+      {
+         return !(csLeft == csRight);
       }
       /// <summary>
       /// 種別文字列

@@ -16,9 +16,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>
       /// コンストラクタ
       /// </summary>
+      /// <param name="dTime">秒数</param>
       public HySTime(double dTime)
       {
          m_dTime = dTime;
+      }
+      /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      /// <param name="iHour">時間</param>
+      /// <param name="iMinute">分</param>
+      /// <param name="iSecond">秒</param>
+      public HySTime(int iHour, int iMinute, int iSecond)
+      {
+         m_dTime = iHour * 3600.0 + iMinute * 60.0 + iSecond;
       }
       /// <summary>
       /// 秒数を取得する
@@ -26,6 +37,48 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public double GetTime()
       {
          return m_dTime;
+      }
+      /// <summary>
+      /// 秒数を取得する
+      /// </summary>
+      public double TotalSec()
+      {
+         return m_dTime;
+      }
+      /// <summary>
+      /// 時刻を複写して設定する
+      /// </summary>
+      public void SetTime(HySTime csTime)
+      {
+         m_dTime = csTime.m_dTime;
+      }
+      /// <summary>
+      /// 複製を作る
+      /// </summary>
+      public HySTime Clone()
+      {
+         return new HySTime(m_dTime);
+      }
+      /// <summary>
+      /// 指定時刻より後か
+      /// </summary>
+      public bool After(HySTime csTime)
+      {
+         return m_dTime > csTime.m_dTime;
+      }
+      /// <summary>
+      /// 指定時刻より前か
+      /// </summary>
+      public bool Before(HySTime csTime)
+      {
+         return m_dTime < csTime.m_dTime;
+      }
+      /// <summary>
+      /// 時刻の和
+      /// </summary>
+      public static HySTime operator +(HySTime csLeft, HySTime csRight)
+      {
+         return new HySTime(csLeft.m_dTime + csRight.m_dTime);
       }
    }
 }

@@ -47,7 +47,19 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
             TRANCATE,		
 			
 			/// <summary>「FileMode.Append」に相当。</summary>
-            APPEND			
+            APPEND,
+
+			/// <summary>読み込み（「FileMode.Open」）。</summary>
+            READ,
+
+			/// <summary>書き込み（「FileMode.Create」）。</summary>
+            WRITE,
+
+			/// <summary>末尾への追記（「FileMode.Append」）。</summary>
+            RW_RANDOM,
+
+			/// <summary>新規作成、既存なら失敗（「FileMode.CreateNew」）。</summary>
+            NEW
         };
 
 
@@ -65,7 +77,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
             WRITE,			
 
 			/// <summary>「FileAccess.ReadWrite」に相当。</summary>
-            READ_WRITE		
+            READ_WRITE,
+
+			/// <summary>テキスト（読み書きはオープンモードに従う）。</summary>
+            UNICODE,
+
+			/// <summary>テキスト（読み書きはオープンモードに従う）。</summary>
+            TEXT_MODE
         };
 
 
@@ -80,7 +98,19 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			NOT_MK_DIR = 0,
 
 			/// <summary>ディレクトリを作成する</summary>
-            MK_DIR	
+            MK_DIR,
+
+			/// <summary>ディレクトリを作成する</summary>
+            MAKE,
+
+			/// <summary>ホームからの相対パス（作成しない）</summary>
+            RELATIVE_GYM,
+
+			/// <summary>フルパス（作成しない）</summary>
+            FULL_PATH,
+
+			/// <summary>相対パス（作成しない）</summary>
+            RELATIVE_PATH
         };
 		#endregion
 
@@ -204,7 +234,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				//==========================================================
 				// ディレクトリ作成
 				//==========================================================
-				if( lDirMode == DIRECTORY_MODE.MK_DIR )
+				if( lDirMode == DIRECTORY_MODE.MK_DIR || lDirMode == DIRECTORY_MODE.MAKE )
 				{
                     if (!File.Exists(System.IO.Path.GetDirectoryName(m_csFileName)))
 					{
@@ -216,7 +246,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 						}
 					}
 				}
-				else if( lDirMode != DIRECTORY_MODE.NOT_MK_DIR )
+				else if( !Enum.IsDefined(typeof(DIRECTORY_MODE), lDirMode) )
 				{
 					//==========================================================
 					// 無効なディレクトリ指定子
@@ -243,8 +273,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				//ﾌｧｲﾙｽﾄﾘｰﾑ
 				//==========================================================
 				m_csFile = new FileStream( m_csFileName,
-										   (System.IO.FileMode)lFiMode,
-										   (System.IO.FileAccess)lAcMode,
+										   lFiMode < OPEN_MODE.READ ? (System.IO.FileMode)lFiMode : FILE_MODE[lFiMode - OPEN_MODE.READ],
+										   lAcMode < READ_WRITE_MODE.UNICODE ? (System.IO.FileAccess)lAcMode : lFiMode == OPEN_MODE.READ ? FileAccess.Read : FileAccess.Write,
 										   System.IO.FileShare.Read);
 
 				if( m_csFile == null ) 
@@ -835,6 +865,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			}
 		}
 
+
+		/// <summary>
+		/// READ, WRITE, RW_RANDOM, NEW に対応する FileMode
+		/// </summary>
+		private static readonly FileMode[] FILE_MODE = { FileMode.Open, FileMode.Create, FileMode.Append, FileMode.CreateNew };
 
 		/// <summary>
 		/// テキスト読み込みストリーム

@@ -32,6 +32,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return m_csNode;
       }
       /// <summary>
+      /// 子ノードを付ける
+      /// </summary>
+      public void AppendChild(HySXmlNode csChild)
+      {
+         m_csNode.AppendChild(csChild.GetXmlNode());
+      }
+      /// <summary>
+      /// 属性値を設定する
+      /// </summary>
+      public void SetAttribute(string sName, string sValue)
+      {
+         ((XmlElement)m_csNode).SetAttribute(sName, sValue);
+      }
+      /// <summary>
       /// 属性値を取得する（属性なしは null）
       /// </summary>
       public string GetAttribute(string sName)

@@ -1,11 +1,9 @@
 using System;
 
-using CommonMP.HYSSOP.CoreImpl.ErrorInfo;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 
 using CommonMP.HYSSOP.Interface.HSData;
 
-using CommonMP.BELVOLOR.CoreImpl.Message;
 using CommonMP.BELVOLOR.CoreImpl.Tool;
 using CommonMP.BELVOLOR.CoreImpl.Data;
 

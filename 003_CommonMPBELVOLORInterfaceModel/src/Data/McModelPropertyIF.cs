@@ -1,0 +1,9 @@
+namespace CommonMP.BELVOLOR.Interface.Data
+{
+    /// <summary>
+    /// モデルのプロパティ情報インターフェース
+    /// </summary>
+    public interface McModelPropertyIF : McPropertyInfoRoot
+    {
+    }
+}
