@@ -7,6 +7,9 @@ namespace CommonMP.BELVOLOR.Interface
     /// </summary>
     public class McModelLibraryDefine
     {
+        /// <summary>システムモデル（要素・伝送データ）のライブラリID</summary>
+        public static readonly HySID SYSTEM_MODEL_FACTORY = new HySID("CommonMP.BELVOLOR.SystemModelFactory");
+
         /// <summary>区分：計算モデル</summary>
         public static readonly HySObjectKind DIVISION_CALCULATION_MODEL = new HySObjectKind("DIVISION_CALCULATION_MODEL");
         /// <summary>区分：入力モデル</summary>

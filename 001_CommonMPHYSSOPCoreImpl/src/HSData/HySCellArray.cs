@@ -13,6 +13,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       protected HySCellData[] m_csCell;
       /// <summary>セル内の値の数</summary>
       protected long m_lDataDimInCell;
+      /// <summary>次元１のセル数</summary>
+      protected long m_lDim1;
+      /// <summary>次元２のセル数</summary>
+      protected long m_lDim2 = 1;
+      /// <summary>次元３のセル数</summary>
+      protected long m_lDim3 = 1;
       /// <summary>時刻</summary>
       protected HySTime m_csTime = new HySTime(0);
       /// <summary>セル内の値の特性</summary>
@@ -27,6 +33,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <param name="lDataDimInCell">セル内の値の数</param>
       protected HySCellArray(long lCellNum, long lDataDimInCell)
       {
+         m_lDim1 = lCellNum;
          m_lDataDimInCell = lDataDimInCell;
          m_csCell = new HySCellData[lCellNum];
          for (long lIdx = 0; lIdx < lCellNum; lIdx++)
@@ -44,10 +51,25 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          return m_csCell[lIdx];
       }
-      /// <summary>セル数を取得する</summary>
-      public long GetCellNum()
+      /// <summary>次元１のセル数を取得する</summary>
+      public long GetDimension1()
       {
-         return m_csCell.Length;
+         return m_lDim1;
+      }
+      /// <summary>次元２のセル数を取得する</summary>
+      public long GetDimension2()
+      {
+         return m_lDim2;
+      }
+      /// <summary>次元３のセル数を取得する</summary>
+      public long GetDimension3()
+      {
+         return m_lDim3;
+      }
+      /// <summary>値の特性を外す</summary>
+      public void NullClearCellDataKind()
+      {
+         m_csCellDataKind = null;
       }
       /// <summary>セル内の値の特性を設定する</summary>
       public virtual void SetCellDataCharacteristic(HySDataCharacteristicInCell csCellChara)

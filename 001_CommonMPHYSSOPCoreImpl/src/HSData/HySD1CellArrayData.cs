@@ -8,9 +8,6 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    [Serializable]
    public class HySD1CellArrayData : HySCellArray
    {
-      /// <summary>セル数</summary>
-      protected long m_lDim1;
-
       /// <summary>
       /// コンストラクタ
       /// </summary>
@@ -19,12 +16,6 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public HySD1CellArrayData(long lDim1, long lDataDimInCell)
          : base(lDim1, lDataDimInCell)
       {
-         m_lDim1 = lDim1;
-      }
-      /// <summary>セル数を取得する</summary>
-      public long GetDimension1()
-      {
-         return m_lDim1;
       }
    }
 }

@@ -26,6 +26,17 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_sUnit = new string[lDataNum];
       }
       /// <summary>
+      /// 複製を作る
+      /// </summary>
+      public object Clone()
+      {
+         HySDataCharacteristicInCell csNew = new HySDataCharacteristicInCell(GetDataNumber());
+         m_sDataName.CopyTo(csNew.m_sDataName, 0);
+         m_csDataKind.CopyTo(csNew.m_csDataKind, 0);
+         m_sUnit.CopyTo(csNew.m_sUnit, 0);
+         return csNew;
+      }
+      /// <summary>
       /// セル内の値の数を取得する
       /// </summary>
       public long GetDataNumber()

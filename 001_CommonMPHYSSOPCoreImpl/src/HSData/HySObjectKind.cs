@@ -22,6 +22,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_csKind = new HySString(sKind);
       }
       /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      public HySObjectKind(HySStringRoot csKind)
+      {
+         m_csKind = new HySString(csKind.ToString());
+      }
+      /// <summary>
       /// 種別文字列を取得する
       /// </summary>
       public HySStringRoot GetString()

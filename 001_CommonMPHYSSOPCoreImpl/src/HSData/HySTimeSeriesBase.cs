@@ -111,6 +111,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          return GetData(m_lCursor).GetLastTime();
       }
+      /// <summary>逆シリアル化後の処理</summary>
+      public virtual void PostDeserialize()
+      {
+      }
       /// <summary>カーソルを次へ移す</summary>
       public void MoveCursorNext()
       {

@@ -36,6 +36,21 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             : base(csLibraryID, csTranInfoKind)
         {
         }
+        /// <summary>送信パターン（上流モデルの送信ポートの型）を設定する</summary>
+        public void SetSendTranInfoPattern(McTranInfoPatternPropertyIF csPattern)
+        {
+            m_csSendPattern = csPattern;
+        }
+        /// <summary>受信パターン（下流モデルの受信ポートの型）を設定する</summary>
+        public void SetReceiveTranInfoPattern(McTranInfoPatternPropertyIF csPattern)
+        {
+            m_csReceivePattern = csPattern;
+        }
+        /// <summary>読み出す値の位置を設定する</summary>
+        public void SetCellDataGetter(McCellDataGetter csGetter)
+        {
+            m_csCellDataGetter = csGetter;
+        }
         /// <summary>送信パターンを取得する</summary>
         public McTranInfoPatternPropertyIF GetSendTranInfoPattern()
         {

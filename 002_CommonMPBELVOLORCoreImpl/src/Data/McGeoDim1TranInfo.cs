@@ -1,12 +1,10 @@
 using System;
-using CommonMP.HYSSOP.IF;
 using CommonMP.HYSSOP.Interface;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.BELVOLOR.Interface;
 using CommonMP.BELVOLOR.Interface.Data;
 
 using CommonMP.BELVOLOR.CoreImpl.Data.TranInfo;
-using CommonMP.BELVOLOR.Interface.Loop;
 using CommonMP.BELVOLOR.Interface.Controller;
 
 namespace CommonMP.BELVOLOR.CoreImpl.Data

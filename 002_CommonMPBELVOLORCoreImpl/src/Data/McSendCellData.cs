@@ -1,12 +1,13 @@
 using System;
 using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.BELVOLOR.Interface.Data;
 using CommonMP.BELVOLOR.CoreImpl.Data.TranInfo;
 
 namespace CommonMP.BELVOLOR.CoreImpl.Data
 {
     /// <summary>
-    /// 送信データ：モデルが用意したセルを、設定時刻のレコードとして接続の伝送データへ書く
+    /// 送信データ：モデルが値を書いたレコードを、設定時刻のレコードとして接続の伝送データへ書く
     /// </summary>
     [Serializable]
     public class McSendCellData : McSendCellDataIF
@@ -21,10 +22,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         protected McTranInfoCommon m_csCommonInfo;
         /// <summary>送信データの時刻</summary>
         protected HySTime m_csTime = new HySTime(0);
-        /// <summary>用意した１次元セル</summary>
-        protected HySCellData[] m_csCellD1;
-        /// <summary>用意した２次元セル</summary>
-        protected HySCellData[,] m_csCellD2;
+        /// <summary>用意した送信レコード</summary>
+        protected HySTimeRecordIF m_csRecord;
 
         /// <summary>接続の共通情報を設定する</summary>
         public void SetCommonInf(McTranInfoCommon csCommonInfo)
@@ -67,75 +66,70 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             m_csTime = csTime.Clone();
         }
         /// <summary>
-        /// 次元数を取得する（各次元のセル数、セル内の値の数は送信パターンの値の数）
+        /// 次元数を取得する（各次元のセル数は伝送データ、セル内の値の数は送信パターンの値の数）
         /// </summary>
         public long GetDimension(ref long lDim1, ref long lDim2, ref long lDim3, ref long lDimInCell)
         {
-            long lDimNum = ((McTranInfoIFCellType)m_csTranInfo).GetDimension(ref lDim1, ref lDim2, ref lDim3);
+            McTranInfoIFCellType csCellType = m_csTranInfo as McTranInfoIFCellType;
+            long lDimNum = csCellType != null ? csCellType.GetDimension(ref lDim1, ref lDim2, ref lDim3)
+                                              : ((McTranInfoIFGeoType)m_csTranInfo).GetDimension(ref lDim1, ref lDim2, ref lDim3);
             lDimInCell = m_csPattern.GetCellDataCharacteristic().GetDataNumber();
             return lDimNum;
         }
-        /// <summary>送信する１次元セルを用意する</summary>
+        /// <summary>
+        /// 送信するレコードのセル配列（時系列なら新しいレコード、他は伝送データ自身）を用意する
+        /// </summary>
+        protected HySCellArray PrepareRecord()
+        {
+            if (m_csRecord == null)
+            {
+                HySTimeSeriesBase csSeries = m_csTranInfo as HySTimeSeriesBase;
+                m_csRecord = csSeries == null ? (HySTimeRecordIF)m_csTranInfo : csSeries.CreateNewRecord();
+            }
+            return McReceiveCellData.CellArrayOf(m_csRecord);
+        }
+        /// <summary>送信する１次元セル（レコードのセル）を用意する</summary>
         public HySCellData[] PrepareSendCellD1()
         {
-            long lDim1 = 0, lDim2 = 0, lDim3 = 0, lDimInCell = 0;
-            GetDimension(ref lDim1, ref lDim2, ref lDim3, ref lDimInCell);
-            if (m_csCellD1 == null || m_csCellD1.Length != lDim1 || m_csCellD1[0].m_lDim != lDimInCell)
+            HySCellArray csCells = PrepareRecord();
+            HySCellData[] csCellD1 = new HySCellData[csCells.GetDimension1() * csCells.GetDimension2() * csCells.GetDimension3()];
+            for (long lIdx = 0; lIdx < csCellD1.Length; lIdx++)
             {
-                m_csCellD1 = new HySCellData[lDim1];
-                for (long lIdx = 0; lIdx < lDim1; lIdx++)
-                {
-                    m_csCellD1[lIdx] = new HySCellData(lDimInCell);
-                }
+                csCellD1[lIdx] = csCells.GetCell(lIdx);
             }
-            m_csCellD2 = null;
-            return m_csCellD1;
+            return csCellD1;
         }
-        /// <summary>送信する２次元セルを用意する</summary>
+        /// <summary>送信する２次元セル（レコードのセル、[次元１,次元２]）を用意する</summary>
         public HySCellData[,] PrepareSendCellD2()
         {
-            long lDim1 = 0, lDim2 = 0, lDim3 = 0, lDimInCell = 0;
-            GetDimension(ref lDim1, ref lDim2, ref lDim3, ref lDimInCell);
-            if (m_csCellD2 == null || m_csCellD2.GetLength(0) != lDim1 || m_csCellD2.GetLength(1) != lDim2 || m_csCellD2[0, 0].m_lDim != lDimInCell)
+            HySCellArray csCells = PrepareRecord();
+            long lDim2 = csCells.GetDimension2();
+            HySCellData[,] csCellD2 = new HySCellData[csCells.GetDimension1(), lDim2];
+            for (long lIdx1 = 0; lIdx1 < csCells.GetDimension1(); lIdx1++)
             {
-                m_csCellD2 = new HySCellData[lDim1, lDim2];
-                for (long lIdx1 = 0; lIdx1 < lDim1; lIdx1++)
+                for (long lIdx2 = 0; lIdx2 < lDim2; lIdx2++)
                 {
-                    for (long lIdx2 = 0; lIdx2 < lDim2; lIdx2++)
-                    {
-                        m_csCellD2[lIdx1, lIdx2] = new HySCellData(lDimInCell);
-                    }
+                    csCellD2[lIdx1, lIdx2] = csCells.GetCell(lIdx1 * lDim2 + lIdx2);
                 }
             }
-            m_csCellD1 = null;
-            return m_csCellD2;
+            return csCellD2;
         }
         /// <summary>
-        /// 用意したセルを設定時刻のレコードとして伝送データへ書く（２次元は次元１の順に並べる）
+        /// 用意したレコードを設定時刻で伝送データへ書く（用意していなければ何もしない）
         /// </summary>
         public void SendData()
         {
+            if (m_csRecord == null)
+            {
+                return;
+            }
+            m_csRecord.SetLastTime(m_csTime);
             HySTimeSeriesBase csSeries = m_csTranInfo as HySTimeSeriesBase;
-            HySCellArray csRecord = csSeries == null ? (HySCellArray)m_csTranInfo : (HySCellArray)csSeries.CreateNewRecord();
-            HySCellData[] csCells = m_csCellD1;
-            if (m_csCellD2 != null)
-            {
-                csCells = new HySCellData[m_csCellD2.Length];
-                long lIdx = 0;
-                foreach (HySCellData csCell in m_csCellD2)
-                {
-                    csCells[lIdx++] = csCell;
-                }
-            }
-            for (long lIdx = 0; lIdx < csCells.Length; lIdx++)
-            {
-                csCells[lIdx].m_dData.CopyTo(csRecord.GetCell(lIdx).m_dData, 0);
-            }
-            csRecord.SetLastTime(m_csTime);
             if (csSeries != null)
             {
-                csSeries.AddData(csRecord);
+                csSeries.AddData(m_csRecord);
             }
+            m_csRecord = null;
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using CommonMP.HYSSOP.CoreImpl.HSData;
-using CommonMP.HYSSOP.CoreImpl.HySDefine;
+using static CommonMP.HYSSOP.CoreImpl.HySDefine;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.BELVOLOR.Interface;
 using CommonMP.BELVOLOR.Interface.Controller;

@@ -56,6 +56,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         {
             return m_csCellChar;
         }
+        /// <summary>セル内の値の数を取得する（各次元のセル数は接続が決める）</summary>
+        public void GetDimension(ref long lDim1, ref long lDim2, ref long lDim3, ref long lDimInCell)
+        {
+            lDimInCell = m_csCellChar.GetDataNumber();
+        }
         /// <summary>補間方法を設定する</summary>
         public void SetInterpolateType(HySDefine.InterpolateType eType)
         {

@@ -32,6 +32,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         /// </summary>
         public McModelFactorySet()
         {
+            McSystemModelFactory csSystemFactory = new McSystemModelFactory();
+            m_csFactoryTbl[csSystemFactory.GetFactoryID()] = csSystemFactory;
             string sList = HySEnvInf.GetHomeDirectory().ToString() + MODEL_LIBRARY_LIST;
             if (!File.Exists(sList))
             {
@@ -82,6 +84,18 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         public HySDataLinkedList GetCalModelInfoList()
         {
             return m_csCalModelInfoList;
+        }
+        /// <summary>伝送データのプロパティを生成する（システムモデルファクトリ以外・知らない種別は null）</summary>
+        public McPropertyInfoRoot CreateTranInfoPropertyInfo(HySID csLibraryID, HySObjectKind csTranInfoKind)
+        {
+            McSystemModelFactory csFactory = GetFactory(csLibraryID) as McSystemModelFactory;
+            return csFactory == null ? null : csFactory.CreateTranInfoPropertyInfo(csTranInfoKind);
+        }
+        /// <summary>伝送データを生成する（システムモデルファクトリ以外・知らない種別は null）</summary>
+        public McTranInfo CreateTransData(HySID csLibraryID, HySObjectKind csTranInfoKind, McPropertyInfoRoot csPropertyInfo, HySID csID)
+        {
+            McSystemModelFactory csFactory = GetFactory(csLibraryID) as McSystemModelFactory;
+            return csFactory == null ? null : csFactory.CreateTransData(csTranInfoKind, csPropertyInfo);
         }
         /// <summary>計算モデルを生成する（知らないライブラリ・種別は null）</summary>
         public McCalModel CreateCalModel(HySID csLibraryID, HySObjectKind csModelKind, HySID csID)

@@ -7,7 +7,7 @@ namespace CommonMP.BELVOLOR.Interface.Data
     /// <summary>
     /// 伝送データ（要素間の接続が運ぶデータ）
     /// </summary>
-    public interface McTranInfo : HySDataRoot
+    public interface McTranInfo : HySDataRoot, HySVersionManagement
     {
         /// <summary>同じ種類の伝送データか</summary>
         bool SameKind(McTranInfo csTranInfo);

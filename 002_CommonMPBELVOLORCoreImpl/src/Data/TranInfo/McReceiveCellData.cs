@@ -66,47 +66,50 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
             m_csCurrentTime = csTime.Clone();
         }
         /// <summary>
+        /// レコードまたは伝送データのセル配列を取得する
+        /// </summary>
+        public static HySCellArray CellArrayOf(object csData)
+        {
+            HySCellArray csCells = csData as HySCellArray;
+            HySGeoMesh csMesh = csData as HySGeoMesh;
+            return csCells ?? (csMesh != null ? csMesh.GetLastCellArrayData() : ((McTranInfoIFGeoType)csData).GetLastCellArrayData());
+        }
+        /// <summary>
         /// 設定時刻に補間したセルを取得する（レコードが無ければ値０のセル）
         /// </summary>
         public HySCellData GetInterpolatedCell(long lCellIdx)
         {
-            HySTimeSeriesCellArray csSeries = m_csTranInfo as HySTimeSeriesCellArray;
+            HySTimeSeriesBase csSeries = m_csTranInfo as HySTimeSeriesBase;
             if (csSeries == null)
             {
-                return ((HySCellArray)m_csTranInfo).GetCell(lCellIdx).Clone();
+                return CellArrayOf(m_csTranInfo).GetCell(lCellIdx).Clone();
             }
             long lNum = csSeries.GetCount();
             if (lNum == 0)
             {
-                return new HySCellData(csSeries.GetDataDimentionInCell());
+                return new HySCellData(CellArrayOf(csSeries.CreateNewRecord()).GetDataDimentionInCell());
             }
             // 時刻以前の最新レコード
             long lLast = -1;
-            while (lLast + 1 < lNum && !Record(csSeries, lLast + 1).GetLastTime().After(m_csCurrentTime))
+            while (lLast + 1 < lNum && !csSeries.GetData(lLast + 1).GetLastTime().After(m_csCurrentTime))
             {
                 lLast++;
             }
             if (m_eInterpolateType == HySDefine.InterpolateType.LAST || lNum == 1)
             {
-                return Record(csSeries, Math.Max(lLast, 0)).GetCell(lCellIdx).Clone();
+                return CellArrayOf(csSeries.GetData(Math.Max(lLast, 0))).GetCell(lCellIdx).Clone();
             }
             long lIdx0 = Math.Min(Math.Max(lLast, 0), lNum - 2);
-            HySCellArray csRec0 = Record(csSeries, lIdx0);
-            HySCellArray csRec1 = Record(csSeries, lIdx0 + 1);
-            double dT0 = csRec0.GetLastTime().TotalSec();
-            double dT1 = csRec1.GetLastTime().TotalSec();
+            double dT0 = csSeries.GetData(lIdx0).GetLastTime().TotalSec();
+            double dT1 = csSeries.GetData(lIdx0 + 1).GetLastTime().TotalSec();
             double dRate = dT1 == dT0 ? 1.0 : (m_csCurrentTime.TotalSec() - dT0) / (dT1 - dT0);
-            HySCellData csCell = csRec0.GetCell(lCellIdx).Clone();
-            double[] dData1 = csRec1.GetCell(lCellIdx).m_dData;
+            HySCellData csCell = CellArrayOf(csSeries.GetData(lIdx0)).GetCell(lCellIdx).Clone();
+            double[] dData1 = CellArrayOf(csSeries.GetData(lIdx0 + 1)).GetCell(lCellIdx).m_dData;
             for (long lVal = 0; lVal < csCell.m_lDim; lVal++)
             {
                 csCell.m_dData[lVal] += (dData1[lVal] - csCell.m_dData[lVal]) * dRate;
             }
             return csCell;
-        }
-        private static HySCellArray Record(HySTimeSeriesCellArray csSeries, long lIdx)
-        {
-            return (HySCellArray)csSeries.GetData(lIdx);
         }
         /// <summary>セルから値番号の値を取得する</summary>
         public double Data(HySCellData csCell, long lValIdx)
@@ -125,8 +128,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
         {
             if (m_csCellDataGetter == null)
             {
-                HySTimeSeriesCellArray csSeries = m_csTranInfo as HySTimeSeriesCellArray;
-                long lNum = csSeries == null ? ((HySCellArray)m_csTranInfo).GetDataDimentionInCell() : csSeries.GetDataDimentionInCell();
+                HySTimeSeriesBase csSeries = m_csTranInfo as HySTimeSeriesBase;
+                long lNum = CellArrayOf(csSeries == null ? m_csTranInfo : csSeries.CreateNewRecord()).GetDataDimentionInCell();
                 long[] lIdx = new long[lNum];
                 for (long lVal = 0; lVal < lNum; lVal++)
                 {

@@ -1,0 +1,50 @@
+using System;
+using CommonMP.HYSSOP.Interface.HSData;
+
+namespace CommonMP.HYSSOP.CoreImpl.HSData
+{
+   /// <summary>
+   /// 3次元セル配列の時系列
+   /// </summary>
+   [Serializable]
+   public class HySTimeSeriesD3CellArrayData : HySTimeSeriesCellArray
+   {
+      /// <summary>次元１のセル数</summary>
+      protected long m_lDim1;
+      /// <summary>次元２のセル数</summary>
+      protected long m_lDim2;
+      /// <summary>次元３のセル数</summary>
+      protected long m_lDim3;
+
+      /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      public HySTimeSeriesD3CellArrayData(long lDim1, long lDim2, long lDim3, long lDataDimInCell)
+         : base(lDataDimInCell)
+      {
+         m_lDim1 = lDim1;
+         m_lDim2 = lDim2;
+         m_lDim3 = lDim3;
+      }
+      /// <summary>次元１のセル数を取得する</summary>
+      public long GetDimension1()
+      {
+         return m_lDim1;
+      }
+      /// <summary>次元２のセル数を取得する</summary>
+      public long GetDimension2()
+      {
+         return m_lDim2;
+      }
+      /// <summary>次元３のセル数を取得する</summary>
+      public long GetDimension3()
+      {
+         return m_lDim3;
+      }
+      /// <summary>系列に合う新しいレコードを作る</summary>
+      public override HySTimeRecordIF CreateNewRecord()
+      {
+         return new HySD3CellArrayData(m_lDim1, m_lDim2, m_lDim3, m_lDataDimInCell);
+      }
+   }
+}

@@ -1,0 +1,107 @@
+using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.BELVOLOR.Interface;
+using CommonMP.BELVOLOR.Interface.Data;
+using CommonMP.BELVOLOR.Interface.Model;
+using CommonMP.BELVOLOR.CoreImpl.Data;
+
+namespace CommonMP.BELVOLOR.CoreImpl.Model
+{
+    /// <summary>
+    /// システムモデルファクトリ（ライブラリID McModelLibraryDefine.SYSTEM_MODEL_FACTORY）：
+    /// 伝送データ種別から伝送データとそのプロパティを生成する
+    /// </summary>
+    public class McSystemModelFactory : McBasicModelFactoryBase
+    {
+        /// <summary>ファクトリIDの生成</summary>
+        public override HySID CreateFactoryID()
+        {
+            return McModelLibraryDefine.SYSTEM_MODEL_FACTORY;
+        }
+        /// <summary>計算モデルを生成する（システムの計算モデルは無い）</summary>
+        public override McCalModel CreateCalModel(HySObjectKind csModelKind)
+        {
+            return null;
+        }
+        /// <summary>計算用データを生成する（システムの計算モデルは無い）</summary>
+        public override McCalInfo CreateCalInfo(HySObjectKind csModelKind)
+        {
+            return null;
+        }
+        /// <summary>モデルのプロパティ情報を生成する（システムの計算モデルは無い）</summary>
+        public override McCellModelPropertyIF CreateModelProperty(HySID csLibraryID, HySObjectKind csModelKind)
+        {
+            return null;
+        }
+        /// <summary>モデルの初期情報を生成する（システムの計算モデルは無い）</summary>
+        public override McPropertyInfoRoot CreateModelInitialInfo(HySID csLibraryID, HySObjectKind csModelKind)
+        {
+            return null;
+        }
+        /// <summary>モデル一覧を取得する</summary>
+        public override HySDataLinkedList GetCalModelInfoList()
+        {
+            return m_csCalModelInforList;
+        }
+        /// <summary>
+        /// 伝送データ種別のプロパティを生成する（メッシュ種別はメッシュ型、知らない種別は null）
+        /// </summary>
+        public virtual McPropertyInfoRoot CreateTranInfoPropertyInfo(HySObjectKind csTranInfoKind)
+        {
+            if (csTranInfoKind == McTranInfoDefine.D2_GIS_MESH || csTranInfoKind == McTranInfoDefine.D3_GIS_MESH
+                || csTranInfoKind == McTranInfoDefine.D2_GIS_MESH_SERIAL || csTranInfoKind == McTranInfoDefine.D3_GIS_MESH_SERIAL)
+            {
+                return new McGeoMeshTranInfoPropertyInfo(McModelLibraryDefine.SYSTEM_MODEL_FACTORY, csTranInfoKind);
+            }
+            if (csTranInfoKind == McTranInfoDefine.SINGLE_CELL_SERIAL || csTranInfoKind == McTranInfoDefine.D1_CELL_SERIAL
+                || csTranInfoKind == McTranInfoDefine.D2_CELL_SERIAL || csTranInfoKind == McTranInfoDefine.D3_CELL_SERIAL
+                || csTranInfoKind == McTranInfoDefine.D1_GIS)
+            {
+                return new McCellArrayTranInfoPropertyInfo(McModelLibraryDefine.SYSTEM_MODEL_FACTORY, csTranInfoKind);
+            }
+            return null;
+        }
+        /// <summary>
+        /// 伝送データ種別の伝送データを生成する（知らない種別は null）
+        /// </summary>
+        public virtual McTranInfo CreateTransData(HySObjectKind csTranInfoKind, McPropertyInfoRoot csPropertyInfo)
+        {
+            if (csTranInfoKind == McTranInfoDefine.SINGLE_CELL_SERIAL)
+            {
+                return new McTimeSeriesSingleCellTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D1_CELL_SERIAL)
+            {
+                return new McTimeSeriesD1CellArrayTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D2_CELL_SERIAL)
+            {
+                return new McTimeSeriesD2CellArrayTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D3_CELL_SERIAL)
+            {
+                return new McTimeSeriesD3CellArrayTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D1_GIS)
+            {
+                return new McGeoDim1TranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D2_GIS_MESH)
+            {
+                return new McGeoDim2MeshTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D3_GIS_MESH)
+            {
+                return new McGeoDim3MeshTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D2_GIS_MESH_SERIAL)
+            {
+                return new McTimeSeriesGeoD2MeshTranInfo(csPropertyInfo);
+            }
+            if (csTranInfoKind == McTranInfoDefine.D3_GIS_MESH_SERIAL)
+            {
+                return new McTimeSeriesGeoD3MeshTranInfo(csPropertyInfo);
+            }
+            return null;
+        }
+    }
+}
