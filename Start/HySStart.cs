@@ -1,4 +1,4 @@
-using CommonMP.BELVOLOR.CoreImpl.Model;
+using System.IO;
 using CommonMP.HYSSOP.CoreImpl.HSController;
 using CommonMP.HYSSOP.CoreImpl.HSController.DIContainer;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
@@ -7,7 +7,8 @@ using CommonMP.HYSSOP.Interface.HSData;
 namespace CommonMP.Start
 {
    /// <summary>
-   /// プログラムの起動：ファクトリとモデルライブラリを読み込み、業務コントローラとビューアを起動して終了させる。
+   /// プログラムの起動：ファクトリを読み込み、業務コントローラとビューアを起動し、
+   /// プロジェクトファイルが指定されればそのシミュレーションを最後まで実行して終了する。
    /// ホームディレクトリ（conf\ と全アセンブリを置くフォルダ）をカレントにして起動する。
    /// </summary>
    public class HySStart
@@ -15,22 +16,26 @@ namespace CommonMP.Start
       /// <summary>
       /// メイン
       /// </summary>
-      /// <returns>終了コード</returns>
+      /// <param name="args">[0] プロジェクトファイル（省略可）</param>
+      /// <returns>終了コード（0:正常）</returns>
       public static int Main(string[] args)
       {
+         string sProject = args.Length > 0 ? args[0] : null;
+         if (sProject != null && !File.Exists(sProject))
+         {
+            HySLog.LogOut(HySLog.ONLINE, "HySStart::Main", "Project file not found: " + sProject);
+            return 1;
+         }
          HySFactoryManager csFactoryMng = LoadFactory();
          HySEventManager csEventMng = new HySEventManager();
          HySBusiController csBusiCtl = CreateBusiController(csFactoryMng, csEventMng);
-         // conf\McModelLibrary.cfg のモデルライブラリを読み込み、モデルを一覧する
-         new McModelFactorySet();
 
          HySStartViewer csViewer = new HySStartViewer();
          new HySViewerController(csViewer, csEventMng);
          csViewer.SetFactoryManager(csFactoryMng);
-         csViewer.AddViewerJob(new HySStartViewerJob());
+         HySStartViewerJob csJob = new HySStartViewerJob(sProject);
+         csViewer.AddViewerJob(csJob);
          csViewer.Initialize();
-         // 実行するものがないので、起動を通知してすぐに終わる
-         csViewer.Exit();
          csViewer.Run();
          csViewer.Terminate();
 
@@ -40,7 +45,7 @@ namespace CommonMP.Start
             return 1;
          }
          csBusiCtl.ShutDown();
-         return 0;
+         return csJob.GetExitCode();
       }
       /// <summary>
       /// 設定 HYSSYSTEMDICON のファクトリ構成ファイルに並ぶファクトリを読み込む

@@ -21,14 +21,18 @@ namespace CommonMP.Tests
       {
          string sBin = AppDomain.CurrentDomain.BaseDirectory;
          m_sHome = Path.Combine(Path.GetTempPath(), "cmp-" + Guid.NewGuid().ToString("N"));
-         Directory.CreateDirectory(Path.Combine(m_sHome, "conf"));
+         Directory.CreateDirectory(m_sHome);
          foreach (string sFile in Directory.GetFiles(sBin, "*.dll"))
          {
             File.Copy(sFile, Path.Combine(m_sHome, Path.GetFileName(sFile)));
          }
-         foreach (string sFile in Directory.GetFiles(Path.Combine(sBin, "conf")))
+         foreach (string sDir in new[] { "conf", "ModelSample" })
          {
-            File.Copy(sFile, Path.Combine(m_sHome, "conf", Path.GetFileName(sFile)));
+            Directory.CreateDirectory(Path.Combine(m_sHome, sDir));
+            foreach (string sFile in Directory.GetFiles(Path.Combine(sBin, sDir)))
+            {
+               File.Copy(sFile, Path.Combine(m_sHome, sDir, Path.GetFileName(sFile)));
+            }
          }
          m_sOldDir = Directory.GetCurrentDirectory();
          Directory.SetCurrentDirectory(m_sHome);
@@ -40,6 +44,12 @@ namespace CommonMP.Tests
       public void Write(string sRelPath, string sText)
       {
          File.WriteAllText(Path.Combine(m_sHome, sRelPath), sText);
+      }
+
+      /// <summary>Reads a file under the home folder.</summary>
+      public string Read(string sRelPath)
+      {
+         return File.ReadAllText(Path.Combine(m_sHome, sRelPath));
       }
 
       /// <summary>What the program logged so far.</summary>

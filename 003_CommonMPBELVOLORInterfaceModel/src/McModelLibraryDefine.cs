@@ -10,6 +10,15 @@ namespace CommonMP.BELVOLOR.Interface
         /// <summary>システムモデル（要素・伝送データ）のライブラリID</summary>
         public static readonly HySID SYSTEM_MODEL_FACTORY = new HySID("CommonMP.BELVOLOR.SystemModelFactory");
 
+        /// <summary>要素</summary>
+        public static readonly HySObjectKind ELEMENT = new HySObjectKind("ELEMENT");
+        /// <summary>要素種別：グループ</summary>
+        public static readonly HySObjectKind ELEMENT_GROUP = new HySObjectKind("ELEMENT_GROUP");
+        /// <summary>要素種別：計算</summary>
+        public static readonly HySObjectKind ELEMENT_CALC = new HySObjectKind("ELEMENT_CALC");
+        /// <summary>要素種別：収束計算</summary>
+        public static readonly HySObjectKind ELEMENT_CONVERGENCE = new HySObjectKind("ELEMENT_CONVERGENCE");
+
         /// <summary>区分：計算モデル</summary>
         public static readonly HySObjectKind DIVISION_CALCULATION_MODEL = new HySObjectKind("DIVISION_CALCULATION_MODEL");
         /// <summary>区分：入力モデル</summary>

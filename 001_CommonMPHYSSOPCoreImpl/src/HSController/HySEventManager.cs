@@ -36,19 +36,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController
          return true;
       }
       /// <summary>
-      /// 溜まったイベントを順に送信先へ渡す（配信中に溜まったものも渡す）
+      /// 今溜まっているイベントを順に送信先へ渡す（配信中に溜まったものは次の回に渡す）
       /// </summary>
       public void DispatchEvent()
       {
-         while (true)
+         int iCount;
+         lock (m_csQueue)
+         {
+            iCount = m_csQueue.Count;
+         }
+         for (int iIdx = 0; iIdx < iCount; iIdx++)
          {
             HySEventObject csEvent;
             lock (m_csQueue)
             {
-               if (m_csQueue.Count == 0)
-               {
-                  return;
-               }
                csEvent = (HySEventObject)m_csQueue.Dequeue();
             }
             HySControllerRoot csCtl = m_csControllerTbl[csEvent.GetTo()] as HySControllerRoot;

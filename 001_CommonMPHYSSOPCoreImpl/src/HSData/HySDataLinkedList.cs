@@ -57,6 +57,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return csData;
       }
       /// <summary>
+      /// データを外す
+      /// </summary>
+      public void RemoveData(HySDataRoot csData)
+      {
+         m_csList.Remove(csData);
+      }
+      /// <summary>
       /// 全データを外す
       /// </summary>
       public void Clear()

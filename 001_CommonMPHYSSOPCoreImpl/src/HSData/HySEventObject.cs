@@ -79,6 +79,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          m_lFrom = lFrom;
       }
+      /// <summary>送信元オブジェクトIDを取得する</summary>
+      public long GetFrom()
+      {
+         return m_lFrom;
+      }
       /// <summary>イベント番号を設定する</summary>
       public void SetEventNo(long lEventNo)
       {

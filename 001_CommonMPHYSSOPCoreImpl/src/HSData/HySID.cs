@@ -36,6 +36,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return m_csID;
       }
       /// <summary>
+      /// 逆シリアル化後の処理
+      /// </summary>
+      public void PostDeserialize()
+      {
+      }
+      /// <summary>
       /// 識別文字列が等しいか
       /// </summary>
       public override bool Equals(object csObj)

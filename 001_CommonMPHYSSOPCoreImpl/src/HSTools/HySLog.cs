@@ -41,5 +41,16 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
       {
          LogOut(lLevel, sWhere + " " + sMsg);
       }
+      /// <summary>
+      /// ログを出力する
+      /// </summary>
+      /// <param name="lLevel">ログレベル</param>
+      /// <param name="sClass">クラス</param>
+      /// <param name="sMethod">メソッド</param>
+      /// <param name="sMsg">メッセージ</param>
+      public static void LogOut(long lLevel, string sClass, string sMethod, string sMsg)
+      {
+         LogOut(lLevel, sClass + "::" + sMethod + " " + sMsg);
+      }
    }
 }

@@ -9,13 +9,11 @@ using CommonMP.HYSSOP.CoreImpl.HSTools;
 
 using CommonMP.BELVOLOR.Interface.Model;
 using CommonMP.BELVOLOR.Interface.Controller;
-using CommonMP.BELVOLOR.Interface.Library;
 
 using CommonMP.BELVOLOR.CoreImpl.Data;
 using CommonMP.BELVOLOR.CoreImpl.Data.FileIO;
 using CommonMP.BELVOLOR.CoreImpl.Data.StructInfo;
 using CommonMP.BELVOLOR.CoreImpl.Model;
-using CommonMP.BELVOLOR.CoreImpl.Library;
 using CommonMP.BELVOLOR.Interface.Data;
 using CommonMP.BELVOLOR.Interface;
 

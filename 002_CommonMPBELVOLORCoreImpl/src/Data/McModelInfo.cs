@@ -33,6 +33,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         protected string m_sManualFileName;
         /// <summary>プロパティ情報</summary>
         protected McPropertyInfoRoot m_csPropertyInfo;
+        /// <summary>初期情報</summary>
+        protected McPropertyInfoRoot m_csInitialInfo;
 
         /// <summary>
         /// コンストラクタ
@@ -90,6 +92,21 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         public McPropertyInfoRoot GetPropertyInfo()
         {
             return m_csPropertyInfo;
+        }
+        /// <summary>プロパティ情報を設定する</summary>
+        public void SetPropertyInfo(McPropertyInfoRoot csPropertyInfo)
+        {
+            m_csPropertyInfo = csPropertyInfo;
+        }
+        /// <summary>初期情報を取得する</summary>
+        public McPropertyInfoRoot GetInitialInfo()
+        {
+            return m_csInitialInfo;
+        }
+        /// <summary>初期情報を設定する</summary>
+        public void SetInitialInfo(McPropertyInfoRoot csInitialInfo)
+        {
+            m_csInitialInfo = csInitialInfo;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Text;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 using CommonMP.BELVOLOR._SYSTEM_;
+using CommonMP.BELVOLOR.Interface.Controller;
 using CommonMP.BELVOLOR.Interface.Data;
 using CommonMP.BELVOLOR.Interface.Model;
 using CommonMP.BELVOLOR.CoreImpl.Data;
@@ -84,6 +85,17 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         public HySDataLinkedList GetCalModelInfoList()
         {
             return m_csCalModelInfoList;
+        }
+        /// <summary>グループ要素を生成する（システムモデルファクトリ以外は null）</summary>
+        public McElement CreateGroupElement(HySID csLibraryID, HySObjectKind csElementKind, HySID csID)
+        {
+            return CreateElement(csLibraryID, csElementKind, csID);
+        }
+        /// <summary>要素を生成する（システムモデルファクトリ以外・知らない種別は null）</summary>
+        public McElement CreateElement(HySID csLibraryID, HySObjectKind csElementKind, HySID csID)
+        {
+            McSystemModelFactory csFactory = GetFactory(csLibraryID) as McSystemModelFactory;
+            return csFactory == null ? null : csFactory.CreateElement(csElementKind, csID);
         }
         /// <summary>伝送データのプロパティを生成する（システムモデルファクトリ以外・知らない種別は null）</summary>
         public McPropertyInfoRoot CreateTranInfoPropertyInfo(HySID csLibraryID, HySObjectKind csTranInfoKind)

@@ -3,12 +3,14 @@ using CommonMP.BELVOLOR.Interface;
 using CommonMP.BELVOLOR.Interface.Data;
 using CommonMP.BELVOLOR.Interface.Model;
 using CommonMP.BELVOLOR.CoreImpl.Data;
+using CommonMP.BELVOLOR.CoreImpl.Controller;
+using CommonMP.BELVOLOR.Interface.Controller;
 
 namespace CommonMP.BELVOLOR.CoreImpl.Model
 {
     /// <summary>
     /// システムモデルファクトリ（ライブラリID McModelLibraryDefine.SYSTEM_MODEL_FACTORY）：
-    /// 伝送データ種別から伝送データとそのプロパティを生成する
+    /// 要素、伝送データとそのプロパティを生成する
     /// </summary>
     public class McSystemModelFactory : McBasicModelFactoryBase
     {
@@ -41,6 +43,21 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         public override HySDataLinkedList GetCalModelInfoList()
         {
             return m_csCalModelInforList;
+        }
+        /// <summary>
+        /// 要素を生成する（ELEMENT_GROUP はグループ要素、ELEMENT_CALC・ELEMENT_CONVERGENCE は計算要素、他は null）
+        /// </summary>
+        public virtual McElement CreateElement(HySObjectKind csElementKind, HySID csID)
+        {
+            if (csElementKind == McModelLibraryDefine.ELEMENT_GROUP)
+            {
+                return new McGrElement(csID);
+            }
+            if (csElementKind == McModelLibraryDefine.ELEMENT_CALC || csElementKind == McModelLibraryDefine.ELEMENT_CONVERGENCE)
+            {
+                return new McCalElement(csID);
+            }
+            return null;
         }
         /// <summary>
         /// 伝送データ種別のプロパティを生成する（メッシュ種別はメッシュ型、知らない種別は null）

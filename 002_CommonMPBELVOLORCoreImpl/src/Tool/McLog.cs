@@ -8,6 +8,9 @@ namespace CommonMP.BELVOLOR.CoreImpl.Tool
     /// </summary>
     public static class McLog
     {
+        /// <summary>システム（フレームワーク）のログのクラス名</summary>
+        public const string SYSTEM = "SYSTEM";
+
         /// <summary>
         /// デバッグログを出力する
         /// </summary>

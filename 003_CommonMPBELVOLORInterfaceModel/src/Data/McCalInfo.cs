@@ -1,4 +1,5 @@
 using System;
+using CommonMP.HYSSOP.CoreImpl.HSData;
 
 namespace CommonMP.BELVOLOR.Interface.Data
 {
@@ -8,6 +9,19 @@ namespace CommonMP.BELVOLOR.Interface.Data
     [Serializable]
     public abstract class McCalInfo
     {
+        /// <summary>要素の識別子</summary>
+        protected HySIdentifier m_csID;
+
+        /// <summary>要素の識別子を設定する</summary>
+        public void SetID(HySIdentifier csID)
+        {
+            m_csID = csID;
+        }
+        /// <summary>要素の識別子を取得する</summary>
+        public HySIdentifier GetID()
+        {
+            return m_csID;
+        }
         /// <summary>複製を作る</summary>
         public abstract McCalInfo Clone();
         /// <summary>内容を複写する</summary>

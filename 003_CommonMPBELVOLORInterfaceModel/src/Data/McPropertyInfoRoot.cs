@@ -1,3 +1,5 @@
+using CommonMP.HYSSOP.CoreImpl.HSData;
+
 namespace CommonMP.BELVOLOR.Interface.Data
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace CommonMP.BELVOLOR.Interface.Data
     /// </summary>
     public interface McPropertyInfoRoot
     {
+        /// <summary>モデル種別を取得する</summary>
+        HySObjectKind GetModelKind();
     }
 }

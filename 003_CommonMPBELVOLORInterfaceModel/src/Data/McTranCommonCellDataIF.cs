@@ -16,11 +16,11 @@ namespace CommonMP.BELVOLOR.Interface.Data
         void SetConnectionName(HySString csName);
         /// <summary>上流要素を設定する</summary>
         void SetUpperElement(McElement csElement);
-        /// <summary>上流要素のポートIDを設定する</summary>
-        void SetUpperPort(HySID csPortID);
+        /// <summary>上流要素のポートを設定する</summary>
+        void SetUpperPort(McPort csPort);
         /// <summary>下流要素を設定する</summary>
         void SetLowerElement(McElement csElement);
-        /// <summary>下流要素のポートIDを設定する</summary>
-        void SetLowerPort(HySID csPortID);
+        /// <summary>下流要素のポートを設定する</summary>
+        void SetLowerPort(McPort csPort);
     }
 }

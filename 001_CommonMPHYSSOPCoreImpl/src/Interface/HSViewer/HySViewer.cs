@@ -1,3 +1,5 @@
+using CommonMP.HYSSOP.Interface.HSData;
+
 namespace CommonMP.HYSSOP.Interface.HSViewer
 {
    /// <summary>
@@ -9,5 +11,9 @@ namespace CommonMP.HYSSOP.Interface.HSViewer
       /// 終了指示
       /// </summary>
       void Exit();
+      /// <summary>
+      /// イベントを送る
+      /// </summary>
+      bool PutEvent(HySSysEvent csEvent);
    }
 }

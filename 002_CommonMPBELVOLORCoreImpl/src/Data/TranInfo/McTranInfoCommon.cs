@@ -19,12 +19,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
         protected HySString m_csConnectionName;
         /// <summary>上流要素</summary>
         protected McElement m_csUpperElement;
-        /// <summary>上流要素のポートID</summary>
-        protected HySID m_csUpperPort;
+        /// <summary>上流要素のポート</summary>
+        protected McPort m_csUpperPort;
         /// <summary>下流要素</summary>
         protected McElement m_csLowerElement;
-        /// <summary>下流要素のポートID</summary>
-        protected HySID m_csLowerPort;
+        /// <summary>下流要素のポート</summary>
+        protected McPort m_csLowerPort;
         /// <summary>補間方法</summary>
         protected HySDefine.InterpolateType m_eInterpolateType = HySDefine.InterpolateType.EXTENSION;
         /// <summary>セル内の値の特性</summary>
@@ -136,10 +136,10 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
         {
             return m_csUpperElement == null ? null : (HySID)m_csUpperElement.GetID();
         }
-        /// <summary>上流要素のポートIDを設定する</summary>
-        public void SetUpperPort(HySID csPortID)
+        /// <summary>上流要素のポートを設定する</summary>
+        public void SetUpperPort(McPort csPort)
         {
-            m_csUpperPort = csPortID;
+            m_csUpperPort = csPort;
         }
         /// <summary>下流要素を設定する</summary>
         public void SetLowerElement(McElement csElement)
@@ -156,10 +156,10 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
         {
             return m_csLowerElement == null ? null : (HySID)m_csLowerElement.GetID();
         }
-        /// <summary>下流要素のポートIDを設定する</summary>
-        public void SetLowerPort(HySID csPortID)
+        /// <summary>下流要素のポートを設定する</summary>
+        public void SetLowerPort(McPort csPort)
         {
-            m_csLowerPort = csPortID;
+            m_csLowerPort = csPort;
         }
     }
 }

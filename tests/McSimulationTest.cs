@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using CommonMP.BELVOLOR.Interface;
+using CommonMP.HYSSOP.CoreImpl.HSController;
+using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.Interface.HSController;
+using CommonMP.HYSSOP.Interface.HSData;
+using CommonMP.Start;
+using Xunit;
+
+namespace CommonMP.Tests
+{
+   /// <summary>Stands at the viewer's address and keeps the notices the business side sends it.</summary>
+   class HySNoticeRecorder : HySControllerRoot
+   {
+      public readonly List<long> m_csNotices = new List<long>();
+      public bool EventCallback(HySSysEvent csEvent) { m_csNotices.Add(((HySEventObject)csEvent).GetEventNo()); return true; }
+      public bool PutEvent(HySSysEvent csEvent) { return true; }
+   }
+
+   public class McSimulationTest
+   {
+      const string OUT = "ModelSample/SampleOut.dat";
+
+      /// <summary>The records of an output file: time and value.</summary>
+      static List<double[]> Records(string sText)
+      {
+         return sText.Split('\n').Where(s => s.Trim().Length > 0 && !s.StartsWith("#") && !s.StartsWith("\uFEFF#"))
+            .Select(s => s.Trim().Split(' ').Select(double.Parse).ToArray()).ToList();
+      }
+
+      [Fact]
+      public void TheSampleProjectRunsToItsEndThroughReservoirAndDam()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            Assert.Equal(0, HySStart.Main(new[] { "ModelSample/SampleProject.xml" }));
+            Assert.Contains("Simulation complete", csHome.Log);
+            List<double[]> csRec = Records(csHome.Read(OUT));
+            Assert.Equal(36, csRec.Count);
+            Assert.Equal(new[] { 600.0, 10.0 }, csRec[0]);
+            // reservoir step [600,1200]: inflow interpolated between 10 at 0 s and 50 at 3600 s, k 3600, dt 600, S 36000;
+            // the dam passes it on one step later (below its flood discharge and rise limit)
+            double dS = ((10 + 40 * 600 / 3600.0) + (10 + 40 * 1200 / 3600.0)) / 2 + 36000 * (1 / 600.0 - 1 / 7200.0);
+            dS /= 1 / 600.0 + 1 / 7200.0;
+            Assert.Equal(1800.0, csRec[2][0]);
+            Assert.Equal(dS / 3600, csRec[2][1], 9);
+            Assert.True(csRec.All(r => r[1] <= 150.0));
+            Assert.Equal(150.0, csRec.Max(r => r[1]));
+         }
+      }
+
+      [Fact]
+      public void AProjectThatCannotBeBuiltLogsItsChecksAndEndsWithOne()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            string sSample = csHome.Read("ModelSample/SampleProject.xml");
+            csHome.Write("Unknown.xml", sSample.Replace("\"PridaVia.SimpleDamModel\"", "\"PridaVia.NoSuchModel\""));
+            csHome.Write("Dangling.xml", sSample.Replace("LowerElement=\"Output\"", "LowerElement=\"Nowhere\""));
+            Assert.Equal(1, HySStart.Main(new[] { "Unknown.xml" }));
+            Assert.Contains("Cannot Create Cal Model. LibID=PridaVia.SimpleDamModel.Factory ModelKind =PridaVia.NoSuchModel", csHome.Log);
+            Assert.Equal(1, HySStart.Main(new[] { "Dangling.xml" }));
+            Assert.Contains("Connection to an element that is not there: Nowhere", csHome.Log);
+            Assert.Equal(1, HySStart.Main(new[] { "Missing.xml" }));
+            Assert.Contains("Project file not found: Missing.xml", csHome.Log);
+         }
+      }
+
+      /// <summary>The business side as the start builds it, with a recorder at the viewer's address.</summary>
+      class Business
+      {
+         public readonly HySEventManager m_csEventMng = new HySEventManager();
+         public readonly HySNoticeRecorder m_csViewer = new HySNoticeRecorder();
+         public readonly HySBusiController m_csCtl;
+         public Business()
+         {
+            m_csCtl = HySStart.CreateBusiController(HySStart.LoadFactory(), m_csEventMng);
+            m_csEventMng.SetController(HySSysEvent.OBJID_VIEWER, m_csViewer);
+         }
+         public void Command(long lEventNo, object csData = null)
+         {
+            HySEventObject csEvent = new HySEventObject(HySSysEvent.OBJID_BUSIPROCEDURE, lEventNo);
+            csEvent.SetFrom(HySSysEvent.OBJID_VIEWER);
+            csEvent.SetToSimKind(McDefine.SIMULATOR_KIND);
+            csEvent.SetData(csData);
+            m_csCtl.EventCallback(csEvent);
+            m_csEventMng.DispatchEvent();
+         }
+         public bool WaitFor(long lNotice, int iTries = 200)
+         {
+            for (int i = 0; i < iTries && !m_csViewer.m_csNotices.Contains(lNotice); i++)
+            {
+               Thread.Sleep(50);
+               m_csEventMng.DispatchEvent();
+            }
+            return m_csViewer.m_csNotices.Contains(lNotice);
+         }
+      }
+
+      [Fact]
+      public void PauseThenRestartGivesTheUninterruptedOutputAndStopEndsTheRunEarly()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            Assert.Equal(0, HySStart.Main(new[] { "ModelSample/SampleProject.xml" }));
+            string sWhole = csHome.Read(OUT);
+
+            Business csBusi = new Business();
+            csBusi.Command(HySEventObject.CMND_MODEL_CONSTRUCTION, new HySString("ModelSample/SampleProject.xml"));
+            Assert.True(csBusi.WaitFor(HySEventObject.NOTICE_OK_MODEL_CONSTRUCTION));
+            csBusi.Command(HySEventObject.CMND_INITIALIZE_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_PAUSE_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_START_SIMULATION);
+            Assert.False(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION, 10));
+            Assert.Empty(Records(csHome.Read(OUT)));
+            Assert.False(csBusi.m_csCtl.ExitOK());
+            csBusi.Command(HySEventObject.CMND_RESTART_SIMULATION);
+            Assert.True(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION));
+            Assert.Equal(Records(sWhole), Records(csHome.Read(OUT)));
+
+            csBusi = new Business();
+            csBusi.Command(HySEventObject.CMND_MODEL_CONSTRUCTION, new HySString("ModelSample/SampleProject.xml"));
+            csBusi.Command(HySEventObject.CMND_INITIALIZE_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_PAUSE_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_START_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_STOP_SIMULATION);
+            for (int i = 0; i < 100 && !csBusi.m_csCtl.ExitOK(); i++)
+            {
+               Thread.Sleep(50);
+            }
+            Assert.True(csBusi.m_csCtl.ExitOK());
+            Assert.DoesNotContain(HySEventObject.NOTICE_COMPLETE_SIMULATION, csBusi.m_csViewer.m_csNotices);
+            Assert.Empty(Records(csHome.Read(OUT)));
+         }
+      }
+   }
+}
