@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -50,6 +51,13 @@ namespace CommonMP.Tests
       public string Read(string sRelPath)
       {
          return File.ReadAllText(Path.Combine(m_sHome, sRelPath));
+      }
+
+      /// <summary>The records of an output file under the home folder: time and values.</summary>
+      public System.Collections.Generic.List<double[]> Records(string sRelPath)
+      {
+         return Read(sRelPath).Split('\n').Select(s => s.Trim().TrimStart('\uFEFF')).Where(s => s.Length > 0 && !s.StartsWith("#"))
+            .Select(s => s.Split(' ').Select(double.Parse).ToArray()).ToList();
       }
 
       /// <summary>What the program logged so far.</summary>

@@ -24,12 +24,6 @@ namespace CommonMP.Tests
    {
       const string OUT = "ModelSample/SampleOut.dat";
 
-      /// <summary>The records of an output file: time and value.</summary>
-      static List<double[]> Records(string sText)
-      {
-         return sText.Split('\n').Where(s => s.Trim().Length > 0 && !s.StartsWith("#") && !s.StartsWith("\uFEFF#"))
-            .Select(s => s.Trim().Split(' ').Select(double.Parse).ToArray()).ToList();
-      }
 
       [Fact]
       public void TheSampleProjectRunsToItsEndThroughReservoirAndDam()
@@ -38,7 +32,7 @@ namespace CommonMP.Tests
          {
             Assert.Equal(0, HySStart.Main(new[] { "ModelSample/SampleProject.xml" }));
             Assert.Contains("Simulation complete", csHome.Log);
-            List<double[]> csRec = Records(csHome.Read(OUT));
+            List<double[]> csRec = csHome.Records(OUT);
             Assert.Equal(36, csRec.Count);
             Assert.Equal(new[] { 600.0, 10.0 }, csRec[0]);
             // reservoir step [600,1200]: inflow interpolated between 10 at 0 s and 50 at 3600 s, k 3600, dt 600, S 36000;
@@ -106,7 +100,7 @@ namespace CommonMP.Tests
          using (HySTestHome csHome = new HySTestHome())
          {
             Assert.Equal(0, HySStart.Main(new[] { "ModelSample/SampleProject.xml" }));
-            string sWhole = csHome.Read(OUT);
+            List<double[]> sWhole = csHome.Records(OUT);
 
             Business csBusi = new Business();
             csBusi.Command(HySEventObject.CMND_MODEL_CONSTRUCTION, new HySString("ModelSample/SampleProject.xml"));
@@ -115,11 +109,11 @@ namespace CommonMP.Tests
             csBusi.Command(HySEventObject.CMND_PAUSE_SIMULATION);
             csBusi.Command(HySEventObject.CMND_START_SIMULATION);
             Assert.False(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION, 10));
-            Assert.Empty(Records(csHome.Read(OUT)));
+            Assert.Empty(csHome.Records(OUT));
             Assert.False(csBusi.m_csCtl.ExitOK());
             csBusi.Command(HySEventObject.CMND_RESTART_SIMULATION);
             Assert.True(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION));
-            Assert.Equal(Records(sWhole), Records(csHome.Read(OUT)));
+            Assert.Equal(sWhole, csHome.Records(OUT));
 
             csBusi = new Business();
             csBusi.Command(HySEventObject.CMND_MODEL_CONSTRUCTION, new HySString("ModelSample/SampleProject.xml"));
@@ -133,7 +127,7 @@ namespace CommonMP.Tests
             }
             Assert.True(csBusi.m_csCtl.ExitOK());
             Assert.DoesNotContain(HySEventObject.NOTICE_COMPLETE_SIMULATION, csBusi.m_csViewer.m_csNotices);
-            Assert.Empty(Records(csHome.Read(OUT)));
+            Assert.Empty(csHome.Records(OUT));
          }
       }
    }

@@ -169,7 +169,7 @@ namespace PridaVia
 
 				csPropInfo.GetInfo("m_dA", ref (mInf.m_dA));
 				csPropInfo.GetInfo("m_dB", ref (mInf.m_dB));
-				csPropInfo.GetInfo("m_dMax", ref (mInf.m_dMax));
+				csPropInfo.GetInfo("m_dYMax", ref (mInf.m_dMax));
 			}
 
 			return true;

@@ -182,10 +182,10 @@ namespace CommonMP.BELVOLOR.Interface.Model
             SetReceiveTime();
             return Initialize(ref csInitialData, m_lInputDataNum, ref m_csInputCellData);
         }
-        /// <summary>１ステップの計算（受信データは計算時刻に合わせる）</summary>
+        /// <summary>１ステップの計算（受信データは計算時刻に合わせ、経過時間はステップの終わりまで）</summary>
         public virtual long Calculate(ref HySDataLinkedList csInputDataList)
         {
-            m_csTotalPassingTime = new HySTime(m_csSimTime.TotalSec() - m_csStartTime.TotalSec());
+            m_csTotalPassingTime = new HySTime(m_csSimTime.TotalSec() + m_csDltTime.TotalSec() - m_csStartTime.TotalSec());
             SetReceiveTime();
             return Calculate(m_lInputDataNum, ref m_csInputCellData);
         }
