@@ -15,6 +15,10 @@ namespace CommonMP.BELVOLOR.Interface
         public static readonly HySString SEND_INFO = new HySString("SEND_INFO");
         /// <summary>要素の保存データ：受信伝送データのキー</summary>
         public static readonly HySString RECEIVE_INFO = new HySString("RECEIVE_INFO");
+        /// <summary>シミュレーションデータコンテナのプロジェクト情報のキー</summary>
+        public static readonly HySString HYM_DATA_PROJECT_INFO = new HySString("HYM_DATA_PROJECT_INFO");
+        /// <summary>計算の強制停止の戻り値</summary>
+        public static readonly long CALCULATION_FORCE_STOP_RETURN = -1;
         /// <summary>計算の正常戻り値</summary>
         public static readonly long CALCULATION_NORMAL_RETURN = 0;
 

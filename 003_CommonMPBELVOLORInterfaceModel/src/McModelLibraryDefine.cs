@@ -19,6 +19,9 @@ namespace CommonMP.BELVOLOR.Interface
         /// <summary>要素種別：収束計算</summary>
         public static readonly HySObjectKind ELEMENT_CONVERGENCE = new HySObjectKind("ELEMENT_CONVERGENCE");
 
+        /// <summary>システムモデル：計算結果データベース出力</summary>
+        public static readonly HySObjectKind HYM_MODEL_CALRESULT_DBA_OUT = new HySObjectKind("HYM_MODEL_CALRESULT_DBA_OUT");
+
         /// <summary>区分：計算モデル</summary>
         public static readonly HySObjectKind DIVISION_CALCULATION_MODEL = new HySObjectKind("DIVISION_CALCULATION_MODEL");
         /// <summary>区分：入力モデル</summary>

@@ -44,6 +44,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return m_csDataKind.Length;
       }
       /// <summary>
+      /// 値の種別を取得する
+      /// </summary>
+      public HySObjectKind GetDataKind(long lIdx)
+      {
+         return m_csDataKind[lIdx];
+      }
+      /// <summary>
       /// 値の特性を設定する
       /// </summary>
       public void SetDataKind(long lIdx, string sName, HySObjectKind csKind, string sUnit)

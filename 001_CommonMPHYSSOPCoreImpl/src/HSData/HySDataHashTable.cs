@@ -36,6 +36,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return csData;
       }
       /// <summary>
+      /// データ（キーが無ければ null）
+      /// </summary>
+      public HySDataRoot this[HySString csKey]
+      {
+         get { return GetObject(csKey); }
+      }
+      /// <summary>
       /// 登録数を取得する
       /// </summary>
       public long GetCount()

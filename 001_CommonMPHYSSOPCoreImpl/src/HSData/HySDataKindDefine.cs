@@ -5,6 +5,25 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// </summary>
    public class HySDataKindDefine
    {
+      /// <summary>１次元セル配列の時系列</summary>
+      public static readonly HySObjectKind D1_CELL_SERIAL = new HySObjectKind("D1_CELL_SERIAL");
+      /// <summary>２次元セル配列の時系列</summary>
+      public static readonly HySObjectKind D2_CELL_SERIAL = new HySObjectKind("D2_CELL_SERIAL");
+      /// <summary>３次元セル配列の時系列</summary>
+      public static readonly HySObjectKind D3_CELL_SERIAL = new HySObjectKind("D3_CELL_SERIAL");
+      /// <summary>２次元メッシュの時系列</summary>
+      public static readonly HySObjectKind D2_GIS_MESH_SERIAL = new HySObjectKind("D2_GIS_MESH_SERIAL");
+      /// <summary>３次元メッシュの時系列</summary>
+      public static readonly HySObjectKind D3_GIS_MESH_SERIAL = new HySObjectKind("D3_GIS_MESH_SERIAL");
+
+      /// <summary>
+      /// メッシュのデータの種別（セルのデータと同じ種別）
+      /// </summary>
+      public static HySObjectKind GetGISDataKind(HySObjectKind csDataKind)
+      {
+         return csDataKind;
+      }
+
       /// <summary>任意の値</summary>
       public static readonly HySObjectKind ANY_VALUE = new HySObjectKind("ANY_VALUE");
       /// <summary>流量</summary>

@@ -24,6 +24,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_lLatDim = lLatDim;
          m_lCellDataDim = lCellDataDim;
       }
+      /// <summary>
+      /// コンストラクタ（メッシュと同じ形）
+      /// </summary>
+      public HySGeoDim2MeshSerialData(HySGeoDim2MeshData csMesh)
+         : this(csMesh.GetDataMeshKind(), csMesh.GetLonDimension(), csMesh.GetLatDimension(), csMesh.GetLastCellArrayData().GetDataDimentionInCell())
+      {
+         m_csCellDataKind = csMesh.GetCellDataCharacteristic();
+      }
+      /// <summary>
+      /// コンストラクタ（同じ形、レコードは持たない）
+      /// </summary>
+      public HySGeoDim2MeshSerialData(HySGeoDim2MeshSerialData csOrg)
+         : this(csOrg.m_lMeshKind, csOrg.m_lLonDim, csOrg.m_lLatDim, csOrg.m_lCellDataDim)
+      {
+         m_csCellDataKind = csOrg.m_csCellDataKind;
+      }
       /// <summary>経度方向のセル数を取得する</summary>
       public long GetLonDimension()
       {

@@ -27,6 +27,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_lAltDim = lAltDim;
          m_lCellDataDim = lCellDataDim;
       }
+      /// <summary>
+      /// コンストラクタ（メッシュと同じ形）
+      /// </summary>
+      public HySGeoDim3MeshSerialData(HySGeoDim3MeshData csMesh)
+         : this(csMesh.GetDataMeshKind(), csMesh.GetLonDimension(), csMesh.GetLatDimension(), csMesh.GetAltDimension(), csMesh.GetLastCellArrayData().GetDataDimentionInCell())
+      {
+         m_csCellDataKind = csMesh.GetCellDataCharacteristic();
+      }
+      /// <summary>
+      /// コンストラクタ（同じ形、レコードは持たない）
+      /// </summary>
+      public HySGeoDim3MeshSerialData(HySGeoDim3MeshSerialData csOrg)
+         : this(csOrg.m_lMeshKind, csOrg.m_lLonDim, csOrg.m_lLatDim, csOrg.m_lAltDim, csOrg.m_lCellDataDim)
+      {
+         m_csCellDataKind = csOrg.m_csCellDataKind;
+      }
       /// <summary>経度方向のセル数を取得する</summary>
       public long GetLonDimension()
       {

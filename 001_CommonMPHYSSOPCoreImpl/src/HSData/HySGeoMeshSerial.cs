@@ -17,6 +17,29 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>セルID管理データ</summary>
       protected HySCellIDManageData m_csCellIDMngData;
 
+      /// <summary>
+      /// セル内の値番号の値だけを持つ同じ形のメッシュ時系列を作る
+      /// </summary>
+      public HySGeoMeshSerial CreateSingleDataMeshSerial(long lDataIdx)
+      {
+         HySGeoMeshSerial csNew = (HySGeoMeshSerial)MemberwiseClone();
+         csNew.m_csDataList = new HySDataLinkedList();
+         csNew.m_lCellDataDim = 1;
+         csNew.m_lMaxDataNum = 0;
+         for (long lRec = 0; lRec < GetCount(); lRec++)
+         {
+            HySGeoMesh csOrg = (HySGeoMesh)GetData(lRec);
+            HySGeoMesh csRecord = (HySGeoMesh)csNew.CreateNewRecord();
+            HySCellArray csOrgCells = csOrg.GetLastCellArrayData();
+            for (long lCell = 0; lCell < csOrgCells.GetDimension1() * csOrgCells.GetDimension2() * csOrgCells.GetDimension3(); lCell++)
+            {
+               csRecord.GetLastCellArrayData().GetCell(lCell).m_dData[0] = csOrgCells.GetCell(lCell).m_dData[lDataIdx];
+            }
+            csRecord.SetLastTime(csOrg.GetLastTime());
+            csNew.AddData(csRecord);
+         }
+         return csNew;
+      }
       /// <summary>セル内の値の特性を設定する</summary>
       public virtual void SetCellDataCharacteristic(HySDataCharacteristicInCell csCellChara)
       {

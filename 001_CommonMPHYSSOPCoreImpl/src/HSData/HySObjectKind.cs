@@ -29,6 +29,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_csKind = new HySString(csKind.ToString());
       }
       /// <summary>
+      /// 複製を作る
+      /// </summary>
+      public HySObjectKind Clone()
+      {
+         return new HySObjectKind(m_csKind.ToString());
+      }
+      /// <summary>
       /// 種別文字列を取得する
       /// </summary>
       public HySStringRoot GetString()

@@ -1,4 +1,5 @@
 using System;
+using CommonMP.HYSSOP.Interface.HSData;
 
 namespace CommonMP.HYSSOP.CoreImpl.HSData
 {
@@ -6,8 +7,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// 時刻クラス（1970/01/01 00:00:00 からの秒数）
    /// </summary>
    [Serializable]
-   public class HySTime
+   public class HySTime : HySDataRoot
    {
+      /// <summary>既定の時刻（1970/01/01 00:00:00）</summary>
+      public static readonly HySTime DEFAULT_TIME = new HySTime(0);
+
       /// <summary>
       /// 秒数
       /// </summary>
@@ -72,6 +76,21 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public bool Before(HySTime csTime)
       {
          return m_dTime < csTime.m_dTime;
+      }
+      /// <summary>
+      /// 同じ時刻か
+      /// </summary>
+      public override bool Equals(object csObj)
+      {
+         HySTime csTime = csObj as HySTime;
+         return csTime != null && m_dTime == csTime.m_dTime;
+      }
+      /// <summary>
+      /// ハッシュコード
+      /// </summary>
+      public override int GetHashCode()
+      {
+         return m_dTime.GetHashCode();
       }
       /// <summary>
       /// 時刻の和

@@ -28,6 +28,33 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          return m_lDataDimInCell;
       }
+      /// <summary>
+      /// セル内の値番号の値だけを持つ同じ形の時系列を作る
+      /// </summary>
+      public HySTimeSeriesCellArray CreateSingleDataCellArray(long lDataIdx)
+      {
+         HySTimeSeriesCellArray csNew = (HySTimeSeriesCellArray)MemberwiseClone();
+         csNew.m_csDataList = new HySDataLinkedList();
+         csNew.m_lDataDimInCell = 1;
+         csNew.m_lMaxDataNum = 0;
+         if (m_csCellDataKind != null)
+         {
+            csNew.m_csCellDataKind = new HySDataCharacteristicInCell(1);
+            csNew.m_csCellDataKind.SetDataKind(0, m_csCellDataKind.m_sDataName[lDataIdx], m_csCellDataKind.m_csDataKind[lDataIdx], m_csCellDataKind.m_sUnit[lDataIdx]);
+         }
+         for (long lRec = 0; lRec < GetCount(); lRec++)
+         {
+            HySCellArray csOrg = (HySCellArray)GetData(lRec);
+            HySCellArray csRecord = (HySCellArray)csNew.CreateNewRecord();
+            for (long lCell = 0; lCell < csOrg.GetDimension1() * csOrg.GetDimension2() * csOrg.GetDimension3(); lCell++)
+            {
+               csRecord.GetCell(lCell).m_dData[0] = csOrg.GetCell(lCell).m_dData[lDataIdx];
+            }
+            csRecord.SetLastTime(csOrg.GetLastTime());
+            csNew.AddData(csRecord);
+         }
+         return csNew;
+      }
       /// <summary>セル内の値の特性を設定する</summary>
       public virtual void SetCellDataCharacteristic(HySDataCharacteristicInCell csCellChara)
       {

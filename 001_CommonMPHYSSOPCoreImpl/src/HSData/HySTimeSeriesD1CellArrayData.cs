@@ -22,6 +22,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          m_lDim1 = lDim1;
       }
+      /// <summary>
+      /// コンストラクタ（レコードと同じ形）
+      /// </summary>
+      public HySTimeSeriesD1CellArrayData(HySD1CellArrayData csRecord)
+         : this(csRecord.GetDimension1(), csRecord.GetDataDimentionInCell())
+      {
+         m_csCellDataKind = csRecord.GetCellDataCharacteristic();
+      }
+      /// <summary>
+      /// コンストラクタ（同じ形、レコードは持たない）
+      /// </summary>
+      public HySTimeSeriesD1CellArrayData(HySTimeSeriesD1CellArrayData csOrg)
+         : this(csOrg.m_lDim1, csOrg.m_lDataDimInCell)
+      {
+         m_csCellDataKind = csOrg.m_csCellDataKind;
+      }
       /// <summary>セル数を取得する</summary>
       public long GetDimension1()
       {

@@ -23,6 +23,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_lDim1 = lDim1;
          m_lDim2 = lDim2;
       }
+      /// <summary>
+      /// コンストラクタ（レコードと同じ形）
+      /// </summary>
+      public HySTimeSeriesD2CellArrayData(HySD2CellArrayData csRecord)
+         : this(csRecord.GetDimension1(), csRecord.GetDimension2(), csRecord.GetDataDimentionInCell())
+      {
+         m_csCellDataKind = csRecord.GetCellDataCharacteristic();
+      }
+      /// <summary>
+      /// コンストラクタ（同じ形、レコードは持たない）
+      /// </summary>
+      public HySTimeSeriesD2CellArrayData(HySTimeSeriesD2CellArrayData csOrg)
+         : this(csOrg.m_lDim1, csOrg.m_lDim2, csOrg.m_lDataDimInCell)
+      {
+         m_csCellDataKind = csOrg.m_csCellDataKind;
+      }
       /// <summary>次元１のセル数を取得する</summary>
       public long GetDimension1()
       {

@@ -26,6 +26,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_lDim2 = lDim2;
          m_lDim3 = lDim3;
       }
+      /// <summary>
+      /// コンストラクタ（レコードと同じ形）
+      /// </summary>
+      public HySTimeSeriesD3CellArrayData(HySD3CellArrayData csRecord)
+         : this(csRecord.GetDimension1(), csRecord.GetDimension2(), csRecord.GetDimension3(), csRecord.GetDataDimentionInCell())
+      {
+         m_csCellDataKind = csRecord.GetCellDataCharacteristic();
+      }
+      /// <summary>
+      /// コンストラクタ（同じ形、レコードは持たない）
+      /// </summary>
+      public HySTimeSeriesD3CellArrayData(HySTimeSeriesD3CellArrayData csOrg)
+         : this(csOrg.m_lDim1, csOrg.m_lDim2, csOrg.m_lDim3, csOrg.m_lDataDimInCell)
+      {
+         m_csCellDataKind = csOrg.m_csCellDataKind;
+      }
       /// <summary>次元１のセル数を取得する</summary>
       public long GetDimension1()
       {

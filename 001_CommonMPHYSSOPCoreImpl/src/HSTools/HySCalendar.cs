@@ -14,7 +14,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
       public enum FORMAT
       {
          /// <summary>yyyy-MM-ddTHH:mm:ss</summary>
-         ISO
+         ISO,
+         /// <summary>yyyy/MM/dd HH:mm:ss</summary>
+         lSW_YEAR
       }
 
       private static readonly DateTime ORIGIN = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -28,11 +30,25 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return new HySTime((csDate - ORIGIN).TotalSeconds);
       }
       /// <summary>
+      /// 現在の日時の時刻を作る
+      /// </summary>
+      public static HySTime CreateNowTime()
+      {
+         return new HySTime((DateTime.UtcNow - ORIGIN).TotalSeconds);
+      }
+      /// <summary>
       /// 時刻を文字列にする
       /// </summary>
       public static HySString GetString(HySTime csTime, FORMAT eFormat)
       {
-         return new HySString(ORIGIN.AddSeconds(csTime.TotalSec()).ToString("yyyy-MM-ddTHH:mm:ss"));
+         return new HySString(ToString(csTime, eFormat));
+      }
+      /// <summary>
+      /// 時刻を文字列にする
+      /// </summary>
+      public static string ToString(HySTime csTime, FORMAT eFormat)
+      {
+         return ORIGIN.AddSeconds(csTime.TotalSec()).ToString(eFormat == FORMAT.ISO ? "yyyy-MM-ddTHH:mm:ss" : "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
       }
    }
 }

@@ -26,6 +26,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return new HySString(Directory.GetCurrentDirectory());
       }
       /// <summary>
+      /// データベースディレクトリ（ホーム\DB）を取得する
+      /// </summary>
+      public static HySString GetDBDirectory()
+      {
+         return GetHomeDirectory() + new HySString(@"\DB");
+      }
+      /// <summary>
       /// 設定値を取得する（設定なしは null）
       /// </summary>
       /// <param name="csKey">キー</param>

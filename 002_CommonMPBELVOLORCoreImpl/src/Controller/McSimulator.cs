@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.CoreImpl.HSTools;
+using CommonMP.BELVOLOR.CoreImpl.Data.ProjectCtl;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.Interface.HSSimulator;
 using CommonMP.BELVOLOR.Interface;
@@ -110,9 +114,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             m_csSimThreadCtl.SetSuppMessage(new HySString(csCheck.ToString()));
             return bRet && csCheck.GetErrorNum() == 0;
         }
-        /// <summary>時刻を設定して全要素を初期化する</summary>
+        /// <summary>時刻を設定して全要素を初期化する（新しい計算ロットを始める）</summary>
         public bool CmdInitializeSimulation(HySSysEvent csEvent)
         {
+            // 計算結果の登録に使うプロジェクト情報と、実行毎の新しい計算ロット
+            m_csContainer.SetData(McDefine.HYM_DATA_PROJECT_INFO, new McProjectInfData(m_csID, new HySString(Path.GetFileNameWithoutExtension(m_csID.ToString()))));
+            m_csContainer.SetData(HySCalcLotInfo.DATA_KEY_CALC_LOT, new HySCalcLotInfo(new HySID(Guid.NewGuid().ToString("N")), HySCalendar.CreateNowTime()));
             m_csRootElement.SetStartTime(m_csStartTime);
             m_csRootElement.SetSimulationTime(m_csSimuTime);
             m_csRootElement.SetSimuGoalTime(m_csGoalTime);

@@ -51,6 +51,13 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         {
             m_csCellDataGetter = csGetter;
         }
+        /// <summary>各次元のセル数を設定する</summary>
+        public void SetDimension(long lDim1, long lDim2, long lDim3)
+        {
+            m_lDim1 = lDim1;
+            m_lDim2 = lDim2;
+            m_lDim3 = lDim3;
+        }
         /// <summary>送信パターンを取得する</summary>
         public McTranInfoPatternPropertyIF GetSendTranInfoPattern()
         {

@@ -638,6 +638,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
 			// The current batch number goes into the key so that the batches of one element and
 			// lot stay distinct.
 			csKeyData.AddObject(HySCalResultDataQueryFieldNames.CALC_RESULT_SEQNO, new HySLong( m_lCalResultRegistNo ));
+			csKeyData.AddObject(HySCalResultMetaKeyDefines.CALC_RESULT_ID, new HySID(csCalcLotInfo.GetCalcLotID() + "/" + csElementID));
 
 			csStockBase.SetKeyInfo(csKeyData);
 			csStockBase.SetPeservedPeriod(HySStockData.PeservedPeriod.ARBITRARY);	// 任意バックアップ保存

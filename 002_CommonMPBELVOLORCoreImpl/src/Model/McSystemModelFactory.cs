@@ -19,20 +19,31 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         {
             return McModelLibraryDefine.SYSTEM_MODEL_FACTORY;
         }
-        /// <summary>計算モデルを生成する（システムの計算モデルは無い）</summary>
+        /// <summary>計算モデルを生成する（計算結果データベース出力、他は null）</summary>
         public override McCalModel CreateCalModel(HySObjectKind csModelKind)
         {
-            return null;
+            return csModelKind == McModelLibraryDefine.HYM_MODEL_CALRESULT_DBA_OUT ? new McCalResultDBAccessOut() : null;
         }
         /// <summary>計算用データを生成する（システムの計算モデルは無い）</summary>
         public override McCalInfo CreateCalInfo(HySObjectKind csModelKind)
         {
             return null;
         }
-        /// <summary>モデルのプロパティ情報を生成する（システムの計算モデルは無い）</summary>
+        /// <summary>
+        /// モデルのプロパティ情報を生成する（計算結果データベース出力の登録データ数・間引く数、他は null）
+        /// </summary>
         public override McCellModelPropertyIF CreateModelProperty(HySID csLibraryID, HySObjectKind csModelKind)
         {
-            return null;
+            if (!EqualFactory(csLibraryID) || csModelKind != McModelLibraryDefine.HYM_MODEL_CALRESULT_DBA_OUT)
+            {
+                return null;
+            }
+            McCellModelPropertyInfo csProperty = new McCellModelPropertyInfo(csLibraryID, csModelKind);
+            csProperty.AddInfoType(McCalResultDBAccessOut.MODEL_DBACCESS_OUT_STOREDATA_SIZE_KEY, McCalResultDBAccessOut.MODEL_DBACCESS_OUT_STOREDATA_SIZE_NAME, McDefine.ValKind.LONG);
+            csProperty.SetInfo(McCalResultDBAccessOut.MODEL_DBACCESS_OUT_STOREDATA_SIZE_KEY, McCalResultDBAccessOut.DEFAULT_STOREDATA_SIZE);
+            csProperty.AddInfoType(McCalResultDBAccessOut.MODEL_DBACCESS_OUT_THIN_OUT_SIZE_KEY, McCalResultDBAccessOut.MODEL_DBACCESS_OUT_THIN_OUT_SIZE_NAME, McDefine.ValKind.LONG);
+            csProperty.SetInfo(McCalResultDBAccessOut.MODEL_DBACCESS_OUT_THIN_OUT_SIZE_KEY, McCalResultDBAccessOut.DEFAULT_THIN_OUT_SIZE);
+            return csProperty;
         }
         /// <summary>モデルの初期情報を生成する（システムの計算モデルは無い）</summary>
         public override McPropertyInfoRoot CreateModelInitialInfo(HySID csLibraryID, HySObjectKind csModelKind)

@@ -25,5 +25,16 @@ namespace CommonMP.BELVOLOR.CoreImpl.Properties
         {
             get { return ResourceManager.GetString("MODELCTL_PROPERTY_INFO_TIME_STEP"); }
         }
+        /// <summary>計算結果データベース出力：一度に登録するデータ数の表示名</summary>
+        public static string MODEL_DBACCESS_OUT_STOREDATA_SIZE_NAME
+        {
+            get { return ResourceManager.GetString("MODEL_DBACCESS_OUT_STOREDATA_SIZE_NAME"); }
+        }
+
+        /// <summary>計算結果データベース出力：間引くデータ数の表示名</summary>
+        public static string MODEL_DBACCESS_OUT_THIN_OUT_SIZE_NAME
+        {
+            get { return ResourceManager.GetString("MODEL_DBACCESS_OUT_THIN_OUT_SIZE_NAME"); }
+        }
     }
 }

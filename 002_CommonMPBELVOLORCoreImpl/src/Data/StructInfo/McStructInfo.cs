@@ -12,7 +12,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.StructInfo
     /// プロジェクトファイル（XML）の形：
     /// &lt;Project StartTime GoalTime DeltaTime（秒）&gt;
     ///   &lt;Element ID Name LibraryID ModelKind&gt; &lt;Property&gt;&lt;Info Key Value/&gt;…&lt;/Property&gt; &lt;Initial&gt;…&lt;/Initial&gt; &lt;/Element&gt;
-    ///   &lt;Connection ID UpperElement SendPattern LowerElement ReceivePattern TranInfoKind/&gt;
+    ///   &lt;Connection ID UpperElement SendPattern LowerElement ReceivePattern TranInfoKind [Dim1 Dim2 Dim3]/&gt;
     /// &lt;/Project&gt;
     /// プロパティと初期値はモデルの既定値に XML の値を上書きし、接続の送信・受信パターンは両端のモデルのプロパティから取る。
     /// </summary>
@@ -94,6 +94,10 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.StructInfo
                     {
                         csProperty.SetReceiveTranInfoPattern(((McCellModelPropertyInfo)csLower.GetPropertyInfo()).GetReceivePattern(new HySID(csNode.GetAttribute("ReceivePattern"))));
                     }
+                    if (csProperty != null)
+                    {
+                        csProperty.SetDimension(ReadCount(csNode, "Dim1"), ReadCount(csNode, "Dim2"), ReadCount(csNode, "Dim3"));
+                    }
                     McModelInfo csTranInfo = new McModelInfo(McModelLibraryDefine.SYSTEM_MODEL_FACTORY, null, null, csKind, csID.GetString());
                     csTranInfo.SetPropertyInfo(csProperty);
                     m_csRootElement.GetConnectionList().AddLast(new McStructConnection(csID,
@@ -105,6 +109,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.StructInfo
         private static double ReadSecond(HySXmlNode csNode, string sName)
         {
             return double.Parse(csNode.GetAttribute(sName), CultureInfo.InvariantCulture);
+        }
+        /// <summary>セル数の属性を読む（省略は１）</summary>
+        private static long ReadCount(HySXmlNode csNode, string sName)
+        {
+            return csNode.GetAttribute(sName) == null ? 1 : long.Parse(csNode.GetAttribute(sName), CultureInfo.InvariantCulture);
         }
         /// <summary>子要素の値で既定の情報を上書きする</summary>
         private static McPropertyInfo ReadInfo(HySXmlNode csNode, string sName, McPropertyInfo csInfo)
