@@ -16,7 +16,8 @@ namespace CommonMP.Tests
    class HySNoticeRecorder : HySControllerRoot
    {
       public readonly List<long> m_csNotices = new List<long>();
-      public bool EventCallback(HySSysEvent csEvent) { m_csNotices.Add(((HySEventObject)csEvent).GetEventNo()); return true; }
+      public readonly List<HySEventObject> m_csEvents = new List<HySEventObject>();
+      public bool EventCallback(HySSysEvent csEvent) { m_csEvents.Add((HySEventObject)csEvent); m_csNotices.Add(((HySEventObject)csEvent).GetEventNo()); return true; }
       public bool PutEvent(HySSysEvent csEvent) { return true; }
    }
 
@@ -64,7 +65,7 @@ namespace CommonMP.Tests
       }
 
       /// <summary>The business side as the start builds it, with a recorder at the viewer's address.</summary>
-      class Business
+      internal class Business
       {
          public readonly HySEventManager m_csEventMng = new HySEventManager();
          public readonly HySNoticeRecorder m_csViewer = new HySNoticeRecorder();
@@ -74,9 +75,10 @@ namespace CommonMP.Tests
             m_csCtl = HySStart.CreateBusiController(HySStart.LoadFactory(), m_csEventMng);
             m_csEventMng.SetController(HySSysEvent.OBJID_VIEWER, m_csViewer);
          }
-         public void Command(long lEventNo, object csData = null)
+         public void Command(long lEventNo, object csData = null, long lSubEventNo = 0)
          {
             HySEventObject csEvent = new HySEventObject(HySSysEvent.OBJID_BUSIPROCEDURE, lEventNo);
+            csEvent.SetSubEventNo(lSubEventNo);
             csEvent.SetFrom(HySSysEvent.OBJID_VIEWER);
             csEvent.SetToSimKind(McDefine.SIMULATOR_KIND);
             csEvent.SetData(csData);

@@ -17,6 +17,10 @@ namespace CommonMP.BELVOLOR.Interface
         public static readonly HySString RECEIVE_INFO = new HySString("RECEIVE_INFO");
         /// <summary>シミュレーションデータコンテナのプロジェクト情報のキー</summary>
         public static readonly HySString HYM_DATA_PROJECT_INFO = new HySString("HYM_DATA_PROJECT_INFO");
+        /// <summary>データベース共通指示のサブ番号：プロジェクトの変換保存</summary>
+        public static readonly long HYM_PRJDATA_CONVERT_SET_ID = 1;
+        /// <summary>データベース処理通知のサブ番号：プロジェクトの取り込み</summary>
+        public static readonly long HYM_PRJDATA_IMPORT = 2;
         /// <summary>計算の強制停止の戻り値</summary>
         public static readonly long CALCULATION_FORCE_STOP_RETURN = -1;
         /// <summary>計算の正常戻り値</summary>

@@ -24,6 +24,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>計算進捗報告指示</summary>
       public static readonly long CMND_REPORT_SIMU_PROGRESS = 107;
 
+      /// <summary>データベース共通指示</summary>
+      public static readonly long CMND_DB_COMMON = 108;
+
+      /// <summary>データベース処理成功通知</summary>
+      public static readonly long NOTICE_DB_OK = 207;
+      /// <summary>データベース処理失敗通知</summary>
+      public static readonly long NOTICE_DB_NG = 208;
       /// <summary>モデル構築成功通知</summary>
       public static readonly long NOTICE_OK_MODEL_CONSTRUCTION = 201;
       /// <summary>モデル構築失敗通知</summary>

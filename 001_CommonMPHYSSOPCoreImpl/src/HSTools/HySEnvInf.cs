@@ -26,6 +26,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return new HySString(Directory.GetCurrentDirectory());
       }
       /// <summary>
+      /// データホームディレクトリ（ホーム\DataHome）を取得する
+      /// </summary>
+      public static HySString GetDataHomeDirectory()
+      {
+         return GetHomeDirectory() + new HySString(@"\DataHome");
+      }
+      /// <summary>
       /// データベースディレクトリ（ホーム\DB）を取得する
       /// </summary>
       public static HySString GetDBDirectory()

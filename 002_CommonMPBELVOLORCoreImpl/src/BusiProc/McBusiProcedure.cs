@@ -11,7 +11,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.BusiProc
     /// <summary>
     /// BELVOLOR 業務プロシージャ：初期化でモデルライブラリを読み込み、ビューアからのモデル構築指示で
     /// プロジェクトのシミュレータとそのスレッドコントローラを作り、計算の指示をそこへ渡し、
-    /// シミュレータからの通知をビューアへ渡す
+    /// シミュレータからの通知をビューアへ渡す。データベース共通指示はプロジェクトの変換保存の処理へ渡す
     /// </summary>
     public class McBusiProcedure : HySSysBusiProcedure
     {
@@ -19,12 +19,15 @@ namespace CommonMP.BELVOLOR.CoreImpl.BusiProc
         protected McModelFactorySet m_csModelFactorySet;
         /// <summary>シミュレーションスレッドコントローラ</summary>
         protected HySSimThreadController m_csSimThreadCtl;
+        /// <summary>データベース共通指示（プロジェクトの変換保存）の処理</summary>
+        protected McDBCnvSubBusiProcedure m_csDBCnvSubBusiProc;
 
         /// <summary>
         /// コンストラクタ（業務コントローラは登録時に設定される）
         /// </summary>
         public McBusiProcedure() : base(null)
         {
+            m_csDBCnvSubBusiProc = new McDBCnvSubBusiProcedure(this);
         }
         /// <summary>初期化（モデルライブラリを読み込む）</summary>
         public override bool Initialize()
@@ -43,6 +46,10 @@ namespace CommonMP.BELVOLOR.CoreImpl.BusiProc
             {
                 csEventObj.SetTo(HySSysEvent.OBJID_VIEWER);
                 return PutEvent(csEventObj);
+            }
+            if (csEventObj.GetEventNo() == HySEventObject.CMND_DB_COMMON)
+            {
+                return m_csDBCnvSubBusiProc.EventCallback(csEvent);
             }
             if (csEventObj.GetEventNo() == HySEventObject.CMND_MODEL_CONSTRUCTION)
             {
