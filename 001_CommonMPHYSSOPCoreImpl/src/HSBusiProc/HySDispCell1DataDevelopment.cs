@@ -569,10 +569,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSBusiProc
 						else
 						{
 							csTime = new HySTime(0);
-							// A "Value" header means column 0 holds a number, truncated toward
-							// zero to whole units by the long cast.
+							// A "Value" header means column 0 holds a number (the water level in HQ).
 							dWk1 = double.Parse(sWk[0]); // 時刻
-							csTime.SetTime((long)dWk1);
+							csTime.SetTime(dWk1);
 							((HySGraphLineTimeSeries)csaData[k]).AddData(csTime.Clone(), dWk);
 						}
 					}

@@ -27,6 +27,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_csTable[csKey.Clone()] = csData;
       }
       /// <summary>
+      /// データを削除する
+      /// </summary>
+      public void DeleteData(HySString csKey)
+      {
+         m_csKeyList.Remove(csKey);
+         m_csTable.Remove(csKey);
+      }
+      /// <summary>
       /// データを取得する（キーが無ければ null）
       /// </summary>
       public HySDataRoot GetObject(HySString csKey)

@@ -24,6 +24,18 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>計算進捗報告指示</summary>
       public static readonly long CMND_REPORT_SIMU_PROGRESS = 107;
 
+      /// <summary>画面表示指示</summary>
+      public static readonly long CMND_DISP_SCREEN = 109;
+      /// <summary>表示共通指示</summary>
+      public static readonly long CMND_DISPLY_COMMON = 110;
+      /// <summary>画面を閉じる指示</summary>
+      public static readonly long CMND_CLOSE_SCREEN = 111;
+      /// <summary>表示成功通知</summary>
+      public static readonly long NOTICE_DISPLY_OK = 209;
+      /// <summary>表示失敗通知</summary>
+      public static readonly long NOTICE_DISPLY_NG = 210;
+      /// <summary>GIS選択通知</summary>
+      public static readonly long NOTICE_GIS_OK = 211;
       /// <summary>データベース共通指示</summary>
       public static readonly long CMND_DB_COMMON = 108;
 
@@ -55,7 +67,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>送信先種別</summary>
       protected HySKind m_csToSimKind;
       /// <summary>補助ID</summary>
-      protected HySID m_csSuppID;
+      protected HySSuppID m_csSuppID;
       /// <summary>データ</summary>
       protected object m_csData;
       /// <summary>サブデータ</summary>
@@ -70,6 +82,17 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          m_lTo = lTo;
          m_lEventNo = lEventNo;
+      }
+      /// <summary>
+      /// コンストラクタ
+      /// </summary>
+      /// <param name="lTo">送信先オブジェクトID</param>
+      /// <param name="lEventNo">イベント番号</param>
+      /// <param name="csSubData">サブデータ</param>
+      public HySEventObject(long lTo, long lEventNo, HySDataRoot csSubData)
+         : this(lTo, lEventNo)
+      {
+         m_csSubData = csSubData;
       }
       /// <summary>送信先オブジェクトIDを設定する</summary>
       public void SetTo(long lTo)
@@ -124,7 +147,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       /// <summary>補助IDを設定する</summary>
       public void SetSuppID(HySID csID)
       {
-         m_csSuppID = csID;
+         m_csSuppID = csID == null ? null : new HySSuppID(csID.GetString());
+      }
+      /// <summary>補助IDを取得する</summary>
+      public HySSuppID GetSuppID()
+      {
+         return m_csSuppID;
       }
       /// <summary>データを設定する</summary>
       public void SetData(object csData)

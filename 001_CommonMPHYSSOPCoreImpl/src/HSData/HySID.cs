@@ -36,6 +36,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return m_csID;
       }
       /// <summary>
+      /// 複製を作る
+      /// </summary>
+      public HySID Clone()
+      {
+         return new HySID(m_csID);
+      }
+      /// <summary>
       /// 逆シリアル化後の処理
       /// </summary>
       public void PostDeserialize()

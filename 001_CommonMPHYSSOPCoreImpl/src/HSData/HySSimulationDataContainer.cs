@@ -7,7 +7,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// シミュレーションデータコンテナ（計算の開始・目標・現在時刻と刻み時間）
    /// </summary>
    [Serializable]
-   public class HySSimulationDataContainer : HySDataRoot
+   public class HySSimulationDataContainer : HySDataContainer
    {
       /// <summary>計算開始時刻</summary>
       protected HySTime m_csStartTime = new HySTime(0);
@@ -17,19 +17,6 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       protected HySTime m_csSimuTime = new HySTime(0);
       /// <summary>計算刻み時間</summary>
       protected HySTime m_csDeltaTime = new HySTime(0);
-      /// <summary>キー毎のデータ</summary>
-      protected HySDataHashTable m_csData = new HySDataHashTable();
-
-      /// <summary>データを設定する</summary>
-      public void SetData(HySString csKey, HySDataRoot csData)
-      {
-         m_csData.AddObject(csKey, csData);
-      }
-      /// <summary>データを取得する（無ければ null）</summary>
-      public HySDataRoot GetData(HySString csKey)
-      {
-         return m_csData.GetObject(csKey);
-      }
 
       /// <summary>計算開始時刻を設定する</summary>
       public void SetStartTime(HySTime csTime)

@@ -95,6 +95,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       {
          return m_csPointID;
       }
+      /// <summary>保存名称を設定する</summary>
+      public void SetSaveName(HySString csSaveName)
+      {
+         m_csSaveName = csSaveName;
+      }
       /// <summary>保存名称を取得する</summary>
       public HySString GetSaveName()
       {

@@ -72,6 +72,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          return m_sString == null ? 0 : m_sString.GetHashCode();
       }
       /// <summary>
+      /// 文字数を取得する
+      /// </summary>
+      public int GetLength()
+      {
+         return m_sString == null ? 0 : m_sString.Length;
+      }
+      /// <summary>
       /// 文字列を取得する
       /// </summary>
       public override string ToString()

@@ -57,6 +57,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_dTime = csTime.m_dTime;
       }
       /// <summary>
+      /// 秒数を設定する
+      /// </summary>
+      public void SetTime(double dTime)
+      {
+         m_dTime = dTime;
+      }
+      /// <summary>
       /// 複製を作る
       /// </summary>
       public HySTime Clone()

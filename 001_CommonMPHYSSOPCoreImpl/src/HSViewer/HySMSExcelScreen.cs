@@ -13,7 +13,6 @@ using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.Interface.HSViewer;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSBusiProc;
-using CommonMP.HYSSOP.CoreImpl.HSData.IList;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 
 
