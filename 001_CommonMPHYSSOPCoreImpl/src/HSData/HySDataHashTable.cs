@@ -35,6 +35,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
          m_csTable.Remove(csKey);
       }
       /// <summary>
+      /// 全データを外す
+      /// </summary>
+      public void ClearAllObject()
+      {
+         m_csKeyList.Clear();
+         m_csTable.Clear();
+      }
+      /// <summary>
       /// データを取得する（キーが無ければ null）
       /// </summary>
       public HySDataRoot GetObject(HySString csKey)

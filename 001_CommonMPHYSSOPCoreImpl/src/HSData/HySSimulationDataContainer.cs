@@ -7,7 +7,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    /// シミュレーションデータコンテナ（計算の開始・目標・現在時刻と刻み時間）
    /// </summary>
    [Serializable]
-   public class HySSimulationDataContainer : HySDataContainer
+   public class HySSimulationDataContainer : HySDataContainer, HySSimulationContainer
    {
       /// <summary>計算開始時刻</summary>
       protected HySTime m_csStartTime = new HySTime(0);

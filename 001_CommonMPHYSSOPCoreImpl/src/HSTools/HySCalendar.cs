@@ -30,6 +30,18 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return new HySTime((csDate - ORIGIN).TotalSeconds);
       }
       /// <summary>
+      /// 日時の文字列（yyyy/MM/dd HH:mm:ss など）から時刻を作る（読めなければ null）
+      /// </summary>
+      public static HySTime CreateTime(string sDate)
+      {
+         DateTime csDate;
+         if (!DateTime.TryParse(sDate, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out csDate))
+         {
+            return null;
+         }
+         return new HySTime((csDate - ORIGIN).TotalSeconds);
+      }
+      /// <summary>
       /// 現在の日時の時刻を作る
       /// </summary>
       public static HySTime CreateNowTime()

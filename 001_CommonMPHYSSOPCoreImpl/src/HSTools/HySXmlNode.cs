@@ -25,6 +25,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          return new HySXmlNodeList(m_csNode.ChildNodes);
       }
       /// <summary>
+      /// 名前が一致する子要素の一覧を取得する
+      /// </summary>
+      public HySXmlNodeList GetChildNodeListByTagName(string sName)
+      {
+         return new HySXmlNodeList(m_csNode.SelectNodes(sName));
+      }
+      /// <summary>
+      /// ノード名を取得する
+      /// </summary>
+      public string GetName()
+      {
+         return m_csNode.Name;
+      }
+      /// <summary>
       /// XmlNode を取得する
       /// </summary>
       public XmlNode GetXmlNode()

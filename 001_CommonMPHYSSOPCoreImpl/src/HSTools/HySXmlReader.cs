@@ -20,6 +20,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
          m_csDocument.Load(csFileName.ToString());
       }
       /// <summary>
+      /// コンストラクタ（ファイルを読み込む）
+      /// </summary>
+      /// <param name="sFileName">ファイル名</param>
+      public HySXmlReader(string sFileName)
+      {
+         m_csDocument.Load(sFileName);
+      }
+      /// <summary>
       /// ルート要素を取得する
       /// </summary>
       public HySXmlNode GetRootNode()

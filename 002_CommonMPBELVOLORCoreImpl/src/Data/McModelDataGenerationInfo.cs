@@ -1,6 +1,5 @@
 using System;
 
-using CommonMP.HYSSOP.IF;
 using CommonMP.HYSSOP.CoreImpl;
 using CommonMP.HYSSOP.Interface;
 

@@ -1,0 +1,9 @@
+namespace CommonMP.HYSSOP.Interface.HSData
+{
+   /// <summary>
+   /// シミュレーションのデータの入れ物
+   /// </summary>
+   public interface HySSimulationContainer : HySContainer
+   {
+   }
+}
