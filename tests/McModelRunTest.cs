@@ -61,6 +61,23 @@ namespace CommonMP.Tests
       }
 
       [Fact]
+      public void AStepCrossingTheJointWindowBoundaryIsSplitAtTheBoundary()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            csHome.Write("ModelSample/Const6.dat", string.Join("\n", Enumerable.Range(0, 40).Select(i => (i * 600) + " 6")));
+            csHome.Write("Window.xml", csHome.Read("ModelSample/JointSample.xml").Replace("HourlySample.dat", "Const6.dat")
+               .Replace("Value=\"10800\"", "Value=\"1000\"").Replace("Value=\"3600\"", "Value=\"600\"")
+               .Replace("DeltaTime=\"3600\"", "DeltaTime=\"600\"").Replace("GoalTime=\"43200\"", "GoalTime=\"12000\""));
+            Assert.Equal(0, HySStart.Main(new[] { "Window.xml" }));
+            // 600 s steps into 1000 s windows: each window's mean of a constant 6 is 6
+            List<double[]> csJoint = csHome.Records("ModelSample/JointOut.dat");
+            Assert.Equal(20, csJoint.Count);
+            Assert.All(csJoint.Skip(1), r => Assert.Equal(6.0, r[1], 9));
+         }
+      }
+
+      [Fact]
       public void PropertiesSetInAProjectChangeTheOutput()
       {
          using (HySTestHome csHome = new HySTestHome())

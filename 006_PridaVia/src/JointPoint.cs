@@ -152,13 +152,12 @@ namespace PridaVia
             // The window closes when the current step's end reaches the window boundary.
             if (m_csSimTime.TotalSec() + dt >= mInf.m_dLastDataTime + mInf.m_dStepTime)
             {
-                // dayRatio is the boundary minus the step end, divided by the window length. It is
-                // 0 or negative whenever the step reaches or overshoots the boundary. For example,
-                // with a boundary at 3600, a step ending at 3660 and m_dStepTime 3600, the ratio
-                // is -60/3600 = -1/60.
-                dayRatio = (mInf.m_dLastDataTime + mInf.m_dStepTime
-                        - m_csSimTime.TotalSec() - dt) / mInf.m_dStepTime;
-                // A ratio above 1 would mean the step ends before the window began, so the step
+                // dayRatio is the share of the step that lies past the boundary: the step end minus
+                // the boundary, divided by the step length. For example, with a boundary at 3600 and
+                // a 600 s step ending at 3660, the ratio is 60/600 = 0.1.
+                dayRatio = (m_csSimTime.TotalSec() + dt
+                        - mInf.m_dLastDataTime - mInf.m_dStepTime) / dt;
+                // A ratio above 1 would mean the step began past the boundary, so the step
                 // returns -1 for that inconsistent timing.
                 if (dayRatio > 1.0)
                 {
