@@ -120,17 +120,20 @@ namespace CommonMP.Tests
             HySTimeSeriesD2CellArrayData csGrid = (HySTimeSeriesD2CellArrayData)((HySStockData)csRain.GetData(0)).GetData();
             Assert.Equal(3, csGrid.GetDimension1());
             Assert.Equal(2, csGrid.GetDimension2());
-            HySCellArray csFirst = (HySCellArray)csGrid.GetData(0);
-            Assert.Equal(3600.0, csFirst.GetLastTime().TotalSec());
-            Assert.Equal(new[] { 2.0, 2, 2, 2, 2, 2 }, Enumerable.Range(0, 6).Select(i => csFirst.GetCell(i).m_dData[0]));
+            // the grid at 0 s, sent at the start, is stored first; the next is the file's grid of 2s at 3600 s
+            Assert.Equal(0.0, csGrid.GetData(0).GetLastTime().TotalSec());
+            HySCellArray csSecond = (HySCellArray)csGrid.GetData(1);
+            Assert.Equal(3600.0, csSecond.GetLastTime().TotalSec());
+            Assert.Equal(new[] { 2.0, 2, 2, 2, 2, 2 }, Enumerable.Range(0, 6).Select(i => csSecond.GetCell(i).m_dData[0]));
 
-            // thinning 4: steps at 600, 3600, 6600, 9600 s, then the last one (10800 s) flushed at the end
+            // thinning 4: the outflow sent at the start (0 s) and every fifth step after it, 3000, 6000, 9000 s, then the
+            // last one (10800 s) flushed at the end
             HySStockDataList csThin;
             HySQueryCtlData csQuery = Query(HySQueryFieldNames.LOT_ID, HySQueryCompareMode.EQUALS, new HySID(csByLot[2].Key));
             csQuery.SetQueryEntryData(new HySQueryEntryData(HySCalResultDataQueryFieldNames.ELEMENT_ID, HySQueryCompareMode.EQUALS, new HySID("DamDB")));
             Assert.True(new HySCalResultDataDBA().SearchList(csQuery, out csThin));
             HySTimeSeriesBase csOut = (HySTimeSeriesBase)((HySStockData)csThin.GetData(0)).GetData();
-            Assert.Equal(new[] { 600.0, 3600, 6600, 9600, 10800 }, Enumerable.Range(0, (int)csOut.GetCount()).Select(i => csOut.GetData(i).GetLastTime().TotalSec()));
+            Assert.Equal(new[] { 0.0, 3000, 6000, 9000, 10800 }, Enumerable.Range(0, (int)csOut.GetCount()).Select(i => csOut.GetData(i).GetLastTime().TotalSec()));
          }
       }
    }

@@ -67,7 +67,7 @@ namespace CommonMP.Tests
 
             HySGraphLineTimeSeries csLine = (HySGraphLineTimeSeries)csConv.CellDataConversion(HySDefine.DISP_FORM_LINE_GRAPH, csStock, null).GetData(0);
             Assert.Equal(dStored, Enumerable.Range(0, (int)csLine.GetCount()).Select(i => csLine.GetData(i)));
-            Assert.Equal(600.0, csLine.GetTime(0).TotalSec());
+            Assert.Equal(0.0, csLine.GetTime(0).TotalSec());   // the outflow sent at the start
             HySHydroHyetoData csHydro = (HySHydroHyetoData)csConv.CellDataConversion(HySDefine.DISP_FORM_HYDRO_HYETO_GRAPH, csStock, null).GetData(0);
             HySGraphLineTimeSeries csHydroLine = (HySGraphLineTimeSeries)csHydro.GetTimeSeriesGraph(csStock.GetID());
             Assert.Equal(dStored, Enumerable.Range(0, (int)csHydroLine.GetCount()).Select(i => csHydroLine.GetData(i)));

@@ -88,9 +88,11 @@ namespace CommonMP.Tests
                         "<Info Key=\"TIME_STEP\" Value=\"600\" />\n      <Info Key=\"mQmaxChangeRate\" Value=\"1\" />\n    </Property>\n  </Element>\n  <Element ID=\"Output\""));
             Assert.Equal(0, HySStart.Main(new[] { "Slow.xml" }));
             List<double[]> csRec = csHome.Records("ModelSample/SampleOut.dat");
-            // the reservoir's first step with k 7200 and inflow 10; the dam may then rise by 1 m3/s a step at most
-            double dS = (10 + 36000 * (1 / 600.0 - 1 / 14400.0)) / (1 / 600.0 + 1 / 14400.0);
-            Assert.Equal(dS / 7200, At(csRec, 600), 9);
+            // the dam passes on, a step later, the reservoir's initial outflow S / k = 36000 / 7200 and then its first
+            // step with k 7200 and inflow 10 at 0 s and 10 + 40 * 600 / 3600 at 600 s; it may rise by 1 m3/s a step at most
+            double dS = ((10 + 10 + 40 * 600 / 3600.0) / 2 + 36000 * (1 / 600.0 - 1 / 14400.0)) / (1 / 600.0 + 1 / 14400.0);
+            Assert.Equal(5.0, At(csRec, 600), 9);
+            Assert.Equal(dS / 7200, At(csRec, 1200), 9);
             for (int i = 1; i < csRec.Count; i++)
             {
                Assert.True(csRec[i][1] - csRec[i - 1][1] <= 1.0 + 1e-9);

@@ -36,14 +36,53 @@ namespace CommonMP.Tests
             List<double[]> csRec = csHome.Records(OUT);
             Assert.Equal(36, csRec.Count);
             Assert.Equal(new[] { 600.0, 10.0 }, csRec[0]);
-            // reservoir step [600,1200]: inflow interpolated between 10 at 0 s and 50 at 3600 s, k 3600, dt 600, S 36000;
-            // the dam passes it on one step later (below its flood discharge and rise limit)
-            double dS = ((10 + 40 * 600 / 3600.0) + (10 + 40 * 1200 / 3600.0)) / 2 + 36000 * (1 / 600.0 - 1 / 7200.0);
+            // reservoir step [0,600]: inflow 10 at 0 s and, interpolated towards 50 at 3600 s, at 600 s; k 3600, dt 600,
+            // S 36000; the reservoir sends it at 600 s and the dam, reading at its step's start, passes it on at 1200 s
+            // (below its flood discharge and rise limit)
+            double dS = (10 + (10 + 40 * 600 / 3600.0)) / 2 + 36000 * (1 / 600.0 - 1 / 7200.0);
             dS /= 1 / 600.0 + 1 / 7200.0;
-            Assert.Equal(1800.0, csRec[2][0]);
-            Assert.Equal(dS / 3600, csRec[2][1], 9);
+            Assert.Equal(1200.0, csRec[1][0]);
+            Assert.Equal(dS / 3600, csRec[1][1], 9);
             Assert.True(csRec.All(r => r[1] <= 150.0));
             Assert.Equal(150.0, csRec.Max(r => r[1]));
+         }
+      }
+
+      /// <summary>The sample's inflow file straight into its reservoir and out to the file, with the given steps.</summary>
+      static string ReservoirOnly(HySTestHome csHome, string sDeltaTime, string sReservoirStep)
+      {
+         string sXml = csHome.Read("ModelSample/SampleProject.xml");
+         int iDam = sXml.IndexOf("  <Element ID=\"Dam\"");
+         sXml = sXml.Remove(iDam, sXml.IndexOf("  <Element ID=\"Output\"") - iDam)
+            .Replace("LowerElement=\"Dam\" ReceivePattern=\"TopIn\"", "LowerElement=\"Output\" ReceivePattern=\"ANY\"")
+            .Replace("DeltaTime=\"600\"", "DeltaTime=\"" + sDeltaTime + "\"")
+            .Replace("<Info Key=\"TIME_STEP\" Value=\"600\" />\n      <Info Key=\"m_k\"", sReservoirStep + "<Info Key=\"m_k\"");
+         csHome.Write("Reservoir.xml", string.Join("\n", sXml.Split('\n').Where(s => !s.Contains("ID=\"C3\""))));
+         return "Reservoir.xml";
+      }
+
+      [Fact]
+      public void TheReservoirRoutesTheInflowItReadsAtItsStepsStartAndEnd()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            Assert.Equal(0, HySStart.Main(new[] { ReservoirOnly(csHome, "3600", "<Info Key=\"TIME_STEP\" Value=\"3600\" />") }));
+            // S' = ((q1 + q2) / 2 + S (1/dt - 1/2k)) / (1/dt + 1/2k), k = dt = 3600, S 36000, inflow 10, 50, 200, 300, 150, 80, 40
+            List<double[]> csRec = csHome.Records(OUT);
+            Assert.Equal(new[] { 3600.0, 7200, 10800, 14400, 18000, 21600 }, csRec.Select(r => r[0]));
+            Assert.Equal(new[] { 23.33, 91.11, 197.04, 215.68, 148.56, 89.52 }, csRec.Select(r => Math.Round(r[1], 2)));
+         }
+      }
+
+      [Fact]
+      public void AReservoirOnItsDefaultStepHandsOnEveryStep()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            // the reservoir's factory step is 10 s: 60 steps a 600 s group step, all of them written
+            Assert.Equal(0, HySStart.Main(new[] { ReservoirOnly(csHome, "600", "") }));
+            List<double[]> csRec = csHome.Records(OUT);
+            Assert.Equal(Enumerable.Range(1, 2160).Select(i => i * 10.0), csRec.Select(r => r[0]));
          }
       }
 

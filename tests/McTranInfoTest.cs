@@ -51,8 +51,12 @@ namespace CommonMP.Tests
          Send(csTran, 30, 3);
          Assert.Equal(new[] { 10.0, 20.0, 30.0 }, new[] { csTran.GetData(0).GetLastTime().TotalSec(), csTran.GetData(1).GetLastTime().TotalSec(), csTran.GetData(2).GetLastTime().TotalSec() });
          HySTimeRecordIF csOldest = csTran.GetData(0);
+         // past the maximum, the oldest goes only once the receiver has read up to the next record's time
          Send(csTran, 40, 4);
-         Assert.Equal(3, csTran.GetCount());
+         Assert.Equal(4, csTran.GetCount());
+         csTran.GetReceiveCellData().SetCurrentTime(new HySTime(20));
+         Send(csTran, 50, 5);
+         Assert.Equal(4, csTran.GetCount());
          Assert.Equal(20.0, csTran.GetData(0).GetLastTime().TotalSec());
          bool bBack = false;
          for (int i = 0; i < 64 && !bBack; i++)
@@ -61,12 +65,12 @@ namespace CommonMP.Tests
          }
          Assert.True(bBack);
 
-         Assert.Equal(2, csTran.SetCursorPlus(new HySTime(20)));
+         Assert.Equal(3, csTran.SetCursorPlus(new HySTime(20)));
          Assert.Equal(30.0, csTran.GetCursorTime().TotalSec());
          Assert.Equal(3.0, csTran.GetCursorData().m_dData[1]);
          csTran.MoveCursorNext();
          Assert.Equal(40.0, csTran.GetCursorTime().TotalSec());
-         Assert.Equal(0, csTran.SetCursorPlus(new HySTime(40)));
+         Assert.Equal(0, csTran.SetCursorPlus(new HySTime(50)));
       }
 
       [Fact]

@@ -9,8 +9,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
    [Serializable]
    public class HySTime : HySDataRoot
    {
-      /// <summary>既定の時刻（1970/01/01 00:00:00）</summary>
-      public static readonly HySTime DEFAULT_TIME = new HySTime(0);
+      /// <summary>既定の時刻（どの時刻よりも前：まだ何も処理していない印）</summary>
+      public static readonly HySTime DEFAULT_TIME = new HySTime(double.MinValue);
 
       /// <summary>
       /// 秒数

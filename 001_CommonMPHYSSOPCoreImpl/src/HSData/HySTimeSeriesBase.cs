@@ -4,7 +4,7 @@ using CommonMP.HYSSOP.Interface.HSData;
 namespace CommonMP.HYSSOP.CoreImpl.HSData
 {
    /// <summary>
-   /// 時系列：レコードを時刻順に保持し（最大保持数を超えたら古いものから外す）、カーソルで辿る
+   /// 時系列：レコードを時刻順に保持し（最大保持数を超え、外してよければ古いものから外す）、カーソルで辿る
    /// </summary>
    [Serializable]
    public abstract class HySTimeSeriesBase : HySDataRoot
@@ -22,7 +22,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
       public abstract HySTimeRecordIF CreateNewRecord();
 
       /// <summary>
-      /// レコードを時刻順の位置に加え、最大保持数を超えたら最も古いレコードを外す
+      /// レコードを時刻順の位置に加え、最大保持数を超え、外してよければ最も古いレコードを外す
       /// </summary>
       public virtual void AddData(HySTimeRecordIF csRecord)
       {
@@ -32,11 +32,16 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
             lPos--;
          }
          m_csDataList.InsertData(lPos, csRecord);
-         if (m_lMaxDataNum > 0 && m_csDataList.GetCount() > m_lMaxDataNum)
+         if (m_lMaxDataNum > 0 && m_csDataList.GetCount() > m_lMaxDataNum && IsOldestRemovable())
          {
             m_csDataList.RemoveData(0);
          }
          SetLastTime(GetLastData().GetLastTime());
+      }
+      /// <summary>最も古いレコードを外してよいか</summary>
+      protected virtual bool IsOldestRemovable()
+      {
+         return true;
       }
       /// <summary>最大保持数を設定する</summary>
       public void SetMaxHoldDataNum(long lMaxDataNum)

@@ -54,6 +54,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         {
             return (McD1CellArrayTranInfo)McTranInfoDataPool.GetNewData(m_csRecordKind);
         }
+        /// <summary>受信側が次のレコードの時刻まで読み進めていれば、最も古いレコードを外してよい</summary>
+        protected override bool IsOldestRemovable()
+        {
+            return m_csCommonInfo.IsReadPast(GetData(1).GetLastTime());
+        }
         /// <summary>
         /// レコードを時刻順に加え、保持数を超えて外れた古いレコードをデータプールへ戻す
         /// </summary>

@@ -167,11 +167,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			// after the record has already been appended.
 			McD2CellArrayTranInfo csRecord=csAddRecord as McD2CellArrayTranInfo;
 			long lDataNum=GetCount();
-			// When the history already holds the cap, the oldest record (index 0) is removed and
-			// handed back to the pool before the new one is appended, so the count never grows
-			// past the cap. With a cap of 3 and three records held, adding a fourth drops the
-			// first and leaves three.
-			if(lDataNum>=m_lMaxDataNum) {
+			// When the history already holds the cap and the receiver has read up to the second
+			// record's time, the oldest record (index 0) is removed and handed back to the pool
+			// before the new one is appended. With a cap of 3 and three records held, adding a
+			// fourth drops the first and leaves three; records the receiver still needs are kept.
+			if(lDataNum>=m_lMaxDataNum && m_csCommonInfo.IsReadPast(GetData(1).GetLastTime())) {
 				// The removed record is returned to the pool, so callers must not keep references
 				// to old records after adding new ones.
 				McD2CellArrayTranInfo csLast=(McD2CellArrayTranInfo)m_csDataList.RemoveData(0);

@@ -10,8 +10,9 @@ using CommonMP.BELVOLOR.CoreImpl.Controller;
 namespace CommonMP.BELVOLOR.CoreImpl.Model
 {
     /// <summary>
-    /// グループの制御モデル：接続から計算順を決め、刻み時間毎に、各要素を上流から順に
-    /// その要素の時刻がステップの終わりに達するまで Calculate、DataFusion させて目標時刻まで進める。
+    /// グループの制御モデル：接続から計算順を決め、各要素を上流から順に初期化してその状態を送信させる。
+    /// 刻み時間毎に、各要素を上流から順にその要素の時刻がステップの終わりに達するまで
+    /// Calculate、時刻を進め、DataFusion させて目標時刻まで進める。
     /// 一時停止・中止はステップの区切りで効く。
     /// </summary>
     public class McGrElementCtl : McCalModel
@@ -181,7 +182,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
         {
             m_csGoalTime = csTime.Clone();
         }
-        /// <summary>各要素に時刻を設定して初期化する</summary>
+        /// <summary>各要素に時刻を設定して上流から順に初期化し、初期状態を開始時刻で送信させる</summary>
         public bool Initialize(ref McPropertyInfoRoot csInitialData, ref HySDataLinkedList csInputDataList, ref HySDataLinkedList csOutputDataList)
         {
             m_bPause = false;
@@ -193,7 +194,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
                 csCmn.SetSimulationTime(m_csSimTime);
                 csCmn.SetSimuGoalTime(m_csGoalTime);
                 csCmn.SetDeltaTime(m_csDltTime);
-                if (!csCmn.SimInitialize())
+                if (!csCmn.SimInitialize() || csCmn.ForceDataFusion() < 0)
                 {
                     return false;
                 }
@@ -229,7 +230,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
                     while (csCmn.GetCalModel().GetSimulationTime().Before(csStepEnd))
                     {
                         csCmn.SetTargetTime(csStepEnd);
-                        if (csCmn.Calculate() < 0 || csCmn.DataFusion() < 0)
+                        if (csCmn.Calculate() < 0)
+                        {
+                            return -1;
+                        }
+                        csCmn.GainSimulationTime();
+                        if (csCmn.DataFusion() < 0)
                         {
                             return -1;
                         }

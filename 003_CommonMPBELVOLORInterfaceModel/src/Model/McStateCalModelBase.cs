@@ -7,8 +7,8 @@ namespace CommonMP.BELVOLOR.Interface.Model
 {
     /// <summary>
     /// 状態計算モデルの基底クラス：要素からの呼び出しをモデルの処理へ渡す。
-    /// 受信データは計算時刻に合わせてから Calculate を呼び、DataFusion でモデルが用意した送信セルを
-    /// そのステップの終わりの時刻（計算時刻＋刻み時間）で送信してから、計算時刻を刻み時間だけ進める。
+    /// 受信データは計算時刻に合わせてから Calculate を呼ぶ。計算時刻は GainSimulationTime で進め、
+    /// DataFusion でモデルが用意した送信セルをその時の計算時刻で送信する。
     /// </summary>
     public abstract class McStateCalModelBase : McCalModel
     {
@@ -190,18 +190,16 @@ namespace CommonMP.BELVOLOR.Interface.Model
             return Calculate(m_lInputDataNum, ref m_csInputCellData);
         }
         /// <summary>
-        /// モデルが用意した送信セルをステップの終わりの時刻で送信し、計算時刻を進める
+        /// モデルが用意した送信セルを現在の計算時刻で送信する
         /// </summary>
         public virtual long DataFusion(ref HySDataLinkedList csOutputDataList)
         {
             long lRet = DataFusion(m_lOutputDataNum, ref m_OutputCellData);
-            HySTime csNextTime = m_csSimTime + m_csDltTime;
             for (long lIdx = 0; lIdx < m_lOutputDataNum; lIdx++)
             {
-                m_OutputCellData[lIdx].SetCurrentTime(csNextTime);
+                m_OutputCellData[lIdx].SetCurrentTime(m_csSimTime);
                 m_OutputCellData[lIdx].SendData();
             }
-            m_csSimTime = csNextTime;
             return lRet;
         }
         /// <summary>収束したか（常に収束）</summary>

@@ -65,6 +65,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
         {
             m_csCurrentTime = csTime.Clone();
         }
+        /// <summary>補間する時刻を取得する</summary>
+        public HySTime GetCurrentTime()
+        {
+            return m_csCurrentTime;
+        }
         /// <summary>
         /// レコードまたは伝送データのセル配列を取得する
         /// </summary>

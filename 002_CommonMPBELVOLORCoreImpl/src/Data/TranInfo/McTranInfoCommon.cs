@@ -70,6 +70,13 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data.TranInfo
                 m_csReceiveCellData.SetInterpolateType(csPattern.GetInterpolateType());
             }
         }
+        /// <summary>
+        /// 受信側がその時刻まで読み進めたか（受信側はその時刻より前をもう補間に使わない）
+        /// </summary>
+        public bool IsReadPast(HySTime csTime)
+        {
+            return !csTime.After(m_csReceiveCellData.GetCurrentTime());
+        }
         /// <summary>受信データを取得する</summary>
         public McReceiveCellDataIF GetReceiveCellData()
         {
