@@ -136,5 +136,17 @@ namespace CommonMP.Tests
             Assert.Equal(new[] { 0.0, 3000, 6000, 9000, 10800 }, Enumerable.Range(0, (int)csOut.GetCount()).Select(i => csOut.GetData(i).GetLastTime().TotalSec()));
          }
       }
+
+      [Fact]
+      public void ARunThatEndsAtItsStartCompletesItsResultOutputWithoutAnError()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            csHome.Write("Zero.xml", csHome.Read("ModelSample/DBSample.xml").Replace("GoalTime=\"10800\"", "GoalTime=\"0\""));
+            Assert.Equal(0, HySStart.Main(new[] { "Zero.xml" }));
+            Assert.Contains("Simulation complete", csHome.Log);
+            Assert.DoesNotContain("CompleteCalculation Exception", csHome.Log);
+         }
+      }
    }
 }

@@ -61,6 +61,7 @@ namespace CommonMP.Tests
 
          McCnvrgncIterationInfoBase csCopy = new McCnvrgncIterationInfoBase();
          Assert.True(csCopy.CopyInfo(csOrg));
+         McCnvrgncIterationInfoBase csClone = (McCnvrgncIterationInfoBase)csOrg.Clone();
          csCal.m_dStorage = 9;
          csTran.GetCell(0).m_dData[0] = 8;
          Assert.Equal(5, ((StorageInfo)csCopy.GetElementCalInfo(0)).m_dStorage);
@@ -68,9 +69,13 @@ namespace CommonMP.Tests
          Assert.Null(csCopy.GetElementCalInfo(1));
          Assert.Equal(7, ((McD1CellArrayTranInfo)csCopy.GetConnectionTranInfo(0)).GetCell(0).m_dData[0]);
          Assert.NotSame(csOrg.GetElementInitialInfo(0), csCopy.GetElementInitialInfo(0));
-         double dK = 0;
-         Assert.True(csCopy.GetCtlPropertyInfo().GetInfo("m_k", ref dK));
-         Assert.Equal(3600, dK);
+         foreach (McCnvrgncIterationInfoBase csOther in new[] { csCopy, csClone })
+         {
+            double dK = 0;
+            Assert.True(csOther.GetCtlPropertyInfo().GetInfo("m_k", ref dK));
+            Assert.Equal(3600, dK);
+            Assert.NotNull(csOther.GetCtlInitInfo());
+         }
       }
 
       [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using CommonMP.BELVOLOR.CoreImpl.Data;
 using CommonMP.BELVOLOR.CoreImpl.Data.TranInfo;
 using CommonMP.BELVOLOR.CoreImpl.Model;
@@ -118,6 +119,43 @@ namespace CommonMP.Tests
          csClone.SetCursorFirst();
          Assert.Equal(1.0, csClone.GetCursorData().m_dData[1]);
          Assert.False(csCopy.CopyInfo(FACTORY.CreateTransData(McTranInfoDefine.D1_CELL_SERIAL, FACTORY.CreateTranInfoPropertyInfo(McTranInfoDefine.D1_CELL_SERIAL))));
+      }
+
+      /// <summary>A series of the kind, lDim by lDim + 1 (by lDim + 2) cells, holding records at the given times.</summary>
+      static HySTimeSeriesBase Series(HySObjectKind csKind, long lDim, params double[] dTimes)
+      {
+         McCellArrayTranInfoPropertyInfo csProp = (McCellArrayTranInfoPropertyInfo)FACTORY.CreateTranInfoPropertyInfo(csKind);
+         csProp.SetDimension(lDim, lDim + 1, lDim + 2);
+         HySTimeSeriesBase csSeries = (HySTimeSeriesBase)FACTORY.CreateTransData(csKind, csProp);
+         foreach (double dTime in dTimes)
+         {
+            HySTimeRecordIF csRecord = csSeries.CreateNewRecord();
+            csRecord.SetLastTime(new HySTime(dTime));
+            csSeries.AddData(csRecord);
+         }
+         return csSeries;
+      }
+
+      [Fact]
+      public void AGridOrMeshSeriesCloneKeepsItsShapeAndARelayCopyTakesEachRecordOnce()
+      {
+         foreach (HySObjectKind csKind in new[] { McTranInfoDefine.D2_CELL_SERIAL, McTranInfoDefine.D3_CELL_SERIAL, McTranInfoDefine.D2_GIS_MESH_SERIAL, McTranInfoDefine.D3_GIS_MESH_SERIAL })
+         {
+            HySTimeSeriesBase csSource = Series(csKind, 2, 10, 20, 30);
+            McTranInfo csClone = ((McTranInfo)csSource).Clone();
+            Assert.True(csClone.LastDataCopy((McTranInfo)csSource));
+            Assert.Equal(3, ((HySTimeSeriesBase)csClone).GetCount());
+            // a relay target of another size, already holding a record, takes the source's history once, then only new records
+            HySTimeSeriesBase csTarget = Series(csKind, 1, 5);
+            Assert.True(((McTranInfo)csTarget).LastDataCopy((McTranInfo)csSource));
+            Assert.True(((McTranInfo)csTarget).LastDataCopy((McTranInfo)csSource));
+            Assert.Equal(new[] { 10.0, 20, 30 }, Enumerable.Range(0, (int)csTarget.GetCount()).Select(i => csTarget.GetData(i).GetLastTime().TotalSec()));
+            HySTimeRecordIF csRecord = csSource.CreateNewRecord();
+            csRecord.SetLastTime(new HySTime(40));
+            csSource.AddData(csRecord);
+            Assert.True(((McTranInfo)csTarget).LastDataCopy((McTranInfo)csSource));
+            Assert.Equal(new[] { 10.0, 20, 30, 40 }, Enumerable.Range(0, (int)csTarget.GetCount()).Select(i => csTarget.GetData(i).GetLastTime().TotalSec()));
+         }
       }
 
       [Fact]

@@ -665,7 +665,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                             string strErr = "Detect exception error in Model PresetInitializeData().";
                             csCheckInf.AddCheckErrorData(
                                 this.GetID(),
-                                csMdlPrps.GetModelKind(),
+                                csMdlInfo.GetModelKind(),
                                 strErr);
                             HySLog.LogOut(HySLog.ONLINE, "McGrElement", "ModelConstruction",
                                                          strErr);
@@ -676,13 +676,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                         //// Call the method 
                         if (csGroupStruct != null)
                         {
-                            // A nested group builds its own children recursively. Its result
-                            // replaces bRet, so an earlier error from this pass is overwritten by
-                            // the nested result.
+                            // A nested group builds its own children recursively. Its failure
+                            // makes bRet false; an earlier error from this pass is kept.
                             bRet = ((McGrElement)csElm).ModelConstruction(
                                 (McStructGroupElement)csGroupStruct,
                                 csModelFactorySet,
-                                ref csCheckInf);
+                                ref csCheckInf) && bRet;
                         }
                         else if (csMdl is McGrElementCtl)
                         {
@@ -731,7 +730,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                     string strErr = "Detect exception error in Model SetProperty().";
                     csCheckInf.AddCheckErrorData(
                         this.GetID(),
-                        csMdlPrps.GetModelKind(),
+                        csMdlInfo.GetModelKind(),
                         strErr);
                     HySLog.LogOut(HySLog.ONLINE, "McGrElement", "ModelConstruction",
                                             strErr);

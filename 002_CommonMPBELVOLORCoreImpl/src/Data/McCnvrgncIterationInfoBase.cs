@@ -258,13 +258,15 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
                 csNewInfo.m_csInitInfo[lIdx] = (McInitialInfo)this.m_csInitInfo[lIdx].Clone();
             }
 
-            // The control-law initial value and constants are not copied here, so the clone has
-            // them null, unlike CopyInfo.
             csNewInfo.SetConnectionNum(this.GetConnectionNum());
             for (long lIdx = 0; lIdx < this.m_lTranInfoNum; lIdx++)
             {
                 csNewInfo.m_csTranInfo[lIdx] = this.m_csTranInfo[lIdx].Clone();
             }
+
+            // The control-law initial value and constants are copied as in CopyInfo.
+            csNewInfo.SetCtlInitInfo(this.m_csCtlInitInfo);
+            csNewInfo.SetCtlPropertyInfo(this.m_csCtlProptyInfo);
 
             return csNewInfo;
         }

@@ -237,7 +237,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 		///</summary>
 		public virtual McTranInfo Clone() {
 			// The private constructor builds a 1 by 1 grid with 1 value per cell. CopyInfo then
-			// takes the source's kind, cap and records, but the base grid stays 1 by 1.
+			// takes the source's grid size, kind, cap and records.
 			McTimeSeriesD2CellArrayTranInfo csRet=new McTimeSeriesD2CellArrayTranInfo();
 			csRet.CopyInfo(this);
 			return csRet;
@@ -263,12 +263,15 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			// TrashData calls then use the source's pool slot, which has the source's dimensions.
 			m_csRecordKind = new HySObjectKind(csOrgTran.m_csRecordKind.GetString());
 			m_lMaxDataNum = csOrgTran.m_lMaxDataNum;
+			m_lDim1 = csOrgTran.m_lDim1;
+			m_lDim2 = csOrgTran.m_lDim2;
+			m_lDataDimInCell = csOrgTran.m_lDataDimInCell;
 			McD2CellArrayTranInfo csOrgData=null;
 			McD2CellArrayTranInfo csTranInfo=null;
 			long lCount=csOrgTran.GetCount();
 			HySDataLinkedList csList=csOrgTran.m_csDataList;
-			// Records are appended on top of any already held, and the cap just copied above
-			// applies, so each append past the cap drops the oldest one.
+			// The records held before are dropped, so the copy holds the source's records only.
+			Clear();
 			for(long i=0;i<lCount;i++) {
 				csOrgData=(McD2CellArrayTranInfo)csList.GetData(i);
 				csTranInfo=NewRecord();

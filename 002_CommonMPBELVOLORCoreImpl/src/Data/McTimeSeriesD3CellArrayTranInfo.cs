@@ -239,7 +239,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 		///</summary>
 		public virtual McTranInfo Clone() {
 			// The private constructor makes a 1 by 1 by 1 grid with 1 value per cell. CopyInfo
-			// then brings over the kind, cap and records, but the base grid keeps its size.
+			// then brings over the grid size, kind, cap and records.
 			McTimeSeriesD3CellArrayTranInfo csRet=new McTimeSeriesD3CellArrayTranInfo();
 			csRet.CopyInfo(this);
 			return csRet;
@@ -257,12 +257,16 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			// source's record shape.
 			m_csRecordKind = new HySObjectKind(csOrgTran.m_csRecordKind.GetString());
 			m_lMaxDataNum = csOrgTran.m_lMaxDataNum;
+			m_lDim1 = csOrgTran.m_lDim1;
+			m_lDim2 = csOrgTran.m_lDim2;
+			m_lDim3 = csOrgTran.m_lDim3;
+			m_lDataDimInCell = csOrgTran.m_lDataDimInCell;
 			McD3CellArrayTranInfo csOrgData=null;
 			McD3CellArrayTranInfo csTranInfo=null;
 			long lCount=csOrgTran.GetCount();
 			HySDataLinkedList csList=csOrgTran.m_csDataList;
-			// Copied records are appended after any already held, and the cap copied above
-			// applies, so the oldest ones are dropped once it is reached.
+			// The records held before are dropped, so the copy holds the source's records only.
+			Clear();
 			for(long i=0;i<lCount;i++) {
 				csOrgData=(McD3CellArrayTranInfo)csList.GetData(i);
 				csTranInfo=NewRecord();

@@ -190,11 +190,16 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             }
 			this.m_csRecordKind = new HySObjectKind(csOrgGeo.m_csRecordKind.GetString());
 			m_lMaxDataNum = csOrgGeo.m_lMaxDataNum;
+			m_lMeshKind = csOrgGeo.m_lMeshKind;
+			m_lLonDim = csOrgGeo.m_lLonDim;
+			m_lLatDim = csOrgGeo.m_lLatDim;
+			m_lCellDataDim = csOrgGeo.m_lCellDataDim;
 
 			McGeoDim2MeshTranInfo csOrgRecord = null;
 			McGeoDim2MeshTranInfo csRecord = null;
 			long lCount = csOrgGeo.GetCount();
 			HySDataLinkedList csDataList = csOrgGeo.m_csDataList;
+			Clear();
 			for(long i=0; i<lCount; i++)
 			{
 				csOrgRecord = (McGeoDim2MeshTranInfo)csDataList.GetData(i);

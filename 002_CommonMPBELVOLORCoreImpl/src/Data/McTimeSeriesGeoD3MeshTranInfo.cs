@@ -295,7 +295,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 		public virtual McTranInfo Clone()
 		{
 			// The private constructor builds a placeholder 1x1x1 mesh, and CopyInfo then replaces
-			// the record kind and the records.
+			// the mesh size, the record kind and the records.
 			McTimeSeriesGeoD3MeshTranInfo csOrgInfo = new McTimeSeriesGeoD3MeshTranInfo();
 			csOrgInfo.CopyInfo(this);
 			return csOrgInfo;
@@ -317,17 +317,23 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			// as the source without sharing the kind instance.
 			this.m_csRecordKind = new HySObjectKind(csOrgGeo.m_csRecordKind.GetString());
 			m_lMaxDataNum = csOrgGeo.m_lMaxDataNum;
+			m_lMeshKind = csOrgGeo.m_lMeshKind;
+			m_lLonDim = csOrgGeo.m_lLonDim;
+			m_lLatDim = csOrgGeo.m_lLatDim;
+			m_lAltDim = csOrgGeo.m_lAltDim;
+			m_lCellDataDim = csOrgGeo.m_lCellDataDim;
 
 			McGeoDim3MeshTranInfo csOrgRecord = null;
 			McGeoDim3MeshTranInfo csRecord = null;
 			long lCount = csOrgGeo.GetCount();
 			HySDataLinkedList csDataList = csOrgGeo.m_csDataList;
+			// Records already held by this series are dropped first.
+			Clear();
 			for(long i=0; i<lCount; i++)
 			{
 				csOrgRecord = (McGeoDim3MeshTranInfo)csDataList.GetData(i);
 				// Each record is taken from the pool and filled with a copy of the source record,
-				// so the two series never share a record object. Records already held by this
-				// series are kept and are not cleared.
+				// so the two series never share a record object.
 				csRecord = this.NewRecord();
                 csRecord.CopyData(csOrgRecord);
 				AddRecord(csRecord);

@@ -262,7 +262,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.FigureUnity {
             //===== モデルファイル(CSF)作成
             try {
                 var csProjXMLDoc =
-                    new HySXmlWriter(csProjectName);
+                    new HySXmlWriter(csProjectFullPath);
                 // Puts property-info output into separate mode, so the structure file does not
                 // carry property and initial data. Those go into their own files below.
                 BELVOLOR.Interface.Data.McPropertyInfoBase.SetXmlOutFlg(

@@ -316,7 +316,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
 				HySTimeRecordIF csCalResult = GetReceiveData(m_csInputData[0]);
 
 				// 時間で間引く
-				if (m_lThinOutDataCount == m_lThinOutDataSize)
+				if (m_lThinOutDataCount >= m_lThinOutDataSize)
 				{
 					// With thin-out size N, one record is stored and then N are skipped. For N = 2
 					// the stored steps are 1, 4, 7, and so on, so the default of 30 keeps every
@@ -534,8 +534,9 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
 			}
 
 			bool bResult = true;
-			// An empty buffer is not written, so no sequence number is used up by an empty batch.
-			if (m_csStoreData.GetCount() > 0)
+			// An empty or not yet created buffer is not written, so no sequence number is used up
+			// by an empty batch.
+			if (m_csStoreData != null && m_csStoreData.GetCount() > 0)
 			{
 				bResult = RegisterData();
 			}
