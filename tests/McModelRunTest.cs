@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CommonMP.Start;
 using Xunit;
@@ -57,6 +58,39 @@ namespace CommonMP.Tests
             List<double[]> csMean = csHome.Records("ModelSample/MatrixOut.dat");
             Assert.Equal(new[] { 3600.0, 7200.0, 10800.0 }, csMean.Select(r => r[0]));
             Assert.Equal(new[] { 2.0, 3.0, 1.0 }, csMean.Select(r => r[1]));
+         }
+      }
+
+      [Fact]
+      public void FileInputSkipsEmptyLines()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            csHome.Write("ModelSample/HourlySample.dat", csHome.Read("ModelSample/HourlySample.dat").Replace("3600 10", "\n3600 10") + "\n\n");
+            Assert.Equal(0, HySStart.Main(new[] { "ModelSample/JointSample.xml" }));
+            Assert.Equal((5 + 10 + 20) / 3.0, At(csHome.Records("ModelSample/JointOut.dat"), 10800), 9);
+         }
+      }
+
+      [Fact]
+      public void FileInputReadsDottedDecimalsUnderACommaCulture()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            CultureInfo csOld = CultureInfo.DefaultThreadCurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+               csHome.Write("ModelSample/HourlySample.dat", csHome.Read("ModelSample/HourlySample.dat").Replace("3600 10", "3600 10.5"));
+               Assert.Equal(0, HySStart.Main(new[] { "ModelSample/JointSample.xml" }));
+            }
+            finally
+            {
+               CultureInfo.DefaultThreadCurrentCulture = csOld;
+            }
+            // the output is written in the machine's culture
+            csHome.Write("ModelSample/JointOut.dat", csHome.Read("ModelSample/JointOut.dat").Replace(',', '.'));
+            Assert.Equal((5 + 10.5 + 20) / 3.0, At(csHome.Records("ModelSample/JointOut.dat"), 10800), 9);
          }
       }
 

@@ -7,6 +7,7 @@ using CommonMP.BELVOLOR.CoreImpl.Data;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PridaVia
 {
@@ -68,18 +69,28 @@ namespace PridaVia
 			while (true)
 			{
 				lResult = csReadFile.ReadText(ref csReadChar);//ReadText()はファイルから一行ずつ読み出して，行読み出しが戻り値として返る仕組みらしい
-				// Both 0 and -1 from ReadText end the loop: end of file or a read failure.
-				if (0 == lResult || -1 == lResult) break;//ファイルを読み込めない場合及び終了位置の場合はloop終了
+				// 0 from ReadText ends the loop at the end of file; -1, a read failure, fails the initialization.
+				if (0 == lResult) break;//終了位置の場合はloop終了
+				if (-1 == lResult)//ファイルを読み込めない場合
+				{
+					csReadFile.Close();
 
-				// An empty line would throw here, because index 0 does not exist.
-				if (((csReadChar[0]) == '#'))//#は区切りコメント
+					return false;
+				}
+
+				// Empty lines are skipped like comments.
+				if (0 == csReadChar.Length || ((csReadChar[0]) == '#'))//#は区切りコメント
 				{
 				}
 				else
 				{
 					string[] str = csReadChar.Split(new char[] { ' ', ',' }, System.StringSplitOptions.RemoveEmptyEntries);
 					//0が時間、1以降が与える量,
-					if (2 != str.Length)
+					double dTime = 0.0;
+					double dData = 0.0;
+					if (2 != str.Length
+						|| !double.TryParse(str[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dTime)
+						|| !double.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dData))
 					{
 						csReadFile.Close();
 
@@ -88,8 +99,8 @@ namespace PridaVia
 
 					tmpRecord = new InputBasicRecord();
 					// Records are appended in file order; the send loop assumes they rise in time.
-					tmpRecord.m_csTime = new HySTime(double.Parse(str[0]) + mInf.m_csOriginTime.TotalSec());//時間帯毎のハイドログラフを時系列順に並べる
-					tmpRecord.m_dDT = double.Parse(str[1]);
+					tmpRecord.m_csTime = new HySTime(dTime + mInf.m_csOriginTime.TotalSec());//時間帯毎のハイドログラフを時系列順に並べる
+					tmpRecord.m_dDT = dData;
 					mInf.m_csDataList.AddLast(tmpRecord);
 				}
 			}

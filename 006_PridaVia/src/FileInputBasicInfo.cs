@@ -39,7 +39,8 @@ namespace PridaVia
 			m_lOriginDay = csOrg.m_lOriginDay;
 			
 			m_csLastOutTime = csOrg.m_csLastOutTime.Clone();
-			m_csFileTime = csOrg.m_csFileTime.Clone();
+			// Nothing sets m_csFileTime, so a null one is copied as null.
+			m_csFileTime = (csOrg.m_csFileTime == null) ? null : csOrg.m_csFileTime.Clone();
 
 			return true;
 		}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 using CommonMP.BELVOLOR.Interface.Model;
 using CommonMP.BELVOLOR.Interface.Data;
@@ -89,21 +91,21 @@ namespace PridaVia
             // stamped 3600 with origin day D lands at 01:00 on D.
             mInf.m_csOriginTime = HySCalendar.CreateTime(mInf.m_lOriginYear, mInf.m_lOriginMonth, mInf.m_lOriginDay, 0, 0, 0);
 
+            HySFile csFile = null;
             try
             {
-                HySFile csFile = new HySFile(mInf.m_csReadFileNameWithPath);
+                csFile = new HySFile(mInf.m_csReadFileNameWithPath);
                 csFile.Open(HySFile.OPEN_MODE.OPEN, HySFile.READ_WRITE_MODE.READ, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
                 string csWork = "";
                 while (true)
                 {
                     lRecordCnt = csFile.ReadText(ref csWork);
-                    // A return of 0 or -1 from ReadText ends the file; both stop reading and keep
-                    // the records gathered so far.
+                    // A return of 0 from ReadText ends the file and keeps the records gathered so
+                    // far; -1, a read failure, makes initialization fail.
                     if (lRecordCnt == 0) break;
-                    if (lRecordCnt == -1) break;
-                    // Comment lines start with '#'; an empty line would throw here and end
-                    // Initialize with false.
-                    if (csWork[0] == '#') continue;
+                    if (lRecordCnt == -1) throw new IOException("Cannot read file.");
+                    // Comment lines start with '#'; empty lines are skipped as well.
+                    if (csWork.Length == 0 || csWork[0] == '#') continue;
 
                     // A header line reads "time dx dy" with spaces or colons as separators, e.g.
                     // "3600 3 2" gives a 3-column, 2-row grid at 3600 s after the origin.
@@ -113,7 +115,7 @@ namespace PridaVia
                     csRecord = new Input2DRecord((int)dx, (int)dy);
                     // The stored time is absolute, origin seconds plus the file offset, so it can
                     // be compared directly with the simulation clock.
-                    csRecord.m_csTime = new HySTime(double.Parse(strArray[0]) + mInf.m_csOriginTime.TotalSec());
+                    csRecord.m_csTime = new HySTime(double.Parse(strArray[0], CultureInfo.InvariantCulture) + mInf.m_csOriginTime.TotalSec());
                     // Each of the dy following lines holds one grid row of dx values, stored as
                     // m_dDT[column, row].
                     for (int i = 0; i < dy; i++)
@@ -126,7 +128,7 @@ namespace PridaVia
                         {
                             for (int j = 0; j < dx; j++)
                             {
-                                csRecord.m_dDT[j, i] = double.Parse(strArray[j]);
+                                csRecord.m_dDT[j, i] = double.Parse(strArray[j], CultureInfo.InvariantCulture);
                             }
                         }
                     }
@@ -140,7 +142,8 @@ namespace PridaVia
             catch (Exception e)
             {
                 // Any parse or file failure, including a missing file or a malformed header, is
-                // logged and makes initialization fail.
+                // logged, closes the file and makes initialization fail.
+                if (csFile != null) csFile.Close();
                 McLog.DebugOut(m_csSimTime, GetID(), GetType().ToString(), "Initialize", "IO Error FileName:" + mInf.m_csReadFileNameWithPath + "," + e.Message);
                 return false;
             }
@@ -348,8 +351,7 @@ namespace PridaVia
         {
             FileInputMatrixInfo csOrgFileInputMatrixInfo = (FileInputMatrixInfo)csOrgInfo;
 
-            // CopyInfo throws if the source path, origin time, last output time or file time is
-            // null.
+            // CopyInfo throws if the source path, origin time or last output time is null.
             m_csReadFileNameWithPath = (string)(csOrgFileInputMatrixInfo.m_csReadFileNameWithPath.Clone());
             // The record list is shared, not copied, so sending from one copy also removes the
             // record from the other.
@@ -360,9 +362,8 @@ namespace PridaVia
             m_lOriginMonth = csOrgFileInputMatrixInfo.m_lOriginMonth;
             m_lOriginDay = csOrgFileInputMatrixInfo.m_lOriginDay;
             m_csLastOutTime = csOrgFileInputMatrixInfo.m_csLastOutTime.Clone();
-            // m_csFileTime is cloned here but not set anywhere in this file, so it must be
-            // assigned before copying or this line throws.
-            m_csFileTime = csOrgFileInputMatrixInfo.m_csFileTime.Clone();
+            // m_csFileTime is not set anywhere in this file, so a null one is copied as null.
+            m_csFileTime = (csOrgFileInputMatrixInfo.m_csFileTime == null) ? null : csOrgFileInputMatrixInfo.m_csFileTime.Clone();
             return true;
         }
     }
