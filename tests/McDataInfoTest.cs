@@ -88,5 +88,22 @@ namespace CommonMP.Tests
          Assert.Equal(new[] { 1.5, 2000, -4 }, new[] { d1, d2, d3 });
          Assert.Equal(0, GaltaRio.sscanf("none", "Q= %f, %f, %f", ref d1, ref d2, ref d3));
       }
+
+      [Fact]
+      public void ScanReadsDottedDecimalsUnderACommaCulture()
+      {
+         System.Globalization.CultureInfo csOld = System.Globalization.CultureInfo.CurrentCulture;
+         System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+         try
+         {
+            double d1 = 0, d2 = 0, d3 = 0;
+            Assert.Equal(3, GaltaRio.sscanf("Q= 1.5, 0.25, -4.75", "Q= %f, %f, %f", ref d1, ref d2, ref d3));
+            Assert.Equal(new[] { 1.5, 0.25, -4.75 }, new[] { d1, d2, d3 });
+         }
+         finally
+         {
+            System.Threading.Thread.CurrentThread.CurrentCulture = csOld;
+         }
+      }
    }
 }

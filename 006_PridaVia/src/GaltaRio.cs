@@ -268,11 +268,10 @@ namespace PridaVia {
       Match m = Regex.Match( str, sb.ToString());
       if( m.Success) {
         Type [] t = (Type[])al.ToArray( typeof( System.Type));
-        // Double.Parse uses the current culture, so the decimal separator follows the machine
-        // settings while the %f regex accepts only '.'.
-        d1 = Double.Parse( m.Groups[1].Value);
-        d2 = Double.Parse( m.Groups[2].Value);
-        d3 = Double.Parse( m.Groups[3].Value);
+        // The %f regex accepts only '.', so the values are parsed with the invariant culture.
+        d1 = Double.Parse( m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+        d2 = Double.Parse( m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture);
+        d3 = Double.Parse( m.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture);
         return t.Length;
       }
       else return 0;
