@@ -118,7 +118,7 @@ namespace PridaVia
 
             if (lOutputDataNum == 0)
             {
-                csErrorInf.AddCheckWarningData(GetID(), ToolDefine.COMPARE_DATA_KIND, "No send port.");
+                csErrorInf.AddCheckWarningData(GetID(), ToolDefine.JOINT_POINT_KIND, "No send port.");
             }
 
             for (long i = 0; i < lOutputDataNum; i++)
@@ -128,7 +128,7 @@ namespace PridaVia
                 }
                 else
                 {
-                    csErrorInf.AddCheckErrorData(GetID(), ToolDefine.COMPARE_DATA_KIND, "Unexpected send data type. (Send To " + csOutputCellData[i].GetLowerElementID() + ")");
+                    csErrorInf.AddCheckErrorData(GetID(), ToolDefine.JOINT_POINT_KIND, "Unexpected send data type. (Send To " + csOutputCellData[i].GetLowerElementID() + ")");
                     bRet = false;
                 }
             }

@@ -269,15 +269,19 @@ namespace PridaVia
 
             for (int i = 0; i < mInf.m_lAllCellNum; i++)
             {
-                // Files were closed after the header was written, so each pass reopens them in
-                // random-access mode; if any file fails to open the pass ends with an error and no
-                // queued record is removed.
+                // Files were closed after the header was written, so each pass reopens them, by the
+                // same full path, for appending; if any file fails to open the files already opened
+                // are closed and the pass ends with an error and no queued record is removed.
                 if (mInf.m_csAllOutFile[i].Open(HySFile.OPEN_MODE.RW_RANDOM, 
                                                       HySFile.READ_WRITE_MODE.TEXT_MODE, 
-                                                      HySFile.DIRECTORY_MODE.RELATIVE_PATH) != 0)
+                                                      HySFile.DIRECTORY_MODE.FULL_PATH) != 0)
                 {
                     McLog.DebugOut(m_csSimTime, this.GetID(), GetType().ToString(), "DataFusion",
                                     "Cannot Open File:" + mInf.m_csAllOutFileName[i]);
+                    for (int j = 0; j < i; j++)
+                    {
+                        mInf.m_csAllOutFile[j].Close();
+                    }
                     return -1;
                 }
             }
