@@ -122,5 +122,20 @@ namespace CommonMP.Tests
             Assert.False(csCtl.ExitOK());
          }
       }
+
+      [Fact]
+      public void ViewerJobAllowsExitWhenAskedAfterInitializeAndBeforeTerminate()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            HySStartViewer csViewer = new HySStartViewer();
+            new HySViewerController(csViewer, new HySEventManager());
+            csViewer.SetFactoryManager(HySStart.LoadFactory());
+            HySStartViewerJob csJob = new HySStartViewerJob(null);
+            csViewer.AddViewerJob(csJob);
+            csViewer.Initialize();
+            Assert.True(csJob.ExitOK());
+         }
+      }
    }
 }

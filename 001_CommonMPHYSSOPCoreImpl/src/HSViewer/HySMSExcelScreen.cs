@@ -734,8 +734,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                 }
                 catch
                 {
-                    // Any failure quits Excel and is swallowed. The caller gets no error or
-                    // result.
+                    // Any failure quits Excel and is passed on, so the caller learns that no
+                    // workbook was saved.
                     if (objXL != null)
                     {
                         //Excelアプリケーション終了
@@ -747,6 +747,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                                  null
                              );
                     }
+                    throw;
                 }
                 finally
                 {
@@ -1442,7 +1443,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
 
         /// <summary>
         /// Places the image file on sheet 1 of a new workbook and saves it to csExcelFile. Nothing
-        /// happens when the image does not exist. Failures quit Excel and are swallowed.
+        /// happens when the image does not exist. Failures quit Excel and are passed on.
         /// </summary>
         public virtual void ExcelImegePut(HySString csImageFile, HySString csExcelFile)
         {
@@ -1610,6 +1611,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                                  null
                              );
                     }
+                    throw;
                 }
                 finally
                 {

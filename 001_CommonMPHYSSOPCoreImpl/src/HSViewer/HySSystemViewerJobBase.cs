@@ -98,12 +98,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
     /// <returns>終了が可能の場合はTrue</returns>
     public virtual bool ExitOK()
 		{
-			// The job refuses to exit while it is running, so Terminate must run before ExitOK
-			// returns true.
-			if (m_bWorkFlg)
-			{
-				return false;
-			}
+			// A started job does not refuse exit: exit is asked before Terminate runs.
 			return true;
 		}
 		
