@@ -20,11 +20,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 		/// <summary>
 		/// マップNE位置緯度
 		/// </summary>
-		protected double m_dNELatitude = 0;
+		protected double m_dNELatitude = -90;
 		/// <summary>
 		/// マップNE位置経度
 		/// </summary>
-		protected double m_dNELongitude = 0;
+		protected double m_dNELongitude = -180;
 		/// <summary>
 		/// マップSW位置緯度
 		/// </summary>
@@ -299,7 +299,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			stPointVec += "\n";
 
 			//文字列を取り出す
-			csText = csText2.GetString();
+			csText = new HySString(System.Security.SecurityElement.Escape(csText2.GetString().ToString()));
 			csText += "\n";
 
 			//xmlソースファイル作成
@@ -362,11 +362,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			if (m_csSymTable.Count > 0)							//シンボルテーブルが作られていたら
 			{
 				string stTmpPath = "";
-				// A kind with no entry yields null. Combining it with the home directory still
-				// gives a non-null path, so the default icon below applies only when the table is
-				// empty.
+				// The stored path already holds the home directory. A kind with no entry yields
+				// null and gets the default icon below.
 				stTmpPath = (string)m_csSymTable[csSymKind.ToString()];
-				csFilePath = HySEnvInf.GetHomeDirectory() + "\\" + stTmpPath;
+				if (stTmpPath != null) csFilePath = new HySString(stTmpPath);
 			}
 			if(csFilePath == null)								//ファイルパスがなかったら
 			{
@@ -445,13 +444,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				// Lines beginning with "#" are comments, and empty lines are skipped.
 				if (stLine.ToString().IndexOf("#") == 0 || stLine.ToString() == string.Empty)  continue;
 				iFin = stLine.IndexOf("=");
+				if (iFin < 0) continue;
 				// This expects the form "key = value" with exactly one space around "=". The key
 				// ends one character before "=", and the value starts two characters after it.
 				iPos = iFin - 1;
 				iEq = iFin + 2;
 				stType = stLine.ToString().Substring(0, iPos);
-				// The stored path gets the home directory prepended again here, and
-				// CreateKmlSymbol prepends it once more when it looks up the path.
+				// The stored path gets the home directory prepended here; CreateKmlSymbol writes
+				// it as it is, and the import matches the written path against it.
 				stKigo = HySEnvInf.GetHomeDirectory().ToString() + @"\" + stLine.ToString().Substring(iEq);
 				if (stType.Length > 0 && stKigo.Length > 0)
 				{
@@ -500,6 +500,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			{
 				if (stLine.ToString().IndexOf("#") == 0 || stLine.ToString() == string.Empty)  continue;
 				iFin = stLine.IndexOf("=");
+				if (iFin < 0) continue;
 				iPos = iFin - 1;
 				iEq = iFin + 2;
 				stType = stLine.ToString().Substring(0, iPos);
@@ -781,21 +782,21 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 
 			init(x, N);
 			// The parameter steps by 0.01 through 0..N-1, with each whole number being one control
-			// point. Accumulated floating error can change how many samples the loop takes.
-			for (j=0, i=0; j <= kmax; j = j+0.01, i++ )
+			// point. It is computed from the sample number, so the last sample lies on kmax.
+			for (j=0, i=0; j <= kmax; i++, j = i/100.0 )
 				xp[i] = this.culc( j, N-1 );
 
 			init(y, N);
-			for (j=0, i=0; j <= kmax; j = j+0.01, i++ )
+			for (j=0, i=0; j <= kmax; i++, j = i/100.0 )
 				yp[i] = this.culc( j, N-1 );
 
 			init(z, N);
-			for (j=0, i=0; j <= kmax; j = j+0.01, i++ )
+			for (j=0, i=0; j <= kmax; i++, j = i/100.0 )
 				zp[i] = this.culc( j, N-1 );
 
 
 			string stWriteText = "";
-			for (i=0, j=0; j <= kmax; j = j+0.01, i++ )
+			for (i=0, j=0; j <= kmax; i++, j = i/100.0 )
 			{
 				stWriteText += "        ";
 				stWriteText += (xp[i]).ToString();
@@ -1222,7 +1223,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			iStart = oneData.IndexOf("<name>", iFin);
 			iFin = oneData.IndexOf("</name>", iStart);
 			stStrValue = oneData.Substring(iStart + 6, iFin - (iStart + 6));
-			csString = new HySString(stStrValue);
+			csString = new HySString(System.Net.WebUtility.HtmlDecode(stStrValue));
 			((HySGeometryText)csGeo).SetString(csString);
 	
 
@@ -1258,10 +1259,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			iStart = oneData.IndexOf("<href>");
 			iFin = oneData.IndexOf("</href>");
 			stValue = oneData.Substring(iStart + 6, iFin - (iStart + 6));
-			// Spaces are stripped because the writer indents the href path on its own line. The
-			// result is then matched against the stored symbol file paths to recover the symbol
-			// kind.
-			stValue = stValue.Replace(" ", "");
+			// The indentation is trimmed because the writer indents the href path on its own line.
+			// The result is then matched against the stored symbol file paths to recover the
+			// symbol kind.
+			stValue = stValue.Trim();
 
 			if(m_csSymTable.ContainsValue(stValue)==true)
 			{
@@ -1365,7 +1366,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			string[] tkn = null;
 			double x = 0, y = 0, z = 0;
 			double dSWLat = 90, dSWLon = 180;
-			double dNELat = 0, dNELon = 0;
+			double dNELat = -90, dNELon = -180;
 			HySGeoPoint csGeoPos = null;
 
 			iFin = oneData.IndexOf("\n");
@@ -1413,12 +1414,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 					((HySGeometryPolyLine)csGeo).AddPoint(csGeoPos);
 				}
 
-				if (csGeo is HySGeometryPolygon)
+				// The last point of a polygon repeats its first one to close the ring.
+				if (csGeo is HySGeometryPolygon && oneData.IndexOf("\n", iFin + 1) > -1)
 				{
 					((HySGeometryPolygon)csGeo).AddPoint(csGeoPos);
 				}
 
-				if (csGeo is HySGeometrySpline)
+				// The writer samples 100 points per segment, so every 100th point is a control point.
+				if (csGeo is HySGeometrySpline && i % 100 == 0)
 				{
 					((HySGeometrySpline)csGeo).AddPoint(csGeoPos);
 				}
@@ -1444,8 +1447,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				if (csGeo is HySGeometryEllipse)
 				{
 					// The ellipse bounds are rebuilt as the min/max of the sampled outline. They
-					// start from 90 and 180 for SW and from 0 for NE, so a negative latitude or
-					// longitude never moves the NE bound.
+					// start from 90 and 180 for SW and from -90 and -180 for NE.
 					if (y < dSWLat)
 					{
 						dSWLat = y;
@@ -1558,11 +1560,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 						// This takes the first table key that is greater than or equal to the
 						// cell's first value, and its entry becomes the fill transparency. A
 						// negative value makes the cell fully transparent.
+						sAlpha = 255;
 						for(int index2=0; index2<m_csColTable.Count; index2++)
 						{
 							key = m_lColKey[index2];
-							// sAlpha is not reset per cell, so a cell that matches no key keeps
-							// the previous cell's transparency.
+							// A cell that matches no key stays opaque.
 							if (dData[0] < 0)
 							{
 								sAlpha = 0;
@@ -1656,6 +1658,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 
 			csFile = new HySFile(csKmlFile);
 			stLine = new HySString("");
+			m_dSWLatitude = 90; m_dSWLongitude = 180; m_dNELatitude = -90; m_dNELongitude = -180;
+			m_lLatDim = 0; m_lLonDim = 0;
 
 			ret = csFile.Open(HySFile.OPEN_MODE.OPEN, HySFile.READ_WRITE_MODE.READ, HySFile.DIRECTORY_MODE.MK_DIR);
 			if (ret != 0) return null;
@@ -1718,6 +1722,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 						key = keyNext;	
 					}
 					bColor = false;
+					bHit = false;
 					stWorkFile = "";
 				}
 				if (stLine.IndexOf("<PolyStyle>") > -1)
@@ -1733,8 +1738,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			csOutData.SetLonDimension(m_lLonDim-1);
 		    csMeshData = (HySGeoDim2MeshData)csOutData.CreateNewRecord();	
 			csCellData = csMeshData.GetMeshData();
-			// A single recovered value is stored in one cell, at index m_lLonDim, m_lLatDim.
-			csCellData[m_lLonDim,m_lLatDim].m_dData[0] = key;
+			// The counters count grid lines, one more than cells. The single recovered value, the
+			// last cell's, is stored in the last cell.
+			csCellData[m_lLonDim-2,m_lLatDim-2].m_dData[0] = key;
 		
 			return csOutData;
 		}
@@ -1757,8 +1763,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				y = double.Parse(tkn[1]);
 				z = double.Parse(tkn[2]);
 
-				// The bounds start at SW 90/180 and NE 0/0. The dimension counters advance only
-				// when a new maximum appears, which works for ascending, non-negative grids.
+				// The bounds start at SW 90/180 and NE -90/-180. The dimension counters advance
+				// only when a new maximum appears, which works for ascending grids.
 				if (y < m_dSWLatitude)
 				{
 					m_dSWLatitude = y;
