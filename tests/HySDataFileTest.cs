@@ -87,6 +87,56 @@ namespace CommonMP.Tests
       }
 
       [Fact]
+      public void TextIsReadLineByLineUpToItsEndAndClosesAfterReadAndWrite()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            csHome.Write("Lines.txt", "1\n2\n3\n");
+            HySFile csFile = new HySFile("Lines.txt");
+            csFile.Open(HySFile.OPEN_MODE.READ, HySFile.READ_WRITE_MODE.UNICODE, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            string sLine = "", sAll = "";
+            while (csFile.FEof() != 0)
+            {
+               csFile.ReadText(ref sLine);
+               sAll += sLine;
+            }
+            Assert.Equal("123", sAll);
+            Assert.Equal(0, csFile.Close());
+
+            csFile.Open(HySFile.OPEN_MODE.OPEN, HySFile.READ_WRITE_MODE.READ_WRITE, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            Assert.Equal(1, csFile.ReadText(ref sLine));
+            Assert.Equal(0, csFile.WriteText("4"));
+            Assert.Equal(0, csFile.Close());
+            Assert.Equal("1234", csHome.Read("Lines.txt").Replace("\n", ""));
+         }
+      }
+
+      [Fact]
+      public void DataFilesReadOnlyTheTypesTheProgramStores()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            HySFile csFile = new HySFile("Own.dat");
+            csFile.Open(HySFile.OPEN_MODE.WRITE, HySFile.READ_WRITE_MODE.WRITE, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            HySDataLinkedList csList = new HySDataLinkedList();
+            csList.AddLast(new HySString("a"));
+            Assert.True(csFile.DataWrite(csList));
+            csFile.Close();
+            csFile.Open(HySFile.OPEN_MODE.READ, HySFile.READ_WRITE_MODE.READ, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            Assert.Equal("a", ((HySDataLinkedList)csFile.DataRead()).GetData(0).ToString());
+            csFile.Close();
+
+            csFile = new HySFile("Other.dat");
+            csFile.Open(HySFile.OPEN_MODE.WRITE, HySFile.READ_WRITE_MODE.WRITE, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            csFile.SerializeAndSave(new System.Text.StringBuilder("b"));
+            csFile.Close();
+            csFile.Open(HySFile.OPEN_MODE.READ, HySFile.READ_WRITE_MODE.READ, HySFile.DIRECTORY_MODE.NOT_MK_DIR);
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => csFile.LoadAndDeserialize());
+            csFile.Close();
+         }
+      }
+
+      [Fact]
       public void XmlDataFileIsWrittenEditedAndDeletedOnlyOnCommit()
       {
          using (HySTestHome csHome = new HySTestHome())

@@ -9,6 +9,7 @@ using System.Collections.Generic;				// 汎用コレクション
 using System.Text;
 
 using System.IO;								// ファイルシステム
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -189,7 +190,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 		{
 			if( m_csFile != null )
 			{
-				m_csFile = null ;
+				Close() ;
 			}
 		}
 
@@ -313,15 +314,16 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
                 //============================
                 // バッファの解放
                 //============================
-                if (m_csStreamReader != null)
-                {
-                    m_csStreamReader.Close();
-                    m_csStreamReader = null;
-                }
+                // 書き込みを先に閉じる（読み込みを閉じるとファイルストリームも閉じるため）
                 if (m_csStreamWriter != null)
                 {
                     m_csStreamWriter.Close();
                     m_csStreamWriter = null;
+                }
+                if (m_csStreamReader != null)
+                {
+                    m_csStreamReader.Close();
+                    m_csStreamReader = null;
                 }
 
                 //============================
@@ -649,10 +651,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 
 			if (m_csStreamReader == null) m_csStreamReader = new StreamReader(m_csFile, Encoding.Default);
 
-			string sBuf = m_csStreamReader.ReadLine();
-
-			//End Of File.
-			if (sBuf == null)
+			//End Of File.（行を読み捨てないよう先読みのみ）
+			if (m_csStreamReader.Peek() < 0)
 			{
 				lRes = 0L;
 			}
@@ -712,7 +712,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			//==========================================================
 			try
 			{
-				m_csFile.Read( pvRead, 0, (int)( lSize * lCount ) );
+				if( m_csFile.Read( pvRead, 0, (int)( lSize * lCount ) ) < (int)( lSize * lCount ) )
+				{
+					//[指定サイズを読み込めない（ファイル終端）]
+					return -1L;
+				}
 			}
 			catch( Exception ex )
 			{
@@ -814,6 +818,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			{
 				BinaryFormatter bf;
 				bf = new BinaryFormatter();
+				bf.Binder = new HySFileBinder();
 
 				//==========================================================
 				// Do Deserialize.
@@ -865,6 +870,48 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			}
 		}
 
+
+		//================================================================
+		/// <summary>
+		/// Deserialize で読む型の制限：プログラム自身とモデルライブラリの型、
+		/// およびそれらが持つ基本型・コレクションのみを読み、その他の型は例外とする
+		/// </summary>
+		//================================================================
+		private class HySFileBinder : SerializationBinder
+		{
+			public override Type BindToType(string csAssemblyName, string csTypeName)
+			{
+				Type csType = Type.GetType(csTypeName + ", " + csAssemblyName, true);
+				if( !IsAllowed(csType) )
+				{
+					throw new SerializationException("読み込めない型です: " + csType.FullName);
+				}
+				return csType;
+			}
+
+			private static bool IsAllowed(Type csType)
+			{
+				if( csType.HasElementType )
+				{
+					return IsAllowed(csType.GetElementType());
+				}
+				foreach( Type csArg in csType.GetGenericArguments() )
+				{
+					if( !IsAllowed(csArg) )
+					{
+						return false;
+					}
+				}
+				if( !csType.Assembly.GlobalAssemblyCache && csType.Assembly != typeof(object).Assembly )
+				{
+					//[標準ライブラリ以外（プログラム自身とモデルライブラリ）]
+					return true;
+				}
+				return csType.Namespace == "System.Collections" || csType.Namespace == "System.Collections.Generic"
+					|| csType.IsPrimitive || csType.IsEnum || csType == typeof(string) || csType == typeof(object)
+					|| csType == typeof(decimal) || csType == typeof(DateTime) || csType == typeof(TimeSpan);
+			}
+		}
 
 		/// <summary>
 		/// READ, WRITE, RW_RANDOM, NEW に対応する FileMode
