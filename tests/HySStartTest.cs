@@ -75,7 +75,7 @@ namespace CommonMP.Tests
       }
 
       [Fact]
-      public void CsvConfigSkipsCommentsKeepsIncompleteEntriesAndStopsAtABlankLine()
+      public void CsvConfigSkipsCommentsAndBlankLinesAndKeepsIncompleteEntries()
       {
          using (HySTestHome csHome = new HySTestHome())
          {
@@ -87,8 +87,9 @@ namespace CommonMP.Tests
                + "\n"
                + "BUSIPROC,CommonMP.Tests,HySTestProcFactory,CommonMP.Tests.dll\n");
             HySFactoryManager csMng = HySStart.LoadFactory();
-            Assert.Equal(1, csMng.GetFactoryNum());
+            Assert.Equal(2, csMng.GetFactoryNum());
             Assert.IsType<HySDispBusiProcedureFactory>(csMng.GetFactory(0));
+            Assert.IsType<HySTestProcFactory>(csMng.GetFactory(1));
             Assert.Contains("Cannot be found Missing.dll", csHome.Log);
             Assert.Contains("Cannot be found \n", csHome.Log.Replace("\r", ""));
          }

@@ -25,10 +25,11 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
          {
             csDataFile = new StreamReader(m_csDataPath + m_csFileName, System.Text.Encoding.GetEncoding("Shift_JIS"));
             string inBuffer;
-            // Reading stops at the first empty line, so entries after a blank line are ignored.
-            while (HasValue(inBuffer = csDataFile.ReadLine()))
+            // Reading goes on to the end of the file; empty lines are skipped.
+            while ((inBuffer = csDataFile.ReadLine()) != null)
             {
-               ReadFromList(csConfigData, inBuffer);
+               if (HasValue(inBuffer))
+                  ReadFromList(csConfigData, inBuffer);
             }
          }
          catch (FileNotFoundException e)
