@@ -234,10 +234,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSBusiProc
 												if(csCellNum != null)
 												{
 													// The cell number is 1-based and falls back to cell
-													// 1 when it exceeds the cell count. A value of zero
-													// or below is not caught here and leads to a
-													// negative cell index.
-													lWk5 = csCellNum.m_lValue > m_lDim1 ? 1 : csCellNum.m_lValue;
+													// 1 when it exceeds the cell count or is zero or
+													// below.
+													lWk5 = (csCellNum.m_lValue > m_lDim1 || csCellNum.m_lValue < 1) ? 1 : csCellNum.m_lValue;
 												}
 												else
 												{

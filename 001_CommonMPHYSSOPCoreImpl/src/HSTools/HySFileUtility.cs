@@ -50,6 +50,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
                     if (Directory.Exists(fileEntry))
                     {// fileEntryがディレクトリの場合
                         HySDataLinkedList children = GetFiles(new HySString(fileEntry));
+                        if (children == null)
+                        {// サブフォルダを読めない場合は全体を失敗とする
+                            return null;
+                        }
                         if (0 < children.GetCount())
                         {// ディレクトリ内にディレクトリorファイルが存在する場合
                             for (int i = 0; i < children.GetCount(); i++)

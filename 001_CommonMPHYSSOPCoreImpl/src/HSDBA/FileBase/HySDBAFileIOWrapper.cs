@@ -28,8 +28,8 @@ public static class HySDBAFileIOWrapper
 	//==============
 	public static void	FileMove(string srcFileName, string dstFileName)
 	{
-		// At most five attempts with four waits between them (one more sleep follows the last
-		// failure), about one second in all before the generic timeout exception.
+		// At most five attempts with four waits between them, about one second in all; the last
+		// attempt's exception is passed on to the caller.
 		for (int counter = RETRY_COUNTER_MAX; counter > 0; counter--)
 		{
 			try
@@ -39,7 +39,7 @@ public static class HySDBAFileIOWrapper
 			}
 			catch (Exception e)
 			{
-				if (IsRetryableException(e))
+				if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "FileMove", "Exception; retry after sleeping",
@@ -53,7 +53,6 @@ public static class HySDBAFileIOWrapper
 			}
 		}
 		
-		// The last retryable exception is dropped; callers see only this generic timeout.
 		throw new Exception("FileMove: retry timeout");
 		
 	}
@@ -72,7 +71,7 @@ public static class HySDBAFileIOWrapper
 			}
 			catch (Exception e)
 			{
-				if (IsRetryableException(e))
+				if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "FileReplace", "Exception; retry after sleeping",
@@ -104,7 +103,7 @@ public static class HySDBAFileIOWrapper
 			}
 			catch (Exception e)
 			{
-				if (IsRetryableException(e))
+				if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "FileDelete", "Exception; retry after sleeping",
@@ -134,7 +133,7 @@ public static class HySDBAFileIOWrapper
 			}
 			catch (Exception e)
 			{
-				if (IsRetryableException(e))
+				if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "CreateDataDirectory", "Exception; retry after sleeping",
@@ -177,7 +176,7 @@ public static class HySDBAFileIOWrapper
 				{
 					throw;
 				}
-				else if (IsRetryableException(e))
+				else if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "FileDelete", "Exception; retry after sleeping",
@@ -216,7 +215,7 @@ public static class HySDBAFileIOWrapper
 			catch (Exception e)
 			{
 			
-				if (IsRetryableException(e))
+				if (counter > 1 && IsRetryableException(e))
 				{
 					HySDBALog.WriteOnline(
 						m_csMyClassName, "NewFileStream", "Exception; retry after sleeping",
@@ -237,7 +236,9 @@ public static class HySDBAFileIOWrapper
 	{
 		// UnauthorizedAccessException is retried as well, because a file in use can surface as an
 		// access error as well as an IOException.
-		if (ex is SYSTEM_IO.IOException || ex is UnauthorizedAccessException)
+		// A missing file or folder is not retried: waiting does not bring it back.
+		if ((ex is SYSTEM_IO.IOException && !(ex is FileNotFoundException) && !(ex is DirectoryNotFoundException))
+			|| ex is UnauthorizedAccessException)
 		{
 			return true;
 		}
