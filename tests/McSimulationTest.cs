@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using CommonMP.BELVOLOR.CoreImpl.Controller;
+using CommonMP.BELVOLOR.CoreImpl.Data.StructInfo;
+using CommonMP.BELVOLOR.CoreImpl.Model;
 using CommonMP.BELVOLOR.Interface;
 using CommonMP.HYSSOP.CoreImpl.HSController;
 using CommonMP.HYSSOP.CoreImpl.HSData;
@@ -169,6 +173,69 @@ namespace CommonMP.Tests
             Assert.True(csBusi.m_csCtl.ExitOK());
             Assert.DoesNotContain(HySEventObject.NOTICE_COMPLETE_SIMULATION, csBusi.m_csViewer.m_csNotices);
             Assert.Empty(csHome.Records(OUT));
+         }
+      }
+
+      /// <summary>The reservoir on its 10 s step in one group step over 60 hours: a stop is seen only at the step's end.</summary>
+      static string OneLongStep(HySTestHome csHome)
+      {
+         string sProject = ReservoirOnly(csHome, "216000", "");
+         csHome.Write(sProject, csHome.Read(sProject).Replace("GoalTime=\"21600\"", "GoalTime=\"216000\""));
+         return sProject;
+      }
+
+      /// <summary>Waits until the output grows past its length before the start: the run is inside its step.</summary>
+      static void WaitForOutput(long lLength)
+      {
+         for (int i = 0; i < 5000 && new FileInfo(OUT).Length == lLength; i++)
+         {
+            Thread.Sleep(1);
+         }
+      }
+
+      [Fact]
+      public void AStopAskedForBeforeTheRunCompletesLeavesTheNextStartToRun()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            Business csBusi = new Business();
+            csBusi.Command(HySEventObject.CMND_MODEL_CONSTRUCTION, new HySString(OneLongStep(csHome)));
+            csBusi.Command(HySEventObject.CMND_INITIALIZE_SIMULATION);
+            long lLength = new FileInfo(OUT).Length;
+            csBusi.Command(HySEventObject.CMND_START_SIMULATION);
+            WaitForOutput(lLength);
+            // queued beside the stop that the completion asks for
+            csBusi.Command(HySEventObject.CMND_STOP_SIMULATION);
+            Assert.True(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION));
+            for (int i = 0; i < 100 && !csBusi.m_csCtl.ExitOK(); i++)
+            {
+               Thread.Sleep(50);
+            }
+            csBusi.m_csViewer.m_csNotices.Clear();
+            csBusi.Command(HySEventObject.CMND_INITIALIZE_SIMULATION);
+            csBusi.Command(HySEventObject.CMND_START_SIMULATION);
+            Assert.True(csBusi.WaitFor(HySEventObject.NOTICE_COMPLETE_SIMULATION));
+         }
+      }
+
+      [Fact]
+      public void ModelConstructionWaitsForTheRunningCalculationToEnd()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            string sProject = OneLongStep(csHome);
+            McModelFactorySet csFactorySet = new McModelFactorySet();
+            McStructInfo csStructInfo = new McStructInfo();
+            csStructInfo.ReadProject(new HySString(sProject), csFactorySet);
+            HySSimThreadController csCtl = new HySSimThreadController(new McSimulator(new HySID(sProject), csFactorySet, csStructInfo));
+            csCtl.SetController(new HySNoticeRecorder());
+            Assert.True(csCtl.EventCallback(new HySEventObject(HySSysEvent.OBJID_SIMULATOR, HySEventObject.CMND_MODEL_CONSTRUCTION)));
+            csCtl.EventCallback(new HySEventObject(HySSysEvent.OBJID_SIMULATOR, HySEventObject.CMND_INITIALIZE_SIMULATION));
+            long lLength = new FileInfo(OUT).Length;
+            csCtl.EventCallback(new HySEventObject(HySSysEvent.OBJID_SIMULATOR, HySEventObject.CMND_START_SIMULATION));
+            WaitForOutput(lLength);
+            Assert.True(csCtl.EventCallback(new HySEventObject(HySSysEvent.OBJID_SIMULATOR, HySEventObject.CMND_MODEL_CONSTRUCTION)));
+            Assert.True(csCtl.ExitOK());
          }
       }
    }

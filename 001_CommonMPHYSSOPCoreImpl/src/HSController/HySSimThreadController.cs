@@ -162,8 +162,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
           HySLog.LogOut(HySLog.SYSTEM_DEBUG,
                         "HySSimThreadController::ModelConstruction", "start");
 
-          // A running calculation is stopped and the worker is told to exit before the model is
-          // rebuilt.
+          // A running calculation is stopped and the worker is told to exit, and waited for,
+          // before the model is rebuilt.
           if(m_bThreadStatus == THREAD_AT_WORK) {
             // If the thread is operating, stop
             HySEventObject l_sevent =
@@ -173,6 +173,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
           }
           // Thread stop processing
           ThreadStop();
+          ThreadStopWatchDog();
 
           // Send model construction
           bool Result = m_csSimulator.ModelConstruction(csEvent);
@@ -349,6 +350,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
             // The status is checked a second time under the lock because another caller may have
             // started the worker between the first check and acquiring the lock.
             if(m_bThreadStatus == THREAD_NOT_WORK) {
+              // A stop queued for a worker that has already ended (the completion notice and a
+              // user stop or model construction can each queue one) would end the new worker
+              // before its command, so such stops are dropped first.
+              m_csQueue.RemoveObject(csObj => ((HySEventObject)csObj).GetEventNo() == HySEventObject.CMND_STOP_SIMULATION);
               System.Threading.ThreadStart objThre = new System.Threading.ThreadStart(ThreadRun);
               // The transition lock taken just above is deliberately left held on this return.
               // ThreadRun releases it only after setting the status to at-work, so no second

@@ -45,5 +45,22 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
             return m_csQueue.Dequeue();
          }
       }
+      /// <summary>
+      /// 条件に合うものを取り除く（残りの順はそのまま）
+      /// </summary>
+      public void RemoveObject(System.Predicate<object> csMatch)
+      {
+         lock (m_csQueue)
+         {
+            for (int iCount = m_csQueue.Count; iCount > 0; iCount--)
+            {
+               object csObj = m_csQueue.Dequeue();
+               if (!csMatch(csObj))
+               {
+                  m_csQueue.Enqueue(csObj);
+               }
+            }
+         }
+      }
    }
 }
