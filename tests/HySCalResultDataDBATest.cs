@@ -3,6 +3,7 @@ using System.Linq;
 using CommonMP.BELVOLOR.Interface;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSDBA;
+using CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase;
 using CommonMP.Start;
 using Xunit;
 
@@ -96,6 +97,26 @@ namespace CommonMP.Tests
             Assert.True(csDBA.RegisterNew(Stock("A", 1)));
             Assert.True(csDBA.RegisterNew(Stock("A", 0, "Lot2")));
          }
+      }
+
+      [Fact]
+      public void ASequenceNumberIsAcceptedBesideAStoredResultWithoutOne()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            HySCommonDBA csDBA = new HySCalResultDataDBA();
+            HySStockData csNone = Stock("A", 0);
+            csNone.GetKeyInfo(ref i2).DeleteData(HySCalResultDataQueryFieldNames.CALC_RESULT_SEQNO);
+            Assert.True(csDBA.RegisterNew(csNone));
+            Assert.True(csDBA.RegisterNew(Stock("A", 0)));
+         }
+      }
+
+      [Fact]
+      public void ACharacterOutsideTheBasicPlaneGetsAFolderNameOfItsOwn()
+      {
+         Assert.Equal("%F0%A0%80%8B_a%20b%E6%97%A5", HySFileRecordIDUtility.CreateIDString("\U0002000B", "a b\u65E5"));
+         Assert.NotEqual(HySFileRecordIDUtility.CreateIDString("\U0002000B"), HySFileRecordIDUtility.CreateIDString("\U0002000C"));
       }
 
       [Fact]

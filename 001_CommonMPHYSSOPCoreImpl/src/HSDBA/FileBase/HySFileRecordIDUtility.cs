@@ -78,11 +78,14 @@ public class HySFileRecordIDUtility
 		
 		byte[]		bArray;	
 		
-		foreach (char cItem in csIDPartString)
+		for (int iIndex = 0; iIndex < csIDPartString.Length; iIndex++)
 		{
+			char cItem = csIDPartString[iIndex];
+			// A char outside the basic plane is a surrogate pair, whose two halves are encoded together.
+			string csChar = Char.IsSurrogatePair(csIDPartString, iIndex) ? csIDPartString.Substring(iIndex++, 2) : cItem.ToString();
 			// Each byte of the char's UTF-8 form is written as '%' plus two hex digits, e.g. ' '
 			// becomes "%20" and a 3-byte char becomes three such groups.
-			if (IsReservedChar(cItem, out bArray) || IsInvalidFileNameChar(cItem, out bArray) || IsMultiByteChar(cItem, out bArray))
+			if (IsReservedChar(cItem, out bArray) || IsInvalidFileNameChar(cItem, out bArray) || IsMultiByteChar(csChar, out bArray))
 			{
 				foreach (byte bItem in bArray)
 				{
@@ -140,11 +143,11 @@ public class HySFileRecordIDUtility
 	}
 	
 	// check MultiByte char
-	private static bool IsMultiByteChar(char cTest ,out byte[] bArray)
+	private static bool IsMultiByteChar(string csTest ,out byte[] bArray)
 	{
 		// Any char outside ASCII encodes to more than one UTF-8 byte, so folder names stay plain
 		// ASCII. A lone surrogate half encodes to replacement bytes instead of its own.
-		byte[] bTmpArray = m_csIDEncoding.GetBytes( new char[]{cTest} );
+		byte[] bTmpArray = m_csIDEncoding.GetBytes( csTest );
 		
 		if (bTmpArray.Length > 1)
 		{
