@@ -128,5 +128,24 @@ namespace CommonMP.Tests
             Assert.False(File.Exists(sPath));
          }
       }
+
+      [Fact]
+      public void AnXmlDataFileLockedAgainAfterUnlockEditsWhatWasCommitted()
+      {
+         using (HySTestHome csHome = new HySTestHome())
+         {
+            string sPath = Path.Combine(csHome.m_sHome, "Data.xml");
+            HySXMLDataFile csFile = new HySXMLDataFile(sPath);
+            Assert.True(csFile.Lock());
+            csFile.CreateRoot("Root").AppendChild(csFile.CreateElement("Item"));
+            Assert.True(csFile.Save() && csFile.Commit());
+            csFile.Unlock();
+            Assert.True(csFile.Lock());
+            csFile.GetRootNodeForUpdate().AppendChild(csFile.CreateElement("Item"));
+            Assert.True(csFile.Save() && csFile.Commit());
+            csFile.Unlock();
+            Assert.Equal(2, HySXMLDataFile.GetChildNodeList(new HySXMLDataFile(sPath).GetRootNode(), "Item").GetCount());
+         }
+      }
    }
 }

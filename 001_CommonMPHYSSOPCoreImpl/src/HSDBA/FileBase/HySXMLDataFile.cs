@@ -44,9 +44,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         }
 
         /// <summary>
-        /// Drops the lock and the cached reader and writer, so the next read reloads from disk. A
-        /// ".old" or ".tmp" file still present here means an earlier commit did not finish. It is
-        /// only logged and left on disk.
+        /// Drops the lock and the cached reader, writer and update root, so the next read or update
+        /// reloads from disk. A ".old" or ".tmp" file still present here means an earlier commit did
+        /// not finish. It is only logged and left on disk.
         /// </summary>
         public void Unlock()
         {
@@ -57,6 +57,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             }
             m_csXmlReader = null;
             m_csXmlWriter = null;
+            m_csRootNodeForUpdate = null;
 
             string[] csTmpFiles ={ m_csDataFilePath + OLD_FILE_EXTENSION,
                                    m_csDataFilePath + TMP_FILE_EXTENSION };
