@@ -359,6 +359,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
               // ThreadRun releases it only after setting the status to at-work, so no second
               // caller can start another worker until the first one is visibly running.
               Thread objt = new Thread(objThre);
+              // At work from here, so a stop or initialise sent before the new thread runs is
+              // queued for it, not lost or run beside it.
+              m_bThreadStatus = THREAD_AT_WORK;
               objt.Start();
               return;
             }
