@@ -62,7 +62,10 @@ namespace CommonMP.Tests
          bool bBack = false;
          for (int i = 0; i < 64 && !bBack; i++)
          {
-            bBack = csTran.CreateNewRecord() == csOldest;
+            HySTimeRecordIF csNew = csTran.CreateNewRecord();
+            // a record the series still holds (the one at 20 s, passed by the one at 10 s) never comes back
+            Assert.DoesNotContain(Enumerable.Range(0, 4), j => csTran.GetData(j) == csNew);
+            bBack = csNew == csOldest;
          }
          Assert.True(bBack);
 

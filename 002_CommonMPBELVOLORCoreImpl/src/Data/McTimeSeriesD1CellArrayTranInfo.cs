@@ -60,15 +60,16 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             return m_csCommonInfo.IsReadPast(GetData(1).GetLastTime());
         }
         /// <summary>
-        /// レコードを時刻順に加え、保持数を超えて外れた古いレコードをデータプールへ戻す
+        /// レコードを時刻順に加え、保持数を超えて外れた古いレコード（加えたものより新しければ加えたもの）をデータプールへ戻す
         /// </summary>
         public override void AddData(HySTimeRecordIF csRecord)
         {
             HySTimeRecordIF csOldest = GetCount() == 0 ? null : GetData(0);
+            long lCount = GetCount();
             base.AddData(csRecord);
-            if (csOldest != null && (GetCount() == 0 || GetData(0) != csOldest))
+            if (csOldest != null && GetCount() == lCount)
             {
-                McTranInfoDataPool.TrashData(m_csRecordKind, (McTranInfo)csOldest);
+                McTranInfoDataPool.TrashData(m_csRecordKind, (McTranInfo)(GetData(0) == csOldest ? csRecord : csOldest));
             }
         }
         /// <summary>セル内の値の特性を設定する</summary>
