@@ -195,6 +195,17 @@ namespace CommonMP.Tests
             Assert.True(csFile.Save() && csFile.Commit());
             csFile.Unlock();
             Assert.Equal(2, HySXMLDataFile.GetChildNodeList(new HySXMLDataFile(sPath).GetRootNode(), "Item").GetCount());
+            // a delete committed before Unlock is not run again by the next lock's Commit
+            Assert.True(csFile.Lock() && csFile.Delete() && csFile.Commit());
+            csFile.Unlock();
+            HySXMLDataFile csOther = new HySXMLDataFile(sPath);
+            Assert.True(csOther.Lock());
+            csOther.CreateRoot("Root");
+            Assert.True(csOther.Save() && csOther.Commit());
+            csOther.Unlock();
+            Assert.True(csFile.Lock() && csFile.Commit());
+            csFile.Unlock();
+            Assert.True(File.Exists(sPath));
          }
       }
    }

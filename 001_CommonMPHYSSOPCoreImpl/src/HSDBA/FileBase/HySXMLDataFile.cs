@@ -44,8 +44,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         }
 
         /// <summary>
-        /// Drops the lock and the cached reader, writer and update root, so the next read or update
-        /// reloads from disk. A ".old" or ".tmp" file still present here means an earlier commit did
+        /// Drops the lock, the cached reader, writer and update root and the queued commit step, so
+        /// the next read or update reloads from disk and the next lock commits only its own step. A ".old" or ".tmp" file still present here means an earlier commit did
         /// not finish. It is only logged and left on disk.
         /// </summary>
         public void Unlock()
@@ -58,6 +58,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             m_csXmlReader = null;
             m_csXmlWriter = null;
             m_csRootNodeForUpdate = null;
+            m_csCommitProc = null;
 
             string[] csTmpFiles ={ m_csDataFilePath + OLD_FILE_EXTENSION,
                                    m_csDataFilePath + TMP_FILE_EXTENSION };
