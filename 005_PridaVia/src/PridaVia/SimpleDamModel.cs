@@ -225,14 +225,14 @@ namespace PridaVia
 
             McLog.DebugOut(m_csSimTime, GetID(), GetType().ToString(), "DataFusion", "<<Start>>");
 
-            HySCellData[] dData = null;
+            HySCellData[] csOutCellD = null;
 
             // Every downstream link receives the same outflow and volume pair.
             for (i = 0; i < lOutputDataNum; i++)
             {
-                dData = csOutputCellData[i].PrepareSendCellD1();
-                dData[0].m_dData[0] = mInf.mQoutCurrent;
-                dData[0].m_dData[1] = mInf.mVol;
+                csOutCellD = csOutputCellData[i].PrepareSendCellD1();
+                csOutCellD[0].m_dData[0] = mInf.mQoutCurrent;
+                csOutCellD[0].m_dData[1] = mInf.mVol;
             }
             return 0;
         }
