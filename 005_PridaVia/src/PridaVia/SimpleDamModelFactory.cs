@@ -176,7 +176,7 @@ namespace PridaVia
 
             csModelInfo =
                 new McModelInfo(
-                    (HySID)GetFactoryID(),                              // モデルライブラリのID
+                    GetFactoryID(),                                     // モデルライブラリのID
                     McModelLibraryDefine.DIVISION_CALCULATION_MODEL,    // 計算モデル識別名                       
                     McModelLibraryDefine.MODEL_CLASSIFICATION_CAL_DAM,  // モデル分類１
                     SimpleDamModelDefine.HYDROLOGY_SIMPLE_DAM_KIND,     // モデルの種類名
