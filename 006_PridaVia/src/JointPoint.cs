@@ -222,15 +222,15 @@ namespace PridaVia
             // property object is a McCellModelPropertyInfo.
             mInf = (JointPointInfo)m_csCalInfo;
 
-            double dummy=0.0;
+            double dStepTime=0.0;
             CommonMP.BELVOLOR.CoreImpl.Data.McCellModelPropertyInfo ph = csCellMdlPropertyInfo as CommonMP.BELVOLOR.CoreImpl.Data.McCellModelPropertyInfo;
             if (ph != null)
             {
                 m_csDltTime = new HySTime(ph.GetStepTime());
-                // If GetInfo does not find the key, dummy keeps its 0.0 and the window length
+                // If GetInfo does not find the key, dStepTime keeps its 0.0 and the window length
                 // becomes 0.
-                ph.GetInfo("m_dStepTime", ref dummy);
-                mInf.m_dStepTime = dummy;
+                ph.GetInfo("m_dStepTime", ref dStepTime);
+                mInf.m_dStepTime = dStepTime;
             }
 
             return true;
