@@ -145,9 +145,9 @@ namespace PridaVia
 				csPropInfo.GetInfo("m_dCpeak", ref (m_csBasinInfo.m_dCp));       //流出係数→ピーク継続時間ｔpの継続時間と総経過時間に対する指数乗を与える役割
                 // The peak time is read in hours and converted to seconds, with 1 hour as the
                 // default if the key is missing.
-                double tmp = 1.0;
-				csPropInfo.GetInfo("m_dTpeak", ref tmp);
-                m_csBasinInfo.m_csTpeak = new HySTime(tmp * 60 *60);
+                double dTpeakHour = 1.0;
+				csPropInfo.GetInfo("m_dTpeak", ref dTpeakHour);
+                m_csBasinInfo.m_csTpeak = new HySTime(dTpeakHour * 60 *60);
 								
 				m_csDltTime = new HySTime(csPropInfo.GetStepTime());
 			}
