@@ -148,7 +148,7 @@ namespace PridaVia
 						csCellD1 = csOutputCellData[lCnt].PrepareSendCellD1();
 						csCellD1[0].m_dData[0] = tmpRecord.m_dDT;//当該レコードの時刻に対する観測値を、
 
-						((McBasicIOCtlModelBase)this).m_OutputCellData[lCnt].SendData();//②各送信セルに送る
+						m_OutputCellData[lCnt].SendData();//②各送信セルに送る
 					}
 
 					mInf.m_csLastOutTime = tmpRecord.m_csTime.Clone();//観測値記録を各セルに送った時刻を記録
