@@ -253,7 +253,7 @@ namespace PridaVia
                 // 出力ファイル名
                 csPropertyInfo.AddInfoType("m_csOutFileNameWithPath", "出力ファイル名（*:セル一括出力  &t:時間を挿入）", McDefine.ValKind.FILE_PATH);
                 // In the file name, "*" means all cells go into one file and "&t" inserts the
-                // time, as the label on line 226 says. The default uses both.
+                // time, as the label above says. The default uses both.
                 csPropertyInfo.SetInfo("m_csOutFileNameWithPath", "./ModelSample/Output/FileOut(*)-&t.dat");
 
                 // 出力するセル番号
