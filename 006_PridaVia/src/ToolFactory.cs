@@ -252,13 +252,13 @@ namespace PridaVia
 
                 // 出力ファイル名
                 csPropertyInfo.AddInfoType("m_csOutFileNameWithPath", "出力ファイル名（*:セル一括出力  &t:時間を挿入）", McDefine.ValKind.FILE_PATH);
-                // In the file name, "*" means all cells go into one file and "&t" inserts the
-                // time, as the label above says. The default uses both.
+                // In the file name, "*" writes every value of the cell, each to its own file
+                // numbered in place of the "*", and "&t" inserts the time. The default uses both.
                 csPropertyInfo.SetInfo("m_csOutFileNameWithPath", "./ModelSample/Output/FileOut(*)-&t.dat");
 
                 // 出力するセル番号
                 csPropertyInfo.AddInfoType("m_lOutDataIdx", "ファイルを出力するセル番号（一括出力なら使用しない）", McDefine.ValKind.LONG);
-                // The cell index is ignored when "*" makes the output a single combined file.
+                // The cell index is ignored when "*" writes every value to its own file.
                 csPropertyInfo.SetInfo("m_lOutDataIdx", 0);
 
                 // 計算結果の出力時刻間隔
