@@ -82,7 +82,7 @@ namespace PridaVia
             // 利用する変数の宣言
             HySTime csWorkTime = new HySTime(0.0);
             Input2DRecord csRecord;
-            long lRecordCnt = 0;
+            long lResult = 0;
             // Resetting the last output time to zero lets the first DataFusion call send the first
             // record even if it lies beyond the margin window.
             mInf.m_csLastOutTime = new HySTime(0.0);
@@ -99,11 +99,11 @@ namespace PridaVia
                 string csWork = "";
                 while (true)
                 {
-                    lRecordCnt = csFile.ReadText(ref csWork);
+                    lResult = csFile.ReadText(ref csWork);
                     // A return of 0 from ReadText ends the file and keeps the records gathered so
                     // far; -1, a read failure, makes initialization fail.
-                    if (lRecordCnt == 0) break;
-                    if (lRecordCnt == -1) throw new IOException("Cannot read file.");
+                    if (lResult == 0) break;
+                    if (lResult == -1) throw new IOException("Cannot read file.");
                     // Comment lines start with '#'; empty lines are skipped as well.
                     if (csWork.Length == 0 || csWork[0] == '#') continue;
 
