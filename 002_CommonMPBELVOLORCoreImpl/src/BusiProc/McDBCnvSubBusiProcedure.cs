@@ -54,7 +54,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.BusiProc
 			{
 				// Only the project data conversion sub-event is handled; any other event returns
 				// true without doing anything.
-				sw = PrjectOut( csEvent );
+				sw = ProjectOut( csEvent );
 			}
 
 			return( sw );
@@ -80,7 +80,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.BusiProc
 		/// <summary>
 		/// プロジェクトアウト処理
 		/// </summary>
-		protected bool PrjectOut( HySSysEvent csEvent )
+		protected bool ProjectOut( HySSysEvent csEvent )
 		{
 			bool							sw = true;
 			HySEventObject					csEventObj;		// イベント
