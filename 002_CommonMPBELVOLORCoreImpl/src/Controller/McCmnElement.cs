@@ -103,7 +103,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
         /// <summary>
         /// How long after the end of the last Calculate(), the DataFusion() to be able to call
         /// </summary>
-        protected long                m_lCalculate_Call_Before_DataFution_Call = 1;
+        protected long                m_lCalculate_Call_Before_DataFusion_Call = 1;
         #endregion
         #region (2)Constructor/Destructor
         /// <summary>
@@ -262,7 +262,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             int iCount = m_csSendPortList.Count;
             for (int iLoop = 0; iLoop < iCount; iLoop++)
             {
-                McSendPort csPort = (McSendPort)m_csSendPortList[iLoop];
+                McSendPort csPort = m_csSendPortList[iLoop];
                 if (csPort.Equal(csID))
                 {
                     // delete TranInfo from Send Information List
@@ -276,7 +276,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             iCount = m_csReceivePortList.Count;
             for (int iLoop = 0; iLoop < iCount; iLoop++)
             {
-                McReceivePort csPort = (McReceivePort)m_csReceivePortList[iLoop];
+                McReceivePort csPort = m_csReceivePortList[iLoop];
                 if (csPort.Equal(csID))
                 {
                     //delete TranInfo from ReceiveInformation List
@@ -302,7 +302,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             int iCount = m_csSendPortList.Count;
             for (int iLoop = 0; iLoop < iCount; iLoop++)
             {
-                McSendPort csPort = (McSendPort)m_csSendPortList[iLoop];
+                McSendPort csPort = m_csSendPortList[iLoop];
                 // Send ports are searched first. If a send port and a receive port share an
                 // identifier, the send port is returned.
                 if (csPort.Equal(csPortID))
@@ -317,7 +317,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 iCount = m_csReceivePortList.Count;
                 for (int iLoop = 0; iLoop < iCount; iLoop++)
                 {
-                    McReceivePort csPort = (McReceivePort)m_csReceivePortList[iLoop];
+                    McReceivePort csPort = m_csReceivePortList[iLoop];
                     if (csPort.Equal(csPortID))
                     {
                         csRet = csPort;
@@ -342,8 +342,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
         /// <returns>a Send Port object</returns>
         internal virtual McSendPort CreateSendPort()
         {
-            McSendPort csPort = new McSendPort();
-            return csPort;
+            return new McSendPort();
         }
 
         /// <summary>
@@ -352,8 +351,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
         /// <returns>a Receive Port object</returns>
         internal virtual McReceivePort CreateReceivePort()
         {
-            McReceivePort csPort = new McReceivePort();
-            return csPort;
+            return new McReceivePort();
         }
 
         /// <summary>
@@ -700,7 +698,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                     lRet = -1;
                 }
                 // Set Call Cont
-                m_lCalculate_Call_Before_DataFution_Call++;
+                m_lCalculate_Call_Before_DataFusion_Call++;
             }
             return lRet;
         }
@@ -746,7 +744,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 lRet = 0;
                 // Skips repeat fusion of the same output. Example: Calculate(), DataFusion(),
                 // DataFusion() fuses once, and the second call returns 0.
-                if (m_lCalculate_Call_Before_DataFution_Call > 0)
+                if (m_lCalculate_Call_Before_DataFusion_Call > 0)
                 {
                     // Try to Data Fusion
                     try
@@ -761,7 +759,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                     }
                 }
                 // Initialize Calls
-                m_lCalculate_Call_Before_DataFution_Call = 0;
+                m_lCalculate_Call_Before_DataFusion_Call = 0;
             }
             return lRet;
         }
@@ -774,7 +772,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
         {
             // Raising the count guarantees that the guard in DataFusion() passes even if
             // Calculate() has not run.
-            m_lCalculate_Call_Before_DataFution_Call++;
+            m_lCalculate_Call_Before_DataFusion_Call++;
             return DataFusion();
         }
 
@@ -947,7 +945,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 // Saves the shared element counter. FileIN() restores it for the whole process,
                 // not just this element.
                 csmcOutData.SetElmNo(m_lElmNo);
-                csmcOutData.SetCalculateCallNum(m_lCalculate_Call_Before_DataFution_Call);
+                csmcOutData.SetCalculateCallNum(m_lCalculate_Call_Before_DataFusion_Call);
 
                 // Try to OUT file
                 try
@@ -1037,7 +1035,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             m_lElmNo = csmcOutData.GetElmNo();
             // Restores the count so that DataFusion() skips or runs exactly as it would have
             // before saving.
-            m_lCalculate_Call_Before_DataFution_Call = csmcOutData.GetCalculateCallNum();
+            m_lCalculate_Call_Before_DataFusion_Call = csmcOutData.GetCalculateCallNum();
 
             // called PostDeserialize if Shallow
             if (m_csID != null)                          m_csID.PostDeserialize();
@@ -1150,8 +1148,6 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 m_csSendPortList[iLoop].Remember();
             }
         }
-        #endregion
-        #region  (3+)Public Methods
         #endregion
         #region (4)Private Methods
         #endregion
