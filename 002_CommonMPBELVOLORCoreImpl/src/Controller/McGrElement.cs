@@ -89,7 +89,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 if (cmn.Equal(csID))
                 {
                     retCmn = cmn;
-                    lIdx = (long)ii;
+                    lIdx = ii;
                     break;
                 }
                 node1 = node1.Next;
@@ -228,14 +228,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
 
         internal override McSendPort CreateSendPort()
         {
-            McSendPort csSendPort = new McSendTrnsPort();
-            return csSendPort;
+            return new McSendTrnsPort();
         }
 
         internal override McReceivePort CreateReceivePort()
         {
-            McReceivePort csReceivePort = new McReceiveTrnsPort();
-            return csReceivePort;
+            return new McReceiveTrnsPort();
         }
 
         /// <summary>
@@ -321,8 +319,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
 
         public override bool SimInitialize()
         {
-            bool bRet = base.SimInitialize();
-            return bRet;
+            return base.SimInitialize();
         }
 
         #region Property
@@ -425,29 +422,17 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
 
         public override long Calculate()
         {
-            long lRet;
-
-            lRet = base.Calculate();
-
-            return lRet;
+            return base.Calculate();
         }
 
         public override bool IsConverged()
         {
-            bool bRet;
-
-            bRet = base.IsConverged();
-
-            return bRet;
+            return base.IsConverged();
         }
 
         public override long DataFusion()
         {
-            long lRet;
-
-            lRet = base.DataFusion();
-
-            return lRet;
+            return base.DataFusion();
         }
 
         #region model settle
@@ -679,7 +664,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                             // A nested group builds its own children recursively. Its failure
                             // makes bRet false; an earlier error from this pass is kept.
                             bRet = ((McGrElement)csElm).ModelConstruction(
-                                (McStructGroupElement)csGroupStruct,
+                                csGroupStruct,
                                 csModelFactorySet,
                                 ref csCheckInf) && bRet;
                         }
@@ -804,7 +789,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
             HySIdentifier csUpElm = new HySID("");
             HySIdentifier csDwElm = new HySID("");
             HySIdentifier csUpPort = new HySID("");
-            HySIdentifier csDwPor = new HySID("");
+            HySIdentifier csDwPort = new HySID("");
 
             McCmnElement csUpElmCmn = null;
             McCmnElement csDwElmCmn = null;
@@ -823,7 +808,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 // connection kind.
                 csUpElmCmn = GetElement(csUpElm, ref lUpIdx) as McCmnElement;
                 csDwElmCmn = GetElement(csDwElm, ref lDwIdx) as McCmnElement;
-                csCon.GetConnectionPort(ref csUpPort, ref csDwPor);
+                csCon.GetConnectionPort(ref csUpPort, ref csDwPort);
                 csTrCon = null;
                 // Both ends found among the children make an internal link. Only one end found
                 // makes a link to this group's own outer port, in or out. Neither end found
@@ -831,19 +816,19 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
                 if (csUpElmCmn != null && csDwElmCmn != null)
                 {
                     csTrCon = McConnection.CreateConnection(
-                        csUpPort, csUpElmCmn, csDwPor, csDwElmCmn);
+                        csUpPort, csUpElmCmn, csDwPort, csDwElmCmn);
                     csTrCon.SetID(csConID);
                 }
                 else if (csUpElmCmn == null && csDwElmCmn != null)   // created upper element port
                 {
                     csTrCon = McConnection.CreateExternalINConnection(
-                        csUpPort, this, csDwPor, csDwElmCmn);
+                        csUpPort, this, csDwPort, csDwElmCmn);
                     csTrCon.SetID(csConID);
                 }
                 else if (csUpElmCmn != null && csDwElmCmn == null)   // created lower element port
                 {
                     csTrCon = McConnection.CreateExternalOUTConnection(
-                        csUpPort, csUpElmCmn, csDwPor, this);
+                        csUpPort, csUpElmCmn, csDwPort, this);
                     csTrCon.SetID(csConID);
                 }
                 if (csTrCon != null)
@@ -1033,10 +1018,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Controller
 
         public override McCmnElementOutData CreateOutData()
         {
-            McCmnElementOutData csOutData;
-            csOutData = new McGrElementOutData();
-
-            return csOutData;
+            return new McGrElementOutData();
         }
 
         /// <summary>
