@@ -112,7 +112,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         public virtual void ResetData()
         {
             long lDataDimInCell =
-                ((HySCellArray)m_csCellData).GetDataDimentionInCell();
+                m_csCellData.GetDataDimentionInCell();
 
             // Discards the cell values and allocates a fresh array, keeping the cell count and
             // per-cell count but not the characteristic or cell ID data of the old array.
@@ -129,7 +129,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             // this object.
             McGeoDim1TranInfo csTranInfo =
                 new McGeoDim1TranInfo(m_lCellDim,
-                    ((HySCellArray)m_csCellData).GetDataDimentionInCell());
+                    m_csCellData.GetDataDimentionInCell());
 
             csTranInfo.CopyInfo(this);
             return csTranInfo;
@@ -241,7 +241,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
                     // 属性の設定
                     if (m_csCellData != null)
                     {
-                        ((HySCellArray)m_csCellData).
+                        m_csCellData.
                             SetCellDataCharacteristic(
                                         csPattern.GetCellDataCharacteristic());
                     }
@@ -262,7 +262,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
                     // セルID管理データの設定
                     HySCellIDManageData csCellIDData =
                                         csInfo.GetCellIDMngData() as HySCellIDManageData;
-                    ((HySCellArray)m_csCellData).SetCellIDMngData(csCellIDData);
+                    m_csCellData.SetCellIDMngData(csCellIDData);
                 }
             }
         }
@@ -328,7 +328,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         /// </summary>
         public virtual long GetDimension(ref long lDim1, ref long lDim2, ref long lDim3)
         {
-            lDim1 = ((HySCellArray)m_csCellData).GetDimension1();
+            lDim1 = m_csCellData.GetDimension1();
             lDim2 = 0;
             lDim3 = 0;
 
@@ -356,8 +356,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         }
         public string GetNowVersion()
         {
-            string sNowVersion = "1.00";
-            return sNowVersion;
+            return "1.00";
         }
         public void SetNowVersion()
         {

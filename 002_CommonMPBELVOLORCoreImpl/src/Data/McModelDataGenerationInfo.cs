@@ -37,7 +37,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         {
             m_csProjectName.SetString(csName);
         }
-        public virtual void         SetProjectname(string sName)
+        public virtual void         SetProjectName(string sName)
         {
             m_csProjectName.SetChar(sName);
         }
@@ -62,7 +62,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         {
             // The plain-text overloads wrap both strings in new HySString objects, so the table
             // never holds the caller's string instance.
-            m_csParameterFileTable.AddObject(csKey, (HySDataRoot)csParameterFileName);
+            m_csParameterFileTable.AddObject(csKey, csParameterFileName);
         }
         public virtual void     AddInfo(string csKey, string csParameterFileName)
         {
@@ -73,7 +73,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             // Kind keys are stored under the kind's string form, so a kind and a plain-text key
             // with the same text address the same entry.
             m_csParameterFileTable.AddObject
-                ((HySString)((HySKind)csKey).GetString(), csParameterFileName);
+                ((HySString)csKey.GetString(), csParameterFileName);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         }
         public virtual void     SetInfo(HySObjectKind csKey, HySString csParameterFileName)
         {
-            SetInfo((HySString)((HySKind)csKey).GetString(), csParameterFileName);
+            SetInfo((HySString)csKey.GetString(), csParameterFileName);
         }
 
         protected virtual void     DeleteInfo(HySString csKey)
@@ -110,7 +110,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         }
         public virtual void     DeleteInfo(HySObjectKind csKey)
         {
-            m_csParameterFileTable.DeleteData((HySString)((HySKind)csKey).GetString());
+            m_csParameterFileTable.DeleteData((HySString)csKey.GetString());
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
             bool    bResult = false;
 
             HySString    csTemp = m_csParameterFileTable.GetObject
-                            ((HySString)((HySKind)csKey).GetString()) as HySString;
+                            ((HySString)csKey.GetString()) as HySString;
 
             if(csTemp != null)
             {
@@ -176,8 +176,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         }
         public string GetNowVersion()
         {
-            string sNowVersion = "1.00";
-            return sNowVersion;
+            return "1.00";
         }
         public void SetNowVersion()
         {
