@@ -276,7 +276,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
     McTranInfoPattern csInPat= csInfo.GetReceiveTranInfoPattern() as McTranInfoPattern;
 
     // Read before the receive pattern check. With no receive pattern, the existing receive data
-    // must already exist, or line 733 throws.
+    // must already exist, or SetCellDataGetter below throws.
     McReceiveCellData csReceData = m_csCommonInfo.GetReceiveCellData() as McReceiveCellData;
 
     if(csInPat != null)
@@ -321,9 +321,9 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
     //セル分割情報のセット
     if(m_csCellArray != null)
     {
-      HySCellIDManageData lsCellMngData = csInfo.GetCellIDMngData() as HySCellIDManageData;
+      HySCellIDManageData csCellMngData = csInfo.GetCellIDMngData() as HySCellIDManageData;
 
-      m_csCellArray.SetCellIDMngData(lsCellMngData);
+      m_csCellArray.SetCellIDMngData(csCellMngData);
     }
   }
 

@@ -296,9 +296,9 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 		{
 			// The private constructor builds a placeholder 1x1x1 mesh, and CopyInfo then replaces
 			// the mesh size, the record kind and the records.
-			McTimeSeriesGeoD3MeshTranInfo csOrgInfo = new McTimeSeriesGeoD3MeshTranInfo();
-			csOrgInfo.CopyInfo(this);
-			return csOrgInfo;
+			McTimeSeriesGeoD3MeshTranInfo csNewInfo = new McTimeSeriesGeoD3MeshTranInfo();
+			csNewInfo.CopyInfo(this);
+			return csNewInfo;
 		}
 
         /// <summary>
