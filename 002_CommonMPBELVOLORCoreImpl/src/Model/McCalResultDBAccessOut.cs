@@ -236,11 +236,11 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
 							// a second entry of the same kind. Such entries would produce two
 							// stock records with the same keys.
 							long lAppearanceCount = 0;
-							HySObjectKind str = null;
-							str = csCellData.GetDataKind(i);
+							HySObjectKind csKind = null;
+							csKind = csCellData.GetDataKind(i);
 							for (long n = 0; n < csCellData.GetDataNumber(); n++)
 							{
-								if (csCellData.GetDataKind(n) == str)
+								if (csCellData.GetDataKind(n) == csKind)
 								{
 									lAppearanceCount++;
 									if (lAppearanceCount > 1)
@@ -665,21 +665,21 @@ namespace CommonMP.BELVOLOR.CoreImpl.Model
 		/// <returns>単一種別データのデータ種別ID</returns>
 		protected virtual HySObjectKind GetSingleDataKind(HySDataCharacteristicInCell csCharaIncell, long lDataIndex)
 		{
-			HySObjectKind strKind = null;
+			HySObjectKind csKind = null;
 			// 格納していないデータタイプの場合は、入力データを複製
 			if (IsGeoMeshSerial(m_csStoreData) == false)
 			{
 				// For cell arrays the input data kind is used as is, cloned so that the stock
 				// record does not share the characteristic's object.
-				strKind = csCharaIncell.m_csDataKind[lDataIndex].Clone();
+				csKind = csCharaIncell.m_csDataKind[lDataIndex].Clone();
 			}
 			else
 			{
 				// Mesh series use the GIS counterpart of the kind. A null result makes
 				// RegisterData abort the batch.
-				strKind = HySDataKindDefine.GetGISDataKind(csCharaIncell.m_csDataKind[lDataIndex]);
+				csKind = HySDataKindDefine.GetGISDataKind(csCharaIncell.m_csDataKind[lDataIndex]);
 			}
-			return strKind;
+			return csKind;
 		}
 
 		/// <summary>
