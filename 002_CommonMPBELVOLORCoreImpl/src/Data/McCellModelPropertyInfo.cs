@@ -366,8 +366,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         public virtual McTranInfoPatternPropertyIF CreateTranInforPattern(
         HySID csID, HySObjectKind csTranInfoKind, String sName)
         {
-            McTranInfoPatternPropertyIF csRet = new McTranInfoPattern(csID, csTranInfoKind, sName);
-            return csRet;
+            return new McTranInfoPattern(csID, csTranInfoKind, sName);
         }
 
         /// <summary>

@@ -174,8 +174,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			if(lDataNum>=m_lMaxDataNum && m_csCommonInfo.IsReadPast(GetData(1).GetLastTime())) {
 				// The removed record is returned to the pool, so callers must not keep references
 				// to old records after adding new ones.
-				McD2CellArrayTranInfo csLast=(McD2CellArrayTranInfo)m_csDataList.RemoveData(0);
-				McTranInfoDataPool.TrashData(m_csRecordKind,csLast);
+				McD2CellArrayTranInfo csOldest=(McD2CellArrayTranInfo)m_csDataList.RemoveData(0);
+				McTranInfoDataPool.TrashData(m_csRecordKind,csOldest);
 			}
 			m_csDataList.AddLast(csRecord);
 			// The series' last time follows the record just appended, not the latest time among

@@ -170,8 +170,8 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 			if(lDataNum>=m_lMaxDataNum) {
 				// Callers must not keep references to evicted records, because the pool hands them
 				// out again.
-				McD3CellArrayTranInfo csLast=(McD3CellArrayTranInfo)m_csDataList.RemoveData(0);
-				McTranInfoDataPool.TrashData(m_csRecordKind,csLast);
+				McD3CellArrayTranInfo csOldest=(McD3CellArrayTranInfo)m_csDataList.RemoveData(0);
+				McTranInfoDataPool.TrashData(m_csRecordKind,csOldest);
 			}
 			m_csDataList.AddLast(csRecord);
 			// The last time follows the record just appended, not the latest time among all
