@@ -52,10 +52,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         /// <returns>出力ノード</returns>
         public override HySXmlNode XmlOUT(ref HySXmlWriter csXmlWriter)
         {
-            HySXmlNode csPrptyXml
-                = base.XmlOUT(ref csXmlWriter);
-
-            return csPrptyXml;
+            return base.XmlOUT(ref csXmlWriter);
         }
         #endregion
 
@@ -67,9 +64,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         /// <returns>正常時：true、異常時：false</returns>
         public override bool XmlIN(HySXmlNode csPrptyXml)
         {
-            bool bRet = base.XmlIN(csPrptyXml);
-
-            return bRet;
+            return base.XmlIN(csPrptyXml);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
         public override Interface.Data.McCalInfo Clone()
         {
             McDataMergeModelCalInfo csNewInfo = new McDataMergeModelCalInfo();
-            csNewInfo.CopyInfo((McCalInfo)this);
+            csNewInfo.CopyInfo(this);
             return csNewInfo;
         }
 

@@ -90,16 +90,12 @@ namespace CommonMP.BELVOLOR.CoreImpl.Data
 
         public override HySXmlNode XmlOUT(ref HySXmlWriter csXmlWriter)
         {
-            HySXmlNode csPrptyXml = base.XmlOUT(ref csXmlWriter);
-
-            return csPrptyXml;
+            return base.XmlOUT(ref csXmlWriter);
         }
 
         public override bool XmlIN(HySXmlNode csPrptyXml)
         {
-            bool bRet = base.XmlIN(csPrptyXml);
-
-            return bRet;
+            return base.XmlIN(csPrptyXml);
         }
 
         /// <summary>
