@@ -8,7 +8,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSBusiProc
 {
    public class HySDispBusiProcedureFactory : HySFactoryMono, HySBusiProcFactory 
    {
-      protected HySObjectKind m_csKindID = (HySObjectKind)HySDefine.COMMON_DISP_BUSIPROCEDURE;
+      protected HySObjectKind m_csKindID = HySDefine.COMMON_DISP_BUSIPROCEDURE;
       /// <summary>
       /// The ID is fixed at construction, so the config loader's GetFactoryID null check finds it
       /// set and keeps it.

@@ -75,7 +75,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController
          // listed twice, so the newer one is called twice.
          m_csBusiProcTbl[csStr.ToString()] = csPrc ;
          m_lBusiProcNum++ ;
-         m_csBusiProcKeyList.Add((HySString)csStr) ;
+         m_csBusiProcKeyList.Add(csStr) ;
       }
       /// <summary>
       /// 初期化

@@ -44,7 +44,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
          HySViewFormFactorySet csViewFormFactorySet = m_csFactoryMng.GetViewFormFactorySet();
          for (lCount=0; lCount < csConfigData.Count ; lCount++)
          {
-            csKeyName = csConfigData.GetKeyName((int)lCount);
+            csKeyName = csConfigData.GetKeyName(lCount);
 
             csFactory = csConfigData.GetFactoryKind(csKeyName);
             csDllName = csConfigData.GetFactoryDll(csKeyName);
@@ -86,7 +86,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
                      if (csFactoryClass.GetFactoryID() == null)
                      {
                         csFactoryID = new HySID(csStrFactory + csStrPackage + csStrClass);
-                        csFactoryClass.SetFactoryID((HySIdentifier)csFactoryID);
+                        csFactoryClass.SetFactoryID(csFactoryID);
                      }
                      // Screen and view-form factories go to their own sets, and every other kind
                      // goes to the main manager, where the business controller looks for procedure
@@ -105,7 +105,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
                      }
                      // Init runs after registration, so the factory is already listed in the
                      // manager when its Init is called.
-                     csFactoryClass.Init((HySFactoryMng)m_csFactoryMng);
+                     csFactoryClass.Init(m_csFactoryMng);
                   }
                   else
                   {

@@ -1099,7 +1099,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             DateTime unixDate = DateTime.Parse("1/1/1970 0:0:0");
             TimeSpan gap;
             gap = DateTime.Today - unixDate;
-            HySTime today = new HySTime((long)((TimeSpan)gap).TotalSeconds);
+            HySTime today = new HySTime((long)gap.TotalSeconds);
             return today;
         }
 
@@ -1152,7 +1152,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                     {
                         // Stored physical names are relative to the DB path, and the relative part
                         // may include a subfolder.
-                        string filename = Path.Combine(GetDBPath().ToString(),
+                        string filename = Path.Combine(GetDBPath(),
                             record.GetPhysicalName().ToString());
                         HySDBALockFile lockFile = new HySDBALockFile();
                         if (lockFile.Lock(filename, HySDBALockFile.LockMode.FOR_READONLY)
@@ -1404,7 +1404,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         {
             try
             {
-                HySDBAFileIOWrapper.FileDelete(csFilename.ToString());
+                HySDBAFileIOWrapper.FileDelete(csFilename);
             }
             catch (Exception e)
             {
@@ -1806,7 +1806,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             csStockDataList = new HySStockDataList();
             // 管理情報リストファイルをロックする
             HySDBALockFile csLockFile = new HySDBALockFile();
-            if (csLockFile.Lock(MetaDataListFilePath.ToString(),
+            if (csLockFile.Lock(MetaDataListFilePath,
             HySDBALockFile.LockMode.FOR_READONLY) == false)
             {
                 HySDBALog.WriteOnline(m_csMyClassName, "GetDataCommon", 
@@ -1836,7 +1836,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                         return false;
                     }
                     HySStockMetaData csMetaData = csMetaDataList.GetData(id);
-                    string filename = Path.Combine(GetDBPath().ToString(),
+                    string filename = Path.Combine(GetDBPath(),
                         csMetaData.GetPhysicalName().ToString());
 
                     HySDBALockFile lockFile = new HySDBALockFile();
@@ -1886,7 +1886,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         {
             // 管理情報リストファイルをロックする
             HySDBALockFile csLockFile = new HySDBALockFile();
-            if (csLockFile.Lock(MetaDataListFilePath.ToString(),
+            if (csLockFile.Lock(MetaDataListFilePath,
                 HySDBALockFile.LockMode.FOR_MODIFY) == false)
             {
                 return false;
