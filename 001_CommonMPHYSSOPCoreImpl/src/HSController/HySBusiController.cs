@@ -234,7 +234,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController
       /// 業務コントローラのアドレス番号を返す。
       /// </summary>
       /// <returns>アドレス番号を戻す。</returns>
-      public long AdressIDNo()
+      public long AddressIDNo()
       {
          return HySSysEvent.OBJID_BUSIPROCEDURE;
       }

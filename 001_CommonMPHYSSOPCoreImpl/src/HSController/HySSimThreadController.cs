@@ -485,8 +485,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
         }
 
         /* Notification message setting method */
-        public void SetSuppMessage(HySString csMssage) {
-          m_csSndMessage.SetString(csMssage);
+        public void SetSuppMessage(HySString csMessage) {
+          m_csSndMessage.SetString(csMessage);
         }
     }
 

@@ -14,7 +14,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
       /// The format comes from the DICON_FILETYPE setting, and the file is looked for under the
       /// home directory's conf folder.
       /// </summary>
-      public static HySConfigDataReader CreateInstanse(HySString csFileName)
+      public static HySConfigDataReader CreateInstance(HySString csFileName)
       {  
          HySString csDataPath = null;
          HySString csFileType = null;

@@ -12,7 +12,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
          // The config file name comes from the HYSSYSTEMDICON setting, and the file type from
          // DICON_FILETYPE.
          m_csFileName = HySEnvInf.GetEnvInf(new HySString("HYSSYSTEMDICON"));
-         HySConfigDataReader csReader = HySConfigDataReaderFactory.CreateInstanse(m_csFileName);
+         HySConfigDataReader csReader = HySConfigDataReaderFactory.CreateInstance(m_csFileName);
          HySConfigDataMaker csMaker = new HySConfigDataMaker(csFactoryMng);
          HySConfigDataManager csCfgMng = new HySConfigDataManager(csReader, csMaker);
          return csCfgMng;

@@ -18,7 +18,7 @@ public class HySCalResultDataDBASub : HySCommonFileDBA
 {
 	private const string m_csMyClassName = "HySCalResultDataDBASub";
 	
-	public const string DATAFILE_PREFFIX			= "CRes_";
+	public const string DATAFILE_PREFIX			= "CRes_";
 	public const string DATAFILE_EXTENSION			= ".dat";
 	public const string METADATALIST_FILENAME		= "CalResultData.mng";
 	public const string TMP_METADATALIST_FILENAME	= "TmpCalResultData.mng";
@@ -52,9 +52,9 @@ public class HySCalResultDataDBASub : HySCommonFileDBA
 	}
 	
 	// override
-	protected override string GetDataFilePreffix()
+	protected override string GetDataFilePrefix()
 	{
-		return DATAFILE_PREFFIX;
+		return DATAFILE_PREFIX;
 	}
 	
 	// override

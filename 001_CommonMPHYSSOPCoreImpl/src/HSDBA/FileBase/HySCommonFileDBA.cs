@@ -15,7 +15,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         private string m_csTmpMetaDataListFilePath;
 
         private string m_csDBBasePath;
-        private string m_csDataFilePreffix;
+        private string m_csDataFilePrefix;
         private string m_csDataFileExtension;
         private string m_csMetaDataListFileName;
         private string m_csTmpMetaDataListFileName;
@@ -96,7 +96,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         ///
         /// <returns>登録データ本体ファイル名先頭部分</returns>
         //==============================================================================
-        protected abstract string GetDataFilePreffix();
+        protected abstract string GetDataFilePrefix();
 
         //==============================================================================
         /// <summary>
@@ -192,15 +192,15 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         /// 登録データ本体ファイル名先頭部分
         /// </summary>
         //==============================================================================
-        private string DataFilePreffix
+        private string DataFilePrefix
         {
             get
             {
-                if (m_csDataFilePreffix == null)
+                if (m_csDataFilePrefix == null)
                 {
-                    m_csDataFilePreffix = GetDataFilePreffix();
+                    m_csDataFilePrefix = GetDataFilePrefix();
                 }
-                return m_csDataFilePreffix;
+                return m_csDataFilePrefix;
             }
         }
 
@@ -1127,15 +1127,15 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         HySQueryCtlData csQueryCtlData, out HySStockDataList csStockDataList)
         {
             csStockDataList = new HySStockDataList();
-            List<HySDBAFieldComparer> csComarers = new List<HySDBAFieldComparer>();
-            PrepareQuery(csQueryCtlData, ref csComarers);
+            List<HySDBAFieldComparer> csComparers = new List<HySDBAFieldComparer>();
+            PrepareQuery(csQueryCtlData, ref csComparers);
             // Comparers are combined with AND. With no recognised query fields the list is empty,
             // and every record matches.
             foreach (HySStockMetaData record in csMetaDataList)
             {
                 HySStockData csStockData = record.GetStockData();
                 bool match = true;
-                foreach (HySDBAFieldComparer csComp in csComarers)
+                foreach (HySDBAFieldComparer csComp in csComparers)
                 {
                     if (csComp.Evaluate(csStockData) == false)
                     {
@@ -1295,7 +1295,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             {
                 string filename
                     = String.Format("{0}{1}{2}",
-                    DataFilePreffix, Path.GetRandomFileName(), DataFileExtension);
+                    DataFilePrefix, Path.GetRandomFileName(), DataFileExtension);
                 string filepath = Path.Combine(dir, filename);
                 if ((Directory.Exists(dir) == false)
                 || (File.Exists(filepath) == false))
@@ -1617,7 +1617,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                 // The pattern is prefix*extension, searched recursively, so data files in
                 // subfolders are swept too. Other files in the folder, such as the index or dump,
                 // are left alone unless they happen to match the pattern.
-                string filter = string.Format("{0}*{1}", DataFilePreffix, DataFileExtension);
+                string filter = string.Format("{0}*{1}", DataFilePrefix, DataFileExtension);
                 string[] todelete 
                     = Directory.GetFiles(dbpath, filter, SearchOption.AllDirectories);
                 foreach (string onedelete in todelete)

@@ -18,6 +18,6 @@ namespace CommonMP.HYSSOP.Interface.HSSimulator
       /// <summary>
       /// 次の通知に付けるメッセージを設定する
       /// </summary>
-      void SetSuppMessage(HySString csMssage);
+      void SetSuppMessage(HySString csMessage);
    }
 }
