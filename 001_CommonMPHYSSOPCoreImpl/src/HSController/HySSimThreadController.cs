@@ -202,9 +202,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
           HySLog.LogOut(HySLog.SYSTEM_DEBUG,
                         "HySSimThreadController::DeleteSimulator", "start");
           // This always returns true and does nothing besides logging.
-          bool Result = true;
-
-          return Result;
+          return true;
         }
 
         /* Initialization of simulation */

@@ -14,8 +14,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
          m_csFileName = HySEnvInf.GetEnvInf(new HySString("HYSSYSTEMDICON"));
          HySConfigDataReader csReader = HySConfigDataReaderFactory.CreateInstance(m_csFileName);
          HySConfigDataMaker csMaker = new HySConfigDataMaker(csFactoryMng);
-         HySConfigDataManager csCfgMng = new HySConfigDataManager(csReader, csMaker);
-         return csCfgMng;
+         return new HySConfigDataManager(csReader, csMaker);
       }
    }   
 }

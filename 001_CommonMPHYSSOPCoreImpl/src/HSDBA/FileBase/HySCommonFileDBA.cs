@@ -1099,8 +1099,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             DateTime unixDate = DateTime.Parse("1/1/1970 0:0:0");
             TimeSpan gap;
             gap = DateTime.Today - unixDate;
-            HySTime today = new HySTime((long)gap.TotalSeconds);
-            return today;
+            return new HySTime((long)gap.TotalSeconds);
         }
 
         //==============================================================================
@@ -1323,12 +1322,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         //==============================================================================
         private string GetDBPath()
         {
-            string dbpath;
             string dbdir = HySEnvInf.GetDBDirectory().ToString();
             // Plain concatenation with no separator added, so the base path returned by the
             // subclass has to carry its own leading separator if one is needed.
-            dbpath = dbdir + this.DBBasePath;
-            return dbpath;
+            return dbdir + this.DBBasePath;
         }
 
         //==============================================================================

@@ -202,15 +202,12 @@ public static class HySDBAFileIOWrapper
 	//==========
 	public static FileStream NewFileStream(string fileName, FileMode fileMode, FileAccess fileAccess)
 	{
-		FileStream fileStream;
-	
 		for (int counter = RETRY_COUNTER_MAX; counter > 0; counter--)
 		{
 			try
 			{
 				// On success the caller owns the stream and must dispose it.
-				fileStream = new FileStream(fileName, fileMode, fileAccess);
-				return fileStream;
+				return new FileStream(fileName, fileMode, fileAccess);
 			}
 			catch (Exception e)
 			{

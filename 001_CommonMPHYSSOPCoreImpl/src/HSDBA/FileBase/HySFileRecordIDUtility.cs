@@ -26,15 +26,13 @@ public class HySFileRecordIDUtility
 		
 		// Escaping turns every '_' inside a part into "%5F", so SplitIDString recovers the
 		// original part count.
-		string	str	= String.Join(ID_DELIMITER.ToString(), csIDPartStringEscaped);
-		return str;
+		return String.Join(ID_DELIMITER.ToString(), csIDPartStringEscaped);
 	}
 	
 	public static string CreateIDStringWithoutEscaping(params string[] csIDPartString)
 	{
 		// Parts are joined as given; a part holding '_' splits into extra parts later.
-		string	str	= String.Join(ID_DELIMITER.ToString(), csIDPartString);
-		return str;
+		return String.Join(ID_DELIMITER.ToString(), csIDPartString);
 	}
 	
 	public static string CreateIDWildCardPattern(params string[] csIDPartString)
@@ -55,8 +53,7 @@ public class HySFileRecordIDUtility
 			}
 		}
 		
-		string	str	= String.Join(ID_DELIMITER.ToString(), csIDPartStringEscaped);
-		return str;
+		return String.Join(ID_DELIMITER.ToString(), csIDPartStringEscaped);
 	}
 	
 	public static string[] SplitIDString(string csIDString)
