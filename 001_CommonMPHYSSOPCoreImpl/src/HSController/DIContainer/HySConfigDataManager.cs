@@ -29,20 +29,20 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController.DIContainer
          m_csDataMaker.MakeFactoryClass(m_csConfigData);
       }
       /// <summary>
-      /// csFactoryClass is used as a config key (package_class_dll), not as a class name; the dll
-      /// and package come from that entry.
+      /// csFactoryKey is a config key (package_class_dll); the dll and package come from that
+      /// entry.
       /// </summary>
-      public bool CanCreateClass(HySString csCreateClass, HySString csFactoryClass)
+      public bool CanCreateClass(HySString csCreateClass, HySString csFactoryKey)
       {
          bool bCreateResult = false;
          Assembly csAssembly = null;
          Module csModule = null;
          Type csType = null;
-         string csStrFactoryClass = csFactoryClass.ToString();        
+         string csStrFactoryKey = csFactoryKey.ToString();        
          // An unknown key gives a null dll name, File.Exists returns false for it, and the result
          // is false.
-         string csDllName = m_csConfigData.GetFactoryDll(csStrFactoryClass);
-         string csPackage = m_csConfigData.GetFactoryPackage(csStrFactoryClass);
+         string csDllName = m_csConfigData.GetFactoryDll(csStrFactoryKey);
+         string csPackage = m_csConfigData.GetFactoryPackage(csStrFactoryKey);
          string csClass = csCreateClass.ToString();
          if (File.Exists(csDllName))
          {
