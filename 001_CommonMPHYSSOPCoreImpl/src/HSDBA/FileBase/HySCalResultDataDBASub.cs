@@ -242,7 +242,7 @@ public class HySCalResultDataDBASub : HySCommonFileDBA
 		
 				// Both parts must match: the same result ID with a different sequence number or none,
 				// or a different ID with the same number, is accepted.
-				if (calc_result_id_meta.Equals((HySIdentifier)calc_result_id) && calc_result_seqno_meta != null && calc_result_seqno_meta.m_lValue == calc_result_seqno.m_lValue)
+				if (calc_result_id_meta.Equals(calc_result_id) && calc_result_seqno_meta != null && calc_result_seqno_meta.m_lValue == calc_result_seqno.m_lValue)
 				{
 					HySDBALog.WriteOnline(m_csMyClassName, "AdditionalDuplicateCheck", "data duplicate",
 						"calc-result-id", calc_result_id, "seq-no", calc_result_seqno);
