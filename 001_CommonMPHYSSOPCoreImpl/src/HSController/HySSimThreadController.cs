@@ -202,9 +202,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
           HySLog.LogOut(HySLog.SYSTEM_DEBUG,
                         "HySSimThreadController::DeleteSimulator", "start");
           // This always returns true and does nothing besides logging.
-          bool Result = true;
-
-          return Result;
+          return true;
         }
 
         /* Initialization of simulation */
@@ -485,8 +483,8 @@ namespace CommonMP.HYSSOP.CoreImpl.HSController {
         }
 
         /* Notification message setting method */
-        public void SetSuppMessage(HySString csMssage) {
-          m_csSndMessage.SetString(csMssage);
+        public void SetSuppMessage(HySString csMessage) {
+          m_csSndMessage.SetString(csMessage);
         }
     }
 

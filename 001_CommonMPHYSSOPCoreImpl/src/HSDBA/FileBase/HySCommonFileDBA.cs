@@ -15,7 +15,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         private string m_csTmpMetaDataListFilePath;
 
         private string m_csDBBasePath;
-        private string m_csDataFilePreffix;
+        private string m_csDataFilePrefix;
         private string m_csDataFileExtension;
         private string m_csMetaDataListFileName;
         private string m_csTmpMetaDataListFileName;
@@ -96,7 +96,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         ///
         /// <returns>登録データ本体ファイル名先頭部分</returns>
         //==============================================================================
-        protected abstract string GetDataFilePreffix();
+        protected abstract string GetDataFilePrefix();
 
         //==============================================================================
         /// <summary>
@@ -192,15 +192,15 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         /// 登録データ本体ファイル名先頭部分
         /// </summary>
         //==============================================================================
-        private string DataFilePreffix
+        private string DataFilePrefix
         {
             get
             {
-                if (m_csDataFilePreffix == null)
+                if (m_csDataFilePrefix == null)
                 {
-                    m_csDataFilePreffix = GetDataFilePreffix();
+                    m_csDataFilePrefix = GetDataFilePrefix();
                 }
-                return m_csDataFilePreffix;
+                return m_csDataFilePrefix;
             }
         }
 
@@ -1099,8 +1099,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             DateTime unixDate = DateTime.Parse("1/1/1970 0:0:0");
             TimeSpan gap;
             gap = DateTime.Today - unixDate;
-            HySTime today = new HySTime((long)((TimeSpan)gap).TotalSeconds);
-            return today;
+            return new HySTime((long)gap.TotalSeconds);
         }
 
         //==============================================================================
@@ -1127,15 +1126,15 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         HySQueryCtlData csQueryCtlData, out HySStockDataList csStockDataList)
         {
             csStockDataList = new HySStockDataList();
-            List<HySDBAFieldComparer> csComarers = new List<HySDBAFieldComparer>();
-            PrepareQuery(csQueryCtlData, ref csComarers);
+            List<HySDBAFieldComparer> csComparers = new List<HySDBAFieldComparer>();
+            PrepareQuery(csQueryCtlData, ref csComparers);
             // Comparers are combined with AND. With no recognised query fields the list is empty,
             // and every record matches.
             foreach (HySStockMetaData record in csMetaDataList)
             {
                 HySStockData csStockData = record.GetStockData();
                 bool match = true;
-                foreach (HySDBAFieldComparer csComp in csComarers)
+                foreach (HySDBAFieldComparer csComp in csComparers)
                 {
                     if (csComp.Evaluate(csStockData) == false)
                     {
@@ -1152,7 +1151,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                     {
                         // Stored physical names are relative to the DB path, and the relative part
                         // may include a subfolder.
-                        string filename = Path.Combine(GetDBPath().ToString(),
+                        string filename = Path.Combine(GetDBPath(),
                             record.GetPhysicalName().ToString());
                         HySDBALockFile lockFile = new HySDBALockFile();
                         if (lockFile.Lock(filename, HySDBALockFile.LockMode.FOR_READONLY)
@@ -1295,7 +1294,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             {
                 string filename
                     = String.Format("{0}{1}{2}",
-                    DataFilePreffix, Path.GetRandomFileName(), DataFileExtension);
+                    DataFilePrefix, Path.GetRandomFileName(), DataFileExtension);
                 string filepath = Path.Combine(dir, filename);
                 if ((Directory.Exists(dir) == false)
                 || (File.Exists(filepath) == false))
@@ -1323,12 +1322,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         //==============================================================================
         private string GetDBPath()
         {
-            string dbpath;
             string dbdir = HySEnvInf.GetDBDirectory().ToString();
             // Plain concatenation with no separator added, so the base path returned by the
             // subclass has to carry its own leading separator if one is needed.
-            dbpath = dbdir + this.DBBasePath;
-            return dbpath;
+            return dbdir + this.DBBasePath;
         }
 
         //==============================================================================
@@ -1404,7 +1401,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         {
             try
             {
-                HySDBAFileIOWrapper.FileDelete(csFilename.ToString());
+                HySDBAFileIOWrapper.FileDelete(csFilename);
             }
             catch (Exception e)
             {
@@ -1617,7 +1614,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                 // The pattern is prefix*extension, searched recursively, so data files in
                 // subfolders are swept too. Other files in the folder, such as the index or dump,
                 // are left alone unless they happen to match the pattern.
-                string filter = string.Format("{0}*{1}", DataFilePreffix, DataFileExtension);
+                string filter = string.Format("{0}*{1}", DataFilePrefix, DataFileExtension);
                 string[] todelete 
                     = Directory.GetFiles(dbpath, filter, SearchOption.AllDirectories);
                 foreach (string onedelete in todelete)
@@ -1806,7 +1803,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
             csStockDataList = new HySStockDataList();
             // 管理情報リストファイルをロックする
             HySDBALockFile csLockFile = new HySDBALockFile();
-            if (csLockFile.Lock(MetaDataListFilePath.ToString(),
+            if (csLockFile.Lock(MetaDataListFilePath,
             HySDBALockFile.LockMode.FOR_READONLY) == false)
             {
                 HySDBALog.WriteOnline(m_csMyClassName, "GetDataCommon", 
@@ -1836,7 +1833,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
                         return false;
                     }
                     HySStockMetaData csMetaData = csMetaDataList.GetData(id);
-                    string filename = Path.Combine(GetDBPath().ToString(),
+                    string filename = Path.Combine(GetDBPath(),
                         csMetaData.GetPhysicalName().ToString());
 
                     HySDBALockFile lockFile = new HySDBALockFile();
@@ -1886,7 +1883,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSDBA.FileBase
         {
             // 管理情報リストファイルをロックする
             HySDBALockFile csLockFile = new HySDBALockFile();
-            if (csLockFile.Lock(MetaDataListFilePath.ToString(),
+            if (csLockFile.Lock(MetaDataListFilePath,
                 HySDBALockFile.LockMode.FOR_MODIFY) == false)
             {
                 return false;
