@@ -112,7 +112,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         ///		データの種類を取得
         /// </summary>
         /// <returns>取得したデータの種類（定義は本クラスの DATA_KIND 参照）</returns>
-        public virtual DATA_KIND GetDataind()
+        public virtual DATA_KIND GetDataKind()
         {
             return m_lDataKind;
         }

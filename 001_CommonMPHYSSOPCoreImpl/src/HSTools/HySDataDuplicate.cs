@@ -25,7 +25,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
     	/// <para>失敗:null</para>
     	/// </returns>
     	//================================================================
-		public static HySDataRoot DupliCateData( HySDataRoot csData )
+		public static HySDataRoot DuplicateData( HySDataRoot csData )
     	{
 		    HySDataRoot csRes = null ;
 
@@ -36,7 +36,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				//==========================================================
 				System.IO.MemoryStream mems = new System.IO.MemoryStream();
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-				bf.Serialize(mems, (HySDataRoot)csData);
+				bf.Serialize(mems, csData);
 
 
 				//==========================================================
