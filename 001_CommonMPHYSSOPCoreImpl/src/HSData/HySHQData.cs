@@ -45,11 +45,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         /// <returns>生成した HySGraphHQ</returns>
         public virtual HySGraphHQ CreateHQGraph(HySID csPosID)
         {
-            // The key is the ID's string. An ID whose GetString does not return a HySString makes
-            // the cast throw InvalidCastException.
             HySGraphHQ csHQ = new HySGraphHQ(csPosID);
 
-            HySString csStr = (HySString)csPosID.GetString();
+            HySString csStr = csPosID.GetString();
             // The graph is built first and then stored under the ID text, so lookups match on
             // text.
             m_csDataTable.AddObject(csStr, csHQ);
@@ -63,7 +61,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         /// <param name="csPosID">			地点ID</param>
         public virtual void RemoveHQGraph(HySID csPosID)
         {
-            HySString csStr = (HySString)csPosID.GetString();
+            HySString csStr = csPosID.GetString();
             // Deletes by the same ID text that CreateHQGraph used as the key.
             m_csDataTable.DeleteData(csStr);
         }
@@ -75,7 +73,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         /// <returns>HySGraphHQ</returns>
         public virtual HySGraphHQ GetHQGraph(HySID csPosID)
         {
-            HySString csStr = (HySString)csPosID.GetString();
+            HySString csStr = csPosID.GetString();
             // The stored value is cast back to HySGraphHQ.
             return (HySGraphHQ)m_csDataTable.GetObject(csStr);
         }
@@ -86,10 +84,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         /// <returns>H～Q式の数</returns>
         public virtual long GetHQGraphNum()
         {
-            HySDataLinkedList m_csList = m_csDataTable.GetKeyList();
+            HySDataLinkedList csKeyList = m_csDataTable.GetKeyList();
 
-            long lCount = m_csList.GetCount();
-            m_csList = null;
+            long lCount = csKeyList.GetCount();
+            csKeyList = null;
 
             return lCount;
         }
@@ -102,9 +100,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         {
             HySID[] csList = null;
 
-            HySDataLinkedList m_csList = m_csDataTable.GetKeyList();
+            HySDataLinkedList csKeyList = m_csDataTable.GetKeyList();
 
-            long lCount = m_csList.GetCount();
+            long lCount = csKeyList.GetCount();
             // Returns null, not an empty array, when no graph is stored.
             if (lCount > 0)
             {
@@ -113,7 +111,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
                 for (int i = 0; i < lCount; ++i)
                 {
                     // A key that is not a HySString leaves its array element null.
-                    HySString str = m_csList.GetData(i) as HySString;
+                    HySString str = csKeyList.GetData(i) as HySString;
                     if (str != null)
                     {
                         // Each ID gets its own new string, so the returned IDs do not share the
@@ -122,7 +120,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
                     }
                 }
             }
-            m_csList = null;
+            csKeyList = null;
 
             return csList;
         }

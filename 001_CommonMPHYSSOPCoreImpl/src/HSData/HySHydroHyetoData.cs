@@ -131,10 +131,10 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         /// <returns>時系列グラフの数</returns>
         public virtual long GetTimeSeriesGraphNum()
         {
-            HySDataLinkedList m_csList = m_csDataTable.GetKeyList();
+            HySDataLinkedList csKeyList = m_csDataTable.GetKeyList();
 
-            long lCount = m_csList.GetCount();
-            m_csList = null;
+            long lCount = csKeyList.GetCount();
+            csKeyList = null;
 
             return lCount;
         }
@@ -147,9 +147,9 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
         {
             HySID[] csList = null;
 
-            HySDataLinkedList m_csList = m_csDataTable.GetKeyList();
+            HySDataLinkedList csKeyList = m_csDataTable.GetKeyList();
 
-            long lCount = m_csList.GetCount();
+            long lCount = csKeyList.GetCount();
             // Returns null, not an empty array, when no graph is stored.
             if (lCount > 0)
             {
@@ -158,14 +158,14 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
                 for (int i = 0; i < lCount; ++i)
                 {
                     // A key that is not a HySString leaves its array element null.
-                    HySString str = m_csList.GetData(i) as HySString;
+                    HySString str = csKeyList.GetData(i) as HySString;
                     if (str != null)
                     {
                         csList[i] = new HySID(new HySString(str.ToString()));
                     }
                 }
             }
-            m_csList = null;
+            csKeyList = null;
 
             return csList;
         }
