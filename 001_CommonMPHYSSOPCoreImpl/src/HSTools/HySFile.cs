@@ -678,7 +678,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 		{
 			try
 			{
-				m_csFile.Write( pvWrite, 0, (int)( (long)lCount * (long)lSize ) );
+				m_csFile.Write( pvWrite, 0, (int)( lCount * lSize ) );
 				m_csFile.Flush();
 			}
 			catch( Exception ex )

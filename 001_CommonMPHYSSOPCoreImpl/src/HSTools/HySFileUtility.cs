@@ -17,8 +17,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
         {
             // File.Exists returns false for a folder, an invalid path or a path it cannot access,
             // and never throws for these.
-            bool ret = File.Exists(fileFullPath.ToString());
-            return ret;
+            return File.Exists(fileFullPath.ToString());
         }
 
         /// <summary>
@@ -28,8 +27,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
         /// <returns>true:存在、false:非存在</returns>
         public static bool ExistDirectory(HySString folderFullPath)
         {
-            bool ret = Directory.Exists(folderFullPath.ToString());
-            return ret;
+            return Directory.Exists(folderFullPath.ToString());
         }
 
         /// <summary>
@@ -213,8 +211,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
                 }
                 // A file with no extension gives an empty string, not null; the extension includes
                 // the dot, for example ".rsd".
-                HySString extension = new HySString(Path.GetExtension(fileFullPath.ToString()));
-                return extension;
+                return new HySString(Path.GetExtension(fileFullPath.ToString()));
             }
             catch (ArgumentException)
             {
@@ -236,8 +233,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
                 {
                     return null;
                 }
-                HySString name = new HySString(Path.GetFileName(fileFullPath.ToString()));
-                return name;
+                return new HySString(Path.GetFileName(fileFullPath.ToString()));
             }
             catch (ArgumentException)
             {
