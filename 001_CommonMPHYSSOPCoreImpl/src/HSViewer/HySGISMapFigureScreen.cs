@@ -64,7 +64,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                 SelectedIDList.AddLast(csIDList.GetCursorData());
                 csIDList.MoveCursorNext();
             }
-            HySEventObject csGISEvent = new HySEventObject(HySSysEvent.OBJID_BUSIPROCEDURE, HySEventObject.NOTICE_GIS_OK, (HySDataRoot)SelectedIDList);
+            HySEventObject csGISEvent = new HySEventObject(HySSysEvent.OBJID_BUSIPROCEDURE, HySEventObject.NOTICE_GIS_OK, SelectedIDList);
             // The same NOTICE_GIS_OK event is sent either way; only the sub-event number tells on
             // from off.
             if (bOnOffSw)

@@ -47,7 +47,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
 		{
 			if (m_csForm != null)
 			{
-				((CommonMP.HYSSOP.Interface.HSViewer.HySViewForm) m_csForm).SetScreen(this);
+				m_csForm.SetScreen(this);
 				// The screen is handed to the form before the form initialises, so the form can
 				// reach it during its own setup.
 				m_csForm.Initialize();

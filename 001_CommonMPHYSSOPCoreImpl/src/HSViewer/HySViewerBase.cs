@@ -184,13 +184,13 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
 		{
 			bool bRet = true;
 			// イベントオブジェクトより、SIMインスタンスへのメッセージを通知
-			CommonMP.HYSSOP.CoreImpl.HSData.HySObjectKind dsToSimKind = (CommonMP.HYSSOP.CoreImpl.HSData.HySObjectKind) ((CommonMP.HYSSOP.CoreImpl.HSData.HySEventObject) csEvent).GetToSimKind();
+			CommonMP.HYSSOP.CoreImpl.HSData.HySObjectKind csToSimKind = (CommonMP.HYSSOP.CoreImpl.HSData.HySObjectKind) ((CommonMP.HYSSOP.CoreImpl.HSData.HySEventObject) csEvent).GetToSimKind();
 			// The event is sent to the job whose sim-kind string matches the target kind; if none
 			// matches, the event is ignored and true is returned.
-			CommonMP.HYSSOP.Interface.HSViewer.HySViewerJob dsViewerJob = (CommonMP.HYSSOP.Interface.HSViewer.HySViewerJob) m_csViewerJobTbl[dsToSimKind.ToString()];
-			if (dsViewerJob != null)
+			CommonMP.HYSSOP.Interface.HSViewer.HySViewerJob csViewerJob = (CommonMP.HYSSOP.Interface.HSViewer.HySViewerJob) m_csViewerJobTbl[csToSimKind.ToString()];
+			if (csViewerJob != null)
 			{
-				bRet = dsViewerJob.EventCallback(csEvent);
+				bRet = csViewerJob.EventCallback(csEvent);
 			}
 			return bRet;
 		}
