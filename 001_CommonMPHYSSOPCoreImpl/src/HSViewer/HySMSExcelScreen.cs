@@ -1140,7 +1140,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
             HySString IsUse = new HySString("true");
             int LoopA = 0;              //ループ数
             int LoopB = 0;              //存在する後方数
-            int IsTableOver = 0;
+            int TableRowNo = 0;
             int RowNum = 0;
             DataRow newRow = null;
 
@@ -1257,31 +1257,31 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                                             long lWkCount = graphline.GetCount();
                                             graphline.SetCursorFirst();
 
-                                            double csCsv = 0;
+                                            double dCsv = 0;
 
                                             for (RowNum = 0; RowNum < lWkCount; RowNum++)
                                             {
                                                 //数値
                                                 HySTime csCsvTime = graphline.GetCursorTime();
-                                                csCsv = graphline.GetCursorData();
+                                                dCsv = graphline.GetCursorData();
 
                                                 // The key is the internal time value as a string.
                                                 // Only exactly equal times share a row.
                                                 wkTimeKey = csCsvTime.GetTime().ToString();
 
-                                                IsTableOver = 0;
+                                                TableRowNo = 0;
                                                 // The table stores the row index plus one, so a
                                                 // missing key gives 0 and means a new row. For
                                                 // example, the first time added maps to 1 and is
                                                 // written to Rows[0].
                                                 if (wkTimeSreisHashTable[wkTimeKey] is int)
                                                 {
-                                                    IsTableOver = (int)wkTimeSreisHashTable[wkTimeKey];
+                                                    TableRowNo = (int)wkTimeSreisHashTable[wkTimeKey];
                                                 }
-                                                if (IsTableOver > 0)
+                                                if (TableRowNo > 0)
                                                 {
                                                     //存在するならば、追加列を挿入
-                                                    wkTimeSreisTable.Rows[IsTableOver - 1][DATA_ITEM_HEAD + LoopB.ToString()] = csCsv;
+                                                    wkTimeSreisTable.Rows[TableRowNo - 1][DATA_ITEM_HEAD + LoopB.ToString()] = dCsv;
                                                 }
                                                 else
                                                 {
@@ -1290,12 +1290,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
 
                                                     //数列データを取り出して格納
                                                     newRow[TIME_ITEM_HEAD] = System.DateTime.Parse(HySCalendar.GetString(csCsvTime, HySCalendar.FORMAT.lSW_YEAR).ToString());
-                                                    newRow[DATA_ITEM_HEAD + LoopB.ToString()] = csCsv;
+                                                    newRow[DATA_ITEM_HEAD + LoopB.ToString()] = dCsv;
                                                     wkTimeSreisTable.Rows.Add(newRow);
 
                                                     //存在テーブルに新しく加える
-                                                    IsTableOver = wkTimeSreisTable.Rows.Count;
-                                                    wkTimeSreisHashTable[wkTimeKey] = IsTableOver;
+                                                    TableRowNo = wkTimeSreisTable.Rows.Count;
+                                                    wkTimeSreisHashTable[wkTimeKey] = TableRowNo;
                                                 }
 
 
@@ -1364,7 +1364,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
             int Count = csDataTable.Columns.Count;
             // This is the index of the last column. A comma follows every column except that one,
             // so 3 columns give "a,b,c".
-            int TempTable = Count - 1;
+            int LastColumn = Count - 1;
             string wkDataText = "";
 
             //pass作成
@@ -1399,7 +1399,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                             value = "\"" + value + "\"";
                         }
                         wkDataText += value;
-                        if (TempTable > i)
+                        if (LastColumn > i)
                         {
                             wkDataText += ",";
                         }
@@ -1428,7 +1428,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                                 val = "\"" + val + "\"";
                             }
                             wkDataText += val;
-                            if (TempTable > i)
+                            if (LastColumn > i)
                             {
                                 wkDataText += ",";
                             }
