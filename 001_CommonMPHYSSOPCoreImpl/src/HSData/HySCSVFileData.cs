@@ -620,12 +620,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSData
                 // The first line must be exactly two columns: the class name and a version.
                 if (sValue.Length == 2)
                 {
-                    HySString sGetClassName = new HySString(sValue[0]);
+                    HySString sClassName = new HySString(sValue[0]);
                     HySString sVersion = new HySString(sValue[1]);
 
                     // GetClassName is virtual, so a subclass only accepts files whose header names
                     // that subclass.
-                    if (sGetClassName.Equal(GetClassName()))
+                    if (sClassName.Equal(GetClassName()))
                     {
                         lError = ReadCSV(sVersion, csFile);
                     }

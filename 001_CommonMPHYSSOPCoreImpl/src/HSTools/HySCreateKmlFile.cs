@@ -277,15 +277,15 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			HySString csText = null;
 			string   stPointVec = "";
 			HySID csID = null;
-			HySGeometryText csText2 = null;
+			HySGeometryText csGeoText = null;
 
 			csID = csGeo.GetID();
 			if (csID == null) csID = new HySID("");
-			csText2 = (HySGeometryText)csGeo;
+			csGeoText = (HySGeometryText)csGeo;
 
 			ColorToString(csGeo, 0, ref stKmlSource);			//カラーテーブルテータを文字列に変換する
 
-			csPos = csText2.GetPosition();
+			csPos = csGeoText.GetPosition();
 			dLong = csPos.m_dLongitude;
 			dLat = csPos.m_dLatitude;
 			dAlt = csPos.m_dAltitude;
@@ -299,7 +299,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 			stPointVec += "\n";
 
 			//文字列を取り出す
-			csText = new HySString(System.Security.SecurityElement.Escape(csText2.GetString().ToString()));
+			csText = new HySString(System.Security.SecurityElement.Escape(csGeoText.GetString().ToString()));
 			csText += "\n";
 
 			//xmlソースファイル作成

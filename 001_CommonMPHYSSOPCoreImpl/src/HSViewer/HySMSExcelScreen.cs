@@ -127,12 +127,12 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
             long lSuppID = csEventObject.GetSuppID();
             HySObjectKind csToSimKind = (HySObjectKind)csEventObject.GetToSimKind();
 
-            long lSubEventNo = ((HySEventObject)csEvent).GetSubEventNo();
+            long lSubEventNo = csEventObject.GetSubEventNo();
 
             if (lEventNo == HySEventObject.CMND_DISP_SCREEN)
             {
                 //画面表示に必要な情報の更新
-                m_csContainer = ((HySEventObject)csEvent).GetSubData() as HySContainer;
+                m_csContainer = csEventObject.GetSubData() as HySContainer;
                 // The control info is read only from a HySDataContainer. Any other container type
                 // leaves m_csDBPCtlInfo unchanged.
                 if (m_csContainer is HySDataContainer)
@@ -147,7 +147,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSViewer
                 if (lSubEventNo == HySDispDefine.NOTICE_SCREEN_UPDATE) 
                 {
                     //親データが渡されていたら上書き
-                    HySContainer wk_csCont = ((HySEventObject)csEvent).GetSubData() as HySContainer;
+                    HySContainer wk_csCont = csEventObject.GetSubData() as HySContainer;
                     if( wk_csCont != null )
                     {
                         m_csContainer = wk_csCont;
