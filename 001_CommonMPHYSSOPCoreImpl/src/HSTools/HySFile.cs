@@ -239,8 +239,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
 				{
                     if (!File.Exists(System.IO.Path.GetDirectoryName(m_csFileName)))
 					{
-						HySString csStr = new HySString(m_csFileName);
-						string[] matches = csStr.ToString().Split('\\', '/');
+						string[] matches = m_csFileName.Split('\\', '/');
 						
 						if( matches.LongLength > 1 ){
                             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(m_csFileName));
