@@ -161,7 +161,7 @@ namespace PridaVia
                     // are added in WriteData.
                     mInf.m_csAllOutFile[i2].Open( HySFile.OPEN_MODE.WRITE,
                                                   HySFile.READ_WRITE_MODE.TEXT_MODE, 
-                                                 HySFile.DIRECTORY_MODE.FULL_PATH ); ;
+                                                 HySFile.DIRECTORY_MODE.FULL_PATH );
 
                     // ファイルヘッダ部を作る
                     mInf.m_csAllOutFile[i2].WriteText("# OutputBasicFile,Ver1.0");

@@ -366,7 +366,7 @@ namespace PridaVia
             {
                 csPropertyInfo = new McCellModelPropertyInfo(csLibraryID, csModelKind);
                 // Fixes the division model's calculation step at 60 seconds.
-                csPropertyInfo.SetStepTime(60); ;
+                csPropertyInfo.SetStepTime(60);
 
                 //分割係数
                 csPropertyInfo.AddInfoType("m_dA", "分割係数：傾きA（Y = A*X + B）", McDefine.ValKind.DOUBLE);
@@ -563,7 +563,7 @@ namespace PridaVia
         {
 
             //BasicInputModel            
-            McModelInfo csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            McModelInfo csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_INPUT_MODEL, McModelLibraryDefine.MODEL_CLASSIFICATION_INPUT_SPF_FILE, ToolDefine.FILE_IN_KIND, ToolDefine.FILE_IN_NAME);
 
             csModelInfo.SetVersionInf("Ver1.1 Nov. 20, 2010");
@@ -577,7 +577,7 @@ namespace PridaVia
 
 
             //FileInputMatrix
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_INPUT_MODEL, McModelLibraryDefine.MODEL_CLASSIFICATION_INPUT_SPF_FILE, ToolDefine.FILE_IN_MATRIX_KIND, ToolDefine.FILE_IN_MATRIX_NAME);
 
             csModelInfo.SetVersionInf("Ver1.0 Nov. 20, 2010");
@@ -589,7 +589,7 @@ namespace PridaVia
 
 
             //BasicOutputModel
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_OUTPUT_MODEL, McModelLibraryDefine.MODEL_CLASSIFICATION_OUTPUT_SPF_FILE, ToolDefine.FILE_OUT_KIND, ToolDefine.FILE_OUT_NAME);
 
             csModelInfo.SetVersionInf("Ver1.0 Nov. 20, 2010");
@@ -600,7 +600,7 @@ namespace PridaVia
             m_csCalModelInforList.AddLast(csModelInfo);
 
             //JointPoint
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_MODELS"), ToolDefine.JOINT_POINT_KIND, ToolDefine.JOINT_POINT_NAME);
 
             csModelInfo.SetVersionInf("Ver1.1 Nov. 20, 2010");
@@ -611,7 +611,7 @@ namespace PridaVia
             m_csCalModelInforList.AddLast(csModelInfo);
 
             //DivisionPoint
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_MODELS"), ToolDefine.DIVISION_POINT_KIND, ToolDefine.DIVISION_POINT_NAME);
 
             csModelInfo.SetVersionInf("Ver1.2 Dec. 20, 2010");
@@ -623,7 +623,7 @@ namespace PridaVia
 
 
             //CompareDataModel
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_MODELS"), ToolDefine.COMPARE_DATA_KIND, ToolDefine.COMPARE_DATA_NAME);
 
             csModelInfo.SetVersionInf("Ver1.1 Nov. 20, 2010");
@@ -635,7 +635,7 @@ namespace PridaVia
 
 
             //GenerateHydrologyDataModel
-            csModelInfo = new McModelInfo((HySID)GetFactoryID(),
+            csModelInfo = new McModelInfo(GetFactoryID(),
                 McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_MODELS"), ToolDefine.GENERATE_DATA_KIND, ToolDefine.GENERATE_DATA_NAME);
 
             csModelInfo.SetVersionInf("Ver1.3 Nov. 20, 2010");
